@@ -1,0 +1,8 @@
+namespace HouseClient
+{
+    public class EldavexAreaExpand
+    {
+        public string Comerce;
+        public string District;
+    }
+}

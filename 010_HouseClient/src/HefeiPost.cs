@@ -1,0 +1,9 @@
+namespace HouseClient
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    class HefeiPost
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using baixing.api;
+
+namespace HouseClient
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+        }
+    }
+}

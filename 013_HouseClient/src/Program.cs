@@ -1,0 +1,9 @@
+namespace HouseClient
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+        }
+    }
+}
