@@ -1,0 +1,52 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using HouseClient.WebInfoExtracter.UI;
+
+namespace HouseClient
+{
+    /// <summary>
+    /// The main window: the user's houses, and the commands that open the other screens.
+    /// </summary>
+    public class MainForm : Form
+    {
+        protected ListView lvHouses;
+        protected ToolStrip toolStrip;
+        private ListViewColumnSorter _sorter;
+
+        public MainForm()
+        {
+            Text = "HouseClient";
+            ClientSize = new Size(900, 560);
+            StartPosition = FormStartPosition.CenterScreen;
+            Icon = ResourceManager.Icon;
+
+            toolStrip = new ToolStrip();
+            toolStrip.Dock = DockStyle.Top;
+
+            lvHouses = new ListView();
+            lvHouses.Dock = DockStyle.Fill;
+            lvHouses.View = View.Details;
+            lvHouses.FullRowSelect = true;
+            lvHouses.HideSelection = false;
+            lvHouses.MultiSelect = false;
+            lvHouses.Columns.Add("标题", 320);
+            lvHouses.Columns.Add("类型", 90);
+            lvHouses.Columns.Add("价格", 90);
+            lvHouses.Columns.Add("面积", 90);
+            lvHouses.Columns.Add("小区", 180);
+            _sorter = new ListViewColumnSorter(lvHouses,
+                ListViewColumnSorter.ColumnType.String, ListViewColumnSorter.ColumnType.String,
+                ListViewColumnSorter.ColumnType.Integer, ListViewColumnSorter.ColumnType.Integer,
+                ListViewColumnSorter.ColumnType.String);
+
+            Controls.Add(lvHouses);
+            Controls.Add(toolStrip);
+        }
+
+        public ListView HouseList
+        {
+            get { return lvHouses; }
+        }
+    }
+}
