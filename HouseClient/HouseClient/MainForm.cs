@@ -6,9 +6,10 @@ using HouseClient.WebInfoExtracter.UI;
 namespace HouseClient
 {
     /// <summary>
-    /// The main window: the user's houses, and the commands that open the other screens.
+    /// The main window: the user's houses, and the commands that open the other screens. Each group of commands is
+    /// added by its own part of this class (MainForm.*.cs).
     /// </summary>
-    public class MainForm : Form
+    public partial class MainForm : Form
     {
         protected ListView lvHouses;
         protected ToolStrip toolStrip;
@@ -42,11 +43,32 @@ namespace HouseClient
 
             Controls.Add(lvHouses);
             Controls.Add(toolStrip);
+
+            InitHouseCommands();
+            InitPostingCommands();
+            InitCaptureCommands();
+            InitPersonalHouseCommands();
+            InitUpdaterCommands();
         }
+
+        partial void InitHouseCommands();
+        partial void InitPostingCommands();
+        partial void InitCaptureCommands();
+        partial void InitPersonalHouseCommands();
+        partial void InitUpdaterCommands();
 
         public ListView HouseList
         {
             get { return lvHouses; }
+        }
+
+        /// <summary>Adds a command button to the tool strip.</summary>
+        public ToolStripButton AddCommand(string text, EventHandler onClick)
+        {
+            ToolStripButton button = new ToolStripButton(text);
+            button.Click += onClick;
+            toolStrip.Items.Add(button);
+            return button;
         }
     }
 }
