@@ -447,9 +447,9 @@ namespace HouseClient
                             {
                                 manageUrl = GetContextUrl(CurUrl, manageUrl);
                                 html = PostHelper.DownloadString(manageUrl);
-                                string formHtml = HousePostWebPage.GetFormHtmlByIndex(html, 2);
+                                string listFormHtml = HousePostWebPage.GetFormHtmlByIndex(html, 2);
 
-                                var doc = HtmlDocument.Create(formHtml);
+                                var doc = HtmlDocument.Create(listFormHtml);
                                 // The first link shaped like word_digits.html is taken as the new
                                 // listing. Its id is the text between the underscore and the dot.
                                 // If no link matches, success is still reported with a null URL

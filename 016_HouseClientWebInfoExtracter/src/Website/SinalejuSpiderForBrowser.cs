@@ -50,29 +50,29 @@ namespace HouseClient.WebInfoExtracter.Website
             // turn.
             if (CrawlHelper.TrySubString1(DetailInfo, "金</span>：", "</span>", out MoneyAll))
             {
-                PerDataExtracter.TryParsePrice(MoneyAll, out data);
+                PerDataExtracter.TryParsePrice(MoneyAll, ref data);
             }
             else if (CrawlHelper.TrySubString1(DetailInfo, "价：", "</span>", out MoneyAll))
             {
-                PerDataExtracter.TryParsePrice(MoneyAll, out data);
+                PerDataExtracter.TryParsePrice(MoneyAll, ref data);
             }
 
             //面积
             string buildAreaHtml = string.Empty;
             if (CrawlHelper.TrySubString1(DetailInfo, "面积：", "</span>", out buildAreaHtml))
             {
-                PerDataExtracter.TryParseBuildArea(buildAreaHtml, out data);
+                PerDataExtracter.TryParseBuildArea(buildAreaHtml, ref data);
             }
             else if (CrawlHelper.TrySubString1(DetailInfo, "积：", "</li>", out buildAreaHtml))
             {
-                PerDataExtracter.TryParseBuildArea(buildAreaHtml, out data);
+                PerDataExtracter.TryParseBuildArea(buildAreaHtml, ref data);
             }
 
             //户型
             string houseTypeHtml = string.Empty;
             if (CrawlHelper.TrySubString1(DetailInfo, "型</span>：", "</span>", out houseTypeHtml))
             {
-                PerDataExtracter.TryParseHouseType1(houseTypeHtml, out data);
+                PerDataExtracter.TryParseHouseType1(houseTypeHtml, ref data);
             }
 
             string strs = string.Empty;
@@ -152,7 +152,7 @@ namespace HouseClient.WebInfoExtracter.Website
                     // Removes the floor markers so that, for example, "第3层/共6层" reaches the floor
                     // parser as "3/6".
                     FloorHtml = CrawlHelper.ClearHtmlAndStrings(FloorHtml, "第", "层", "共");
-                    PerDataExtracter.TryParseHouseFloor(FloorHtml, out data);
+                    PerDataExtracter.TryParseHouseFloor(FloorHtml, ref data);
                 }
 
                 //装修
@@ -250,13 +250,13 @@ namespace HouseClient.WebInfoExtracter.Website
             {
                 if (CrawlHelper.TrySubString1(MoneyAll, ">", "", out MoneyAll))
                 {
-                    PerDataExtracter.TryParsePrice(MoneyAll, out data);
+                    PerDataExtracter.TryParsePrice(MoneyAll, ref data);
                 }
             }
 
             //面积
             string BuildArea = CrawlHelper.SubLastIntFromString(Html, "㎡").ToString();
-            PerDataExtracter.TryParseBuildArea(BuildArea, out data);
+            PerDataExtracter.TryParseBuildArea(BuildArea, ref data);
 
             //户型/朝向/装修/楼层
             string strs = string.Empty;
@@ -271,7 +271,7 @@ namespace HouseClient.WebInfoExtracter.Website
                     string[] strsAry = strs.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
                     if (strsAry.Length > 0)
                     {
-                        PerDataExtracter.TryParseHouseType1(strsAry[0], out data);
+                        PerDataExtracter.TryParseHouseType1(strsAry[0], ref data);
                     }
                     if (strsAry.Length > 1)
                     {
@@ -287,7 +287,7 @@ namespace HouseClient.WebInfoExtracter.Website
                         // and the next line turns that into "3/6" for the floor parser.
                         string FloorStr =  CrawlHelper.ClearStrings(strsAry[3], "第", "层", "共", "）");
                         FloorStr = FloorStr.Replace("（", "/");
-                        PerDataExtracter.TryParseHouseFloor(FloorStr, out data);
+                        PerDataExtracter.TryParseHouseFloor(FloorStr, ref data);
                     }
                 }
             }

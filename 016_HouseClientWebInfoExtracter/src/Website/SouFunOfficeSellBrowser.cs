@@ -88,9 +88,9 @@ namespace HouseClient.WebInfoExtracter.Website
             if (OpenlabHtmlHelper.TryGetHtmlElement(_htmlDocument, TryGetHEByTagEnum.TagNameCssClass, "dl", "price", out tempIE4))
             {
                 List<HtmlElement> dds = tempIE4.GetElementsByTagName("dd");
-                foreach (HtmlElement tempIE5 in dds)
+                foreach (HtmlElement priceDd in dds)
                 {
-                    HtmlElement dd = tempIE5;
+                    HtmlElement dd = priceDd;
                     // Each "dd" text is split into a label and a value by HouseData; the label is
                     // then stripped of full-width and normal spaces so labels with padded
                     // characters still match the cases below.
@@ -327,17 +327,17 @@ namespace HouseClient.WebInfoExtracter.Website
                 List<HtmlElement> tempdds = tempIE5.GetElementsByTagName("dd");
                 if (tempdts != null)
                 {
-                    foreach (HtmlElement tempIE6 in tempdts)
+                    foreach (HtmlElement dtHe in tempdts)
                     {
-                        HtmlElement dd = tempIE6;
+                        HtmlElement dd = dtHe;
                         tempt.Add(dd);
                     }
                 }
                 if (tempdds != null)
                 {
-                    foreach (HtmlElement tempIE7 in tempdds)
+                    foreach (HtmlElement ddHe in tempdds)
                     {
-                        HtmlElement dd = tempIE7;
+                        HtmlElement dd = ddHe;
                         tempt.Add(dd);
                     }
                 }

@@ -1,0 +1,19 @@
+using System;
+using HouseClient.Updater;
+
+namespace HouseClient
+{
+    public partial class MainForm
+    {
+        partial void InitUpdaterCommands()
+        {
+            AddCommand("检查更新", delegate
+            {
+                using (CheckUpdaterForm form = new CheckUpdaterForm())
+                {
+                    form.ShowDialog(this);
+                }
+            });
+        }
+    }
+}

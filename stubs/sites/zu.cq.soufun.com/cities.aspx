@@ -1,0 +1,1 @@
+<a href="http://zu.cz.soufun.com/">ГЃжн</a>

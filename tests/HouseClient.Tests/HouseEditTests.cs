@@ -1,0 +1,232 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace HouseClient.Tests
+{
+    [Collection("HOUSECLIENT_DATA")]
+    public class HouseEditTests
+    {
+        private static string UseDataFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "hc-edit-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            Environment.SetEnvironmentVariable("HOUSECLIENT_DATA", folder);
+            return folder;
+        }
+
+        private static T F<T>(HouseEdit form, string name)
+        {
+            return (T)typeof(HouseEdit).GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
+        }
+
+        private static void Set(HouseEdit form, string name, string text)
+        {
+            F<Control>(form, name).Text = text;
+        }
+
+        private static void PressOK(HouseEdit form)
+        {
+            F<Button>(form, "btnOK").PerformClick();
+            Assert.Equal(DialogResult.OK, form.DialogResult);
+        }
+
+        private static string Png(string folder)
+        {
+            string path = Path.Combine(folder, "photo.png");
+            using (Bitmap bmp = new Bitmap(8, 6))
+            {
+                bmp.Save(path, ImageFormat.Png);
+            }
+            return path;
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void EnteredHouseComesBackFromStore(bool rent)
+        {
+            UseDataFolder();
+            using (HouseEdit form = new HouseEdit())
+            {
+                form.DataType = rent ? HouseDataType.Rent : HouseDataType.Sell;
+                form.Show();
+                Set(form, "txtProName", "阳光花园两居");
+                Set(form, "txtcommName", "阳光花园");
+                Set(form, "txtprice", rent ? "2500" : "120.5");
+                Set(form, "txtbuildArea", "89");
+                Set(form, "txtroomNum", "2");
+                Set(form, "txtFloorNum", "18");
+                F<ComboBox>(form, "cboHouseOri").Text = "南北";
+                F<ComboBox>(form, "cbofitmentType").SelectedIndex = 3;
+                F<ComboBox>(form, "cbHouseType").SelectedIndex = 0;
+                F<TabPage>(form, "tabPage7").Controls.OfType<TextBox>().First().Text = "学区房";
+                F<TabControl>(form, "tabControl1").SelectedIndex = 1;
+                if (rent)
+                {
+                    F<RadioButton>(form, "rbRentModeSingle").PerformClick();
+                    Set(form, "txtDepositNum", "1");
+                    Set(form, "txtPayNum", "3");
+                    F<ComboBox>(form, "cbShareLimit").Text = "限女";
+                    F<CheckBox>(form, "cbHave13").Checked = true;
+                }
+                else
+                {
+                    ((CheckBox)F<Panel>(form, "pnlSell").Controls[7]).Checked = true;
+                    F<ComboBox>(form, "cbIsFive").SelectedIndex = 1;
+                }
+                PressOK(form);
+
+                HouseItem item = Assert.Single(HouseStore.List());
+                Assert.Equal(form.HouseId, item.Id);
+                HouseData d = item.Data;
+                Assert.Equal(rent ? HouseDataType.Rent : HouseDataType.Sell, d.DataType);
+                Assert.StartsWith(rent ? "CS" : "ES", d.UserDefineCode);
+                Assert.Equal(HouseDataSubType.House, d.SubType);
+                Assert.Equal("阳光花园两居", d.Title);
+                Assert.Equal("阳光花园", d.AreaName);
+                Assert.Equal(rent ? 2500f : 120.5f, d.Price);
+                Assert.Equal(89f, d.BuildArea);
+                Assert.Equal(2, d.HouseType.RoomCount);
+                Assert.Equal(18, d.HouseFloor.FloorNum);
+                Assert.Equal("南北", d.HouseOri);
+                Assert.Equal("精装", d.ShortFitmentType);
+                Assert.Equal("学区房", d.Traffic);
+                if (rent)
+                {
+                    Assert.Equal(RentType.Single, d.RentData.RentType);
+                    Assert.Equal(1, d.RentData.Payment.DepositNum);
+                    Assert.Equal(3, d.RentData.Payment.PayNum);
+                    Assert.Equal("限女", d.RentData.Restrict);
+                    Assert.Equal(new[] { "床" }, d.RentData.HouseHave);
+                }
+                else
+                {
+                    Assert.Equal(new[] { "电梯" }, d.RentData.HouseHave);
+                    Assert.False(d.IsOverFiveYear);
+                }
+            }
+        }
+
+        private static HouseData FullHouse(HouseDataSubType type, HouseDataType dataType, string photo)
+        {
+            HouseData h = new HouseData();
+            h.DataType = dataType;
+            h.SubType = type;
+            h.HouseExtType = HouseExtType.Diposit;
+            h.Title = "湖景房";
+            h.AreaName = "西溪花园";
+            h.Content = "<p>南北通透</p>";
+            h.Price = dataType == HouseDataType.Rent ? 3200f : 310.5f;
+            h.BuildArea = 120.5f;
+            h.UseArea = 100f;
+            h.HouseAge = 2005;
+            h.Address = "文三路 1 号";
+            h.Wymc = "西湖";
+            h.CommName = "文教区";
+            h.HouseOri = "南北";
+            h.FitmentType = "精装";
+            h.Traffic = "学区房,地铁房";
+            h.UserDefineCode = "ES0007";
+            h.Jzjg = "钢混";
+            h.Privilege = "商品房";
+            h.PropCompany = "绿城物业";
+            h.PropFee = 2.5f;
+            h.HouseCode = "A-17";
+            h.BuildType = "公寓";
+            h.Jyxz = "普通住宅";
+            h.IsRent = "未出租";
+            h.JZWX = "板楼";
+            h.IsDivisi = true;
+            h.IsHaveKey = h.IsNewHouse = h.IsOtherAgent = h.IsResidence = true;
+            h.IsOverFiveYear = dataType == HouseDataType.Sell;
+            h.HouseType.RoomCount = 3;
+            h.HouseType.OfficeCount = 2;
+            h.HouseType.ToiletCount = 2;
+            h.HouseType.BalconyCount = 1;
+            h.HouseType.CookroomCount = 1;
+            h.HouseFloor.ProFloor = 6;
+            h.HouseFloor.FloorNum = 11;
+            h.RentData.YjhTitle = "拎包入住";
+            h.RentData.HouseHave = dataType == HouseDataType.Rent ? new List<string> { "水", "床" } : new List<string> { "水", "电梯" };
+            if (dataType == HouseDataType.Rent)
+            {
+                h.RentData.Restrict = "限女";
+                h.RentData.Room = "主卧";
+                h.RentData.RentType = type == HouseDataSubType.Shop ? RentType.Single : RentType.WholeRent;
+                h.RentData.Payment.DepositNum = 1;
+                h.RentData.Payment.PayNum = 3;
+            }
+            h.VillaData.BuildeType = "联排";
+            h.VillaData.RoomType = "复式";
+            h.VillaData.GardenSize = 50f;
+            h.VillaData.CarStoreCount = 1;
+            h.VillaData.CarParkingPlace = 2;
+            h.VillaData.HaveList = new List<string> { "露台", "游泳池" };
+            h.ShopData.Type = "临街门面";
+            h.ShopData.ShopType = "独立";
+            h.ShopData.BaseService = new List<string> { "水", "停车位" };
+            h.ShopData.AimOperastion = new List<string> { "餐饮", "超市" };
+            h.OfficeData.Type = "纯写字楼";
+            h.OfficeData.PropertyGrade = "甲级";
+            h.OfficeData.BaseService = new List<string> { "电梯", "空调" };
+            h.CustomerData.Customer = "王先生";
+            h.CustomerData.CustomerTel = "13800000000";
+            h.CustomerData.CKey = "K9";
+            h.CustomerData.HouseAddress = "3 幢 601";
+            h.CustomerData.Remark = "周末看房";
+            h.Images.Add(new HouseImage { LocalImage = photo, Title = "客厅", ImageType = HouseImageEnum.House });
+            return h;
+        }
+
+        [Theory]
+        [InlineData(HouseDataSubType.Villa, HouseDataType.Sell)]
+        [InlineData(HouseDataSubType.Shop, HouseDataType.Rent)]
+        [InlineData(HouseDataSubType.Office, HouseDataType.Rent)]
+        public void BoundHouseSavesBackUnchanged(HouseDataSubType type, HouseDataType dataType)
+        {
+            string folder = UseDataFolder();
+            HouseData house = FullHouse(type, dataType, Png(folder));
+            int id = HouseStore.Save(house);
+            Assert.StartsWith(HouseStore.GetImageFolder(id), house.Images[0].LocalImage);
+            Assert.True(File.Exists(house.Images[0].LocalImage));
+            using (HouseEdit form = new HouseEdit())
+            {
+                form.DataType = dataType;
+                form.HouseId = id;
+                form.BindHouseData(HouseStore.Load(id));
+                form.Show();
+                PressOK(form);
+            }
+            Assert.Equal(JsonConvert.SerializeObject(house), JsonConvert.SerializeObject(HouseStore.Load(id)));
+        }
+
+        [Fact]
+        public void ChosenFileThatIsNoImageIsNotAdded()
+        {
+            string folder = UseDataFolder();
+            string text = Path.Combine(folder, "notes.jpg");
+            File.WriteAllText(text, "not a picture");
+            string png = Png(folder);
+            using (HouseEdit form = new HouseEdit())
+            {
+                form.Show();
+                OpenFileDialog dlg = F<OpenFileDialog>(form, "dlgSelectFile");
+                typeof(FileDialog).GetField("fileNames", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dlg, new[] { text, png });
+                List<HouseImage> images = new List<HouseImage>();
+                ScrollPanel panel = F<ScrollPanel>(form, "spHouseImage");
+                typeof(HouseEdit).GetMethod("BuilderImages", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] {
+                    10, images, new List<UI.Controls.ImageControl>(), F<Control>(form, "btnHousePhoto"), panel, true, HouseImageEnum.House });
+                Assert.Equal(png, Assert.Single(images).LocalImage);
+                Assert.Single(panel.Controls.OfType<UI.Controls.ImageControl>());
+            }
+        }
+    }
+}

@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Windows.Forms;
+using HousePost.Model;
+
+namespace HouseClient.Tests
+{
+    /// <summary>Houses of the tests' making and a post through the program's own driver, against the stand-in.</summary>
+    public static class SitePost
+    {
+        static SitePost()
+        {
+            if (Environment.GetEnvironmentVariable("HOUSECLIENT_DATA") == null)
+                Environment.SetEnvironmentVariable("HOUSECLIENT_DATA", Path.Combine(Path.GetTempPath(), "hc-tests-" + Guid.NewGuid().ToString("N")));
+        }
+
+        /// <summary>A picture file in the data folder (a small JPEG).</summary>
+        public static string ImageFile(string name)
+        {
+            string path = AppDataHelper.GetDataFile(name);
+            if (!File.Exists(path))
+                using (Bitmap bmp = new Bitmap(8, 8))
+                    bmp.Save(path, ImageFormat.Jpeg);
+            return path;
+        }
+
+        /// <summary>A sale (or rent) flat: 3室2厅1卫, floor 5 of 18, built 2008, two photos.</summary>
+        public static HouseData NewHouse(bool sell = true)
+        {
+            HouseData house = new HouseData
+            {
+                DataType = sell ? HouseDataType.Sell : HouseDataType.Rent,
+                SubType = HouseDataSubType.House,
+                Title = sell ? "银海花园三房出售" : "银海花园三房出租",
+                AreaName = "银海花园",
+                Wymc = "银海区",
+                CommName = "北部湾",
+                Address = "北海大道8号",
+                BuildArea = 100,
+                UseArea = 90,
+                Price = sell ? 120 : 2500,
+                HouseAge = 2008,
+                HouseOri = "南北",
+                FitmentType = "精装修",
+                Content = "<p>南北通透，交通方便</p>",
+            };
+            house.HouseType.RoomCount = 3;
+            house.HouseType.OfficeCount = 2;
+            house.HouseType.ToiletCount = 1;
+            house.HouseFloor.ProFloor = 5;
+            house.HouseFloor.FloorNum = 18;
+            house.Images.Add(new HouseImage { LocalImage = ImageFile("photo1.jpg"), Title = "客厅", ImageType = HouseImageEnum.House });
+            house.Images.Add(new HouseImage { LocalImage = ImageFile("photo2.jpg"), Title = "卧室", ImageType = HouseImageEnum.House });
+            return house;
+        }
+
+        /// <summary>
+        /// Sets the site's account and the user's contact data, then runs the driver as MainForm does (post, delete or
+        /// refresh) and gives each finished item's status.
+        /// </summary>
+        public static List<HousePostStatus> Post(int houseId, HouseData house, int siteId, string user, string cityId,
+            PostStatus action = PostStatus.发布, Control ui = null)
+        {
+            StandIn.Start();
+            SiteUser account = PostEnableSiteManage.Instance.GetSiteUser(siteId);
+            account.UserName = user;
+            account.Password = "pw";
+            account.CityId = cityId;
+            HouseGlobal.CurrentUser.MobileNO = "13800000000";
+            HouseGlobal.CurrentUser.DisplayName = "张三";
+            List<HousePostStatus> results = new List<HousePostStatus>();
+            PostDriver driver = new PostDriver(ui);
+            driver.ItemFinished += (site, status) => results.Add(status);
+            driver.Run(houseId, house, new List<PostWebSite> { PostWebSiteManager.Instance.GetPostWebSite(siteId) }, action);
+            return results;
+        }
+    }
+}
