@@ -654,10 +654,8 @@ namespace HouseClient
             string manageUrl = GetManageUrl();
             string html = PostHelper.DownloadString(manageUrl, manageUrl);
             string formHtml = HousePostWebPage.GetFormHtmlByIndex(html, 2);
-            // The action is read from the previous curPage before it is replaced. This needs an
-            // earlier form on curPage, or it fails with null.
-            string url = GetContextUrl(manageUrl, curPage.Form.GetAttributeString("action", string.Empty));
             curPage = HousePostWebPage.Create(formHtml);
+            string url = GetContextUrl(manageUrl, curPage.Form.GetAttributeString("action", string.Empty));
             curPage.SetValue("searchContent", CurrentHouseData.Title);
             PostHelper.PostForm(url, manageUrl, curPage, null, out html);
             // If the download or post gives null, this throws instead of reporting failure.
@@ -686,8 +684,8 @@ namespace HouseClient
             string manageUrl = GetManageUrl();
             string html = PostHelper.DownloadString(manageUrl, manageUrl);
             string formHtml = HousePostWebPage.GetFormHtmlByIndex(html, 2);
-            string url = GetContextUrl(manageUrl, curPage.Form.GetAttributeString("action", string.Empty));
             curPage = HousePostWebPage.Create(formHtml);
+            string url = GetContextUrl(manageUrl, curPage.Form.GetAttributeString("action", string.Empty));
             curPage.SetValue("searchContent", CurrentHouseData.Title);
             PostHelper.PostForm(url, manageUrl, curPage, null, out html);
             

@@ -106,7 +106,8 @@ namespace HouseClient
                 }
             }
 
-            ItemPostStop(HousePostStatus.Create(!string.IsNullOrEmpty(postedUrl), postedUrl));
+            ItemPostStop(HousePostStatus.Create(!string.IsNullOrEmpty(postedUrl), postedUrl,
+                postedUrl == null ? null : Regex.Match(postedUrl, @"-(\d+)\.htm").Groups[1].Value));
         }
 
 		public override bool CheckLogin()

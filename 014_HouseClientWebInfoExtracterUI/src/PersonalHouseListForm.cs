@@ -570,7 +570,7 @@ namespace HouseClient.WebInfoExtracter.UI
             #endregion
 
 
-            mshtml.IHTMLDocument2 doc = (mshtml.IHTMLDocument2)wb_HouseList.Document.DomDocument;
+            mshtml.IHTMLDocument2 doc = (mshtml.IHTMLDocument2)DotNetHtmlHelper.GetDomDocument(wb_HouseList.Document);
             mshtml.IHTMLStyleSheet ss = doc.createStyleSheet("", -1);
             ss.cssText = css;
 

@@ -3,7 +3,7 @@ namespace HouseClient.WebInfoExtracter.UI.HouseList
     /// <summary>What the personal listings screen shows: the kind, the filters and keyword, and the page.</summary>
     public class SearchArgs
     {
-        public HouseArgs HouseArgs = new HouseArgs();
+        public HouseArgs HouseArgs = new HouseArgs(SpiderType.Rent);
         public SpiderTypeArgs SpiderTypeArgs = new SpiderTypeArgs(SpiderType.Rent);
         public PagerArgs PagerArgs = new PagerArgs();
 
@@ -11,7 +11,7 @@ namespace HouseClient.WebInfoExtracter.UI.HouseList
         public void ReSetSpiderType(SpiderType t)
         {
             SpiderTypeArgs = new SpiderTypeArgs(t);
-            HouseArgs = new HouseArgs { Keyword = HouseArgs.Keyword };
+            HouseArgs = new HouseArgs(t) { Keyword = HouseArgs.Keyword };
             PagerArgs = new PagerArgs();
         }
     }

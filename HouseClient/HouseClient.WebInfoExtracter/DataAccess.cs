@@ -155,6 +155,20 @@ namespace HouseClient.WebInfoExtracter
             return d;
         }
 
+        /// <summary>The values of a column (Wymc or Common) among the kind's listings, within a district when one is given.</summary>
+        public static List<string> GetValues(string column, SpiderType t, string wymc)
+        {
+            DbHelper.EnsureTable(CreateSql);
+            var values = new List<string>();
+            foreach (DataRow r in DbHelper.ExecuteQueryDataSet("SELECT DISTINCT " + column + " FROM PersonalHouse WHERE Deleted = 0 AND SpiderType = @p0 AND " +
+                column + " <> ''" + (wymc == null ? "" : " AND Wymc = @p1") + " ORDER BY " + column,
+                wymc == null ? new object[] { (int)t } : new object[] { (int)t, wymc }).Tables[0].Rows)
+            {
+                values.Add((string)r[0]);
+            }
+            return values;
+        }
+
         internal static Dictionary<int, int> GetUnreadCounts()
         {
             DbHelper.EnsureTable(CreateSql);

@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace HouseClient
@@ -26,6 +28,20 @@ namespace HouseClient
         {
             found = null;
             return TryGetTopElementByClass(doc, tag, cls, ref found);
+        }
+
+        /// <summary>The browser's own document object (HtmlDocument.DomDocument); Mono does not give it out, so
+        /// there it is the engine document that the HtmlDocument wraps.</summary>
+        public static object GetDomDocument(HtmlDocument doc)
+        {
+            try
+            {
+                return doc.DomDocument;
+            }
+            catch (NotSupportedException)
+            {
+                return typeof(HtmlDocument).GetField("document", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(doc);
+            }
         }
     }
 }

@@ -141,6 +141,7 @@ namespace HouseClient
             btnHideSellFee.Click += btnHideSellFee_Click;
             grpRent = Put(p, new GroupBox(), 8, 8, 740, 220);
             grpRent.Text = "出租信息";
+            grpRent.Visible = false;
             rbRentModeAll = Rad(grpRent, "整租", 12, 22);
             rbRentModeAll.Checked = true;
             rbRentModeSingle = Rad(grpRent, "单间", 80, 22);
@@ -152,6 +153,8 @@ namespace HouseClient
             cbShareLimit = Cmb(grpRent, 360, 22, 90, false, "男女不限", "限男", "限女");
             Lbl(grpRent, "出租房间", 470, 25);
             cbShareType = Cmb(grpRent, 530, 22, 90, false, "主卧", "次卧", "单间", "床位");
+            cbShareLimit.Enabled = false;
+            cbShareType.Enabled = false;
             cbHave1 = Chk(grpRent, "水", 12, 56);
             cbHave2 = Chk(grpRent, "电", 100, 56);
             cbHave3 = Chk(grpRent, "煤气", 188, 56);
@@ -374,8 +377,7 @@ namespace HouseClient
 
         private RadioButton Rad(Control parent, string text, int x, int y)
         {
-            RadioButton r = Put(parent, new RadioButton(), x, y, 80, 20);
-            r.AutoSize = true;
+            RadioButton r = Put(parent, new RadioButton(), x, y, 24 + 14 * text.Length, 20);
             r.Text = text;
             return r;
         }

@@ -81,7 +81,6 @@ namespace HouseClient
         private static void KeepImages(int id, params List<HouseImage>[] lists)
         {
             string folder = Path.GetFullPath(GetImageFolder(id));
-            Directory.CreateDirectory(folder);
             HashSet<string> kept = new HashSet<string>();
             foreach (List<HouseImage> list in lists)
             {
@@ -98,6 +97,7 @@ namespace HouseClient
                         {
                             target = Path.Combine(folder, name + "_" + n + ext);
                         }
+                        Directory.CreateDirectory(folder);
                         File.Copy(path, target);
                         path = target;
                     }
@@ -105,6 +105,7 @@ namespace HouseClient
                     kept.Add(path);
                 }
             }
+            if (!Directory.Exists(folder)) return;
             foreach (string file in Directory.GetFiles(folder))
             {
                 if (!kept.Contains(Path.GetFullPath(file)))

@@ -26,7 +26,7 @@ namespace HouseClient
 
         private HouseItem SelectedHouse()
         {
-            HouseItem house = lvHouses.SelectedItems.Count > 0 ? lvHouses.SelectedItems[0].Tag as HouseItem : null;
+            HouseItem house = ChosenHouse;
             if (house == null)
             {
                 MessageBox.Show(this, "请先选择一个房源", Text);

@@ -31,7 +31,7 @@ namespace HouseClient
         /// <summary>Raised on the worker thread after the last site.</summary>
         public event EventHandler Finished;
 
-        /// <param name="ui">The window that owns the captcha dialogs (its handle must exist).</param>
+        /// <param name="ui">The window that owns the captcha dialogs (its handle must exist); without one a captcha fails the site.</param>
         public PostDriver(Control ui)
         {
             _ui = ui;
@@ -187,6 +187,10 @@ namespace HouseClient
 
         private void ShowCaptcha(InputImageCodeArgs args)
         {
+            if (_ui == null)
+            {
+                throw new InvalidOperationException("没有显示验证码的窗口");
+            }
             int phase;
             lock (_gate)
             {

@@ -144,13 +144,18 @@ namespace SiteStandIn
                 Write(s, body);
         }
 
-        // <pages>/<host>/<path>[@query], then without the query; a POST takes <file>.post first.
+        // <pages>/<host>/<path>[@query], then the query cut before each "&" from the end (random tails such as
+        // &nowtime=…), then without the query; a POST takes <file>.post first.
         string Find(string host, string path, string query, bool post)
         {
             string local = Path.Combine(pages, host, path.TrimStart('/'));
             if (path.EndsWith("/") || Directory.Exists(local))
                 local = Path.Combine(local, "index.html");
-            foreach (string c in query.Length > 0 ? new[] { local + "@" + query, local } : new[] { local })
+            var names = new List<string>();
+            for (string q = query; q.Length > 0; q = q.Substring(0, Math.Max(q.LastIndexOf('&'), 0)))
+                names.Add(local + "@" + q);
+            names.Add(local);
+            foreach (string c in names)
             {
                 if (post && Exists(c + ".post"))
                     return c + ".post";

@@ -159,5 +159,36 @@ namespace HouseClient.Tests
             foreach (string s in new[] { "2013-03-14", "8天前", now.AddDays(1).ToString("yyyy-MM-dd"), "2014-02-30", "25:10", "面议", "", null })
                 Assert.Null(parse(s));
         }
+
+        [Fact]
+        public void Store_KnowsRefreshedListings_KeepsDeletedOnesOut_AndPagesKeywordSearches()
+        {
+            DataAccess.ReCreateDB();
+            DateTime now = DateTime.Now;
+            var key = new SpiderKey { WebsiteKey = "fccs", SpiderType = SpiderType.Sell };
+            Func<string, string, DateTime, RemindHouseInfo> add = (url, title, time) =>
+            {
+                var d = new RemindHouseInfo(key) { PageURL = url, Title = title, PublishTime = time };
+                return DataAccess.AddNew(d) ? d : null;
+            };
+            RemindHouseInfo first = add("http://x/1", "花园新村", now.AddDays(-3));
+            Assert.Equal(NewTypeEnum.New, first.NewType);
+            // "3天前" read 20 hours later is the same listing; a jump back to the top is a refresh.
+            Assert.Null(add("http://x/1", "花园新村", now.AddDays(-3).AddHours(20)));
+            RemindHouseInfo refreshed = add("http://x/1", "花园新村", now.AddMinutes(-1));
+            Assert.Equal(new object[] { first.HouseId, NewTypeEnum.Refresh }, new object[] { refreshed.HouseId, refreshed.NewType });
+            add("http://x/2", "花园小区", now.AddHours(-2));
+            add("http://x/3", "红梅新村", now.AddHours(-1));
+            DataAccess.DeletePageInfoByHouseId(add("http://x/4", "花园别墅", now));
+            Assert.Null(add("http://x/4", "花园别墅", now));
+
+            var args = new SearchArgs();
+            args.ReSetSpiderType(SpiderType.Sell);
+            args.HouseArgs.Keyword = "花园";
+            args.PagerArgs.PageSize = 1;
+            args.PagerArgs.PageIndex = 2;
+            Assert.Equal("http://x/2", DataAccess.GetHouseInfoList(args).Single().PageURL);
+            Assert.Equal(2, args.PagerArgs.RecordCount);
+        }
     }
 }

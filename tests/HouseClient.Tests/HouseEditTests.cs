@@ -117,71 +117,48 @@ namespace HouseClient.Tests
 
         private static HouseData FullHouse(HouseDataSubType type, HouseDataType dataType, string photo)
         {
-            HouseData h = new HouseData();
-            h.DataType = dataType;
-            h.SubType = type;
-            h.HouseExtType = HouseExtType.Diposit;
-            h.Title = "湖景房";
-            h.AreaName = "西溪花园";
-            h.Content = "<p>南北通透</p>";
-            h.Price = dataType == HouseDataType.Rent ? 3200f : 310.5f;
-            h.BuildArea = 120.5f;
-            h.UseArea = 100f;
-            h.HouseAge = 2005;
-            h.Address = "文三路 1 号";
-            h.Wymc = "西湖";
-            h.CommName = "文教区";
-            h.HouseOri = "南北";
-            h.FitmentType = "精装";
-            h.Traffic = "学区房,地铁房";
-            h.UserDefineCode = "ES0007";
-            h.Jzjg = "钢混";
-            h.Privilege = "商品房";
-            h.PropCompany = "绿城物业";
-            h.PropFee = 2.5f;
-            h.HouseCode = "A-17";
-            h.BuildType = "公寓";
-            h.Jyxz = "普通住宅";
-            h.IsRent = "未出租";
-            h.JZWX = "板楼";
-            h.IsDivisi = true;
-            h.IsHaveKey = h.IsNewHouse = h.IsOtherAgent = h.IsResidence = true;
-            h.IsOverFiveYear = dataType == HouseDataType.Sell;
-            h.HouseType.RoomCount = 3;
-            h.HouseType.OfficeCount = 2;
-            h.HouseType.ToiletCount = 2;
-            h.HouseType.BalconyCount = 1;
-            h.HouseType.CookroomCount = 1;
-            h.HouseFloor.ProFloor = 6;
-            h.HouseFloor.FloorNum = 11;
+            bool rent = dataType == HouseDataType.Rent;
+            HouseData h = new HouseData
+            {
+                DataType = dataType, SubType = type, HouseExtType = HouseExtType.Diposit, Title = "湖景房", AreaName = "西溪花园",
+                Content = "<p>南北通透</p>", Price = rent ? 3200f : 310.5f, BuildArea = 120.5f, UseArea = 100f, HouseAge = 2005,
+                Address = "文三路 1 号", Wymc = "西湖", CommName = "文教区", HouseOri = "南北", FitmentType = "精装",
+                Traffic = "学区房,地铁房", UserDefineCode = "ES0007", Jzjg = "钢混", Privilege = "商品房", HouseCode = "A-17",
+                BuildType = "公寓", Jyxz = "普通住宅", IsRent = "未出租", JZWX = "板楼", IsHaveKey = true, IsNewHouse = true,
+                IsOtherAgent = true, IsResidence = true, IsOverFiveYear = !rent,
+                HouseType = new HouseType { RoomCount = 3, OfficeCount = 2, ToiletCount = 2, BalconyCount = 1, CookroomCount = 1 },
+                HouseFloor = new HouseFloor { ProFloor = 6, FloorNum = 11 },
+                CustomerData = new CustomerData { Customer = "王先生", CustomerTel = "13800000000", CKey = "K9", HouseAddress = "3 幢 601", Remark = "周末看房" },
+            };
             h.RentData.YjhTitle = "拎包入住";
-            h.RentData.HouseHave = dataType == HouseDataType.Rent ? new List<string> { "水", "床" } : new List<string> { "水", "电梯" };
-            if (dataType == HouseDataType.Rent)
+            h.RentData.HouseHave = rent ? new List<string> { "水", "床" } : new List<string> { "水", "电梯" };
+            if (rent)
             {
                 h.RentData.Restrict = "限女";
                 h.RentData.Room = "主卧";
                 h.RentData.RentType = type == HouseDataSubType.Shop ? RentType.Single : RentType.WholeRent;
-                h.RentData.Payment.DepositNum = 1;
-                h.RentData.Payment.PayNum = 3;
+                h.RentData.Payment = new HousePayment { DepositNum = 1, PayNum = 3 };
             }
-            h.VillaData.BuildeType = "联排";
-            h.VillaData.RoomType = "复式";
-            h.VillaData.GardenSize = 50f;
-            h.VillaData.CarStoreCount = 1;
-            h.VillaData.CarParkingPlace = 2;
-            h.VillaData.HaveList = new List<string> { "露台", "游泳池" };
-            h.ShopData.Type = "临街门面";
-            h.ShopData.ShopType = "独立";
-            h.ShopData.BaseService = new List<string> { "水", "停车位" };
-            h.ShopData.AimOperastion = new List<string> { "餐饮", "超市" };
-            h.OfficeData.Type = "纯写字楼";
-            h.OfficeData.PropertyGrade = "甲级";
-            h.OfficeData.BaseService = new List<string> { "电梯", "空调" };
-            h.CustomerData.Customer = "王先生";
-            h.CustomerData.CustomerTel = "13800000000";
-            h.CustomerData.CKey = "K9";
-            h.CustomerData.HouseAddress = "3 幢 601";
-            h.CustomerData.Remark = "周末看房";
+            if (type == HouseDataSubType.Villa)
+            {
+                h.VillaData = new VillaData { BuildeType = "联排", RoomType = "复式", GardenSize = 50f, CarStoreCount = 1, CarParkingPlace = 2,
+                    HaveList = new List<string> { "露台", "游泳池" } };
+            }
+            else
+            {
+                h.PropCompany = "绿城物业";
+                h.PropFee = 2.5f;
+                h.IsDivisi = true;
+            }
+            if (type == HouseDataSubType.Shop)
+            {
+                h.ShopData = new ShopData { Type = "临街门面", ShopType = "独立", BaseService = new List<string> { "水", "停车位" },
+                    AimOperastion = new List<string> { "餐饮", "超市" } };
+            }
+            if (type == HouseDataSubType.Office)
+            {
+                h.OfficeData = new OfficeData { Type = "纯写字楼", PropertyGrade = "甲级", BaseService = new List<string> { "电梯", "空调" } };
+            }
             h.Images.Add(new HouseImage { LocalImage = photo, Title = "客厅", ImageType = HouseImageEnum.House });
             return h;
         }
@@ -203,6 +180,7 @@ namespace HouseClient.Tests
                 form.HouseId = id;
                 form.BindHouseData(HouseStore.Load(id));
                 form.Show();
+                form.CurrentData = new HouseData();
                 PressOK(form);
             }
             Assert.Equal(JsonConvert.SerializeObject(house), JsonConvert.SerializeObject(HouseStore.Load(id)));

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -11,42 +10,12 @@ namespace HouseClient.Tests
 {
     public class PostingTests
     {
-        static PostingTests()
-        {
-            if (Environment.GetEnvironmentVariable("HOUSECLIENT_DATA") == null)
-                Environment.SetEnvironmentVariable("HOUSECLIENT_DATA", Path.Combine(Path.GetTempPath(), "hc-tests-" + Guid.NewGuid().ToString("N")));
-        }
-
-        private static HouseData NewHouse()
-        {
-            HouseData house = new HouseData { DataType = HouseDataType.Sell, Title = "海景房出售", AreaName = "银海花园", Wymc = "银海区",
-                Address = "北海大道8号", BuildArea = 100, Price = 120, Content = "南北通透" };
-            return house;
-        }
-
-        // Posts through the driver as MainForm does; gives each site's result.
-        private static List<HousePostStatus> Post(int houseId, HouseData house, int siteId, string user, string cityId, Control ui = null)
-        {
-            StandIn.Start();
-            SiteUser account = PostEnableSiteManage.Instance.GetSiteUser(siteId);
-            account.UserName = user;
-            account.Password = "pw";
-            account.CityId = cityId;
-            HouseGlobal.CurrentUser.MobileNO = "13800000000";
-            HouseGlobal.CurrentUser.DisplayName = "张三";
-            List<HousePostStatus> results = new List<HousePostStatus>();
-            PostDriver driver = new PostDriver(ui);
-            driver.ItemFinished += (site, status) => results.Add(status);
-            driver.Run(houseId, house, new List<PostWebSite> { PostWebSiteManager.Instance.GetPostWebSite(siteId) }, PostStatus.发布);
-            return results;
-        }
-
         [Fact]
         public void PostedHouseIsRecordedAndListedInHistory()
         {
-            HouseData house = NewHouse();
+            HouseData house = SitePost.NewHouse();
             int houseId = HouseStore.Save(house);
-            HousePostStatus status = Post(houseId, house, 8, "bhagent", null).Single();
+            HousePostStatus status = SitePost.Post(houseId, house, 8, "bhagent", null).Single();
 
             Assert.True(status.Success, status.Url);
             Assert.Equal("http://www.beihaidc.com/house/12345.html", status.Url);
@@ -54,6 +23,7 @@ namespace HouseClient.Tests
             Assert.Equal("银海花园", sent.Field("info[xqmc]"));
             Assert.Equal("13800000000", sent.Field("info[telephone]"));
             Assert.Equal("张三", sent.Field("info[linkman]"));
+            Assert.Equal(new[] { "fy_pic[1]", "fy_pic[2]" }, sent.Files.Select(f => f.Name));
             Assert.Equal("12345", PostDriver.GetRefId(houseId, 8));
 
             using (ShowHistory history = new ShowHistory())
@@ -69,9 +39,9 @@ namespace HouseClient.Tests
         [Fact]
         public void RejectedLoginGivesSiteMessageAndRecordsNothing()
         {
-            HouseData house = NewHouse();
+            HouseData house = SitePost.NewHouse();
             int houseId = HouseStore.Save(house);
-            HousePostStatus status = Post(houseId, house, 15, "nobody", "reject").Single();
+            HousePostStatus status = SitePost.Post(houseId, house, 15, "nobody", "reject").Single();
 
             Assert.False(status.Success);
             Assert.Equal("登录失败：用户名或密码错误", status.Url);
@@ -82,7 +52,7 @@ namespace HouseClient.Tests
         [Fact]
         public void CaptchaIsAnsweredThroughTheDialog()
         {
-            HouseData house = NewHouse();
+            HouseData house = SitePost.NewHouse();
             List<HousePostStatus> results = null;
             bool answered = false;
             Thread ui = new Thread(() =>
@@ -104,7 +74,7 @@ namespace HouseClient.Tests
                     timer.Start();
                     new Thread(() =>
                     {
-                        results = Post(9001, house, 17, "fcagent", null, host);
+                        results = SitePost.Post(9001, house, 17, "fcagent", null, PostStatus.发布, host);
                         host.BeginInvoke((MethodInvoker)host.Close);
                     }).Start();
                 };

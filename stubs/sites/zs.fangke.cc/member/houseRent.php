@@ -1,0 +1,22 @@
+<!-- Stand-in page of fangke.cc (FzFangkePost) -->
+<html><head><meta charset="gb2312"></head><body>
+<form method="post" action="?action=save"><table>
+<tr><td>房屋类型：</td><td><input type="radio" name="house_type" value="1">普通住宅<input type="radio" name="house_type" value="2">别墅<input type="radio" name="house_type" value="3">商铺</td></tr>
+<tr><td>出租类型：</td><td><select name="rent_type"><option>整租</option><option>合租</option></select><select name="rent_sex"><option>男女不限</option><option>限男生</option></select></td></tr>
+<tr><td>小区名称：</td><td><input type="hidden" name="borough_id"><input name="borough_name"></td></tr>
+<tr><td>小区地址：</td><td><input name="borough_address"></td></tr>
+<tr><td>租金：</td><td><input name="house_price">元/月</td></tr>
+<tr><td>价格条件：</td><td><select name="price_cond"><option>房东实收</option><option>含税</option></select></td></tr>
+<tr><td>付押方式：</td><td><select name="pay_type"><option>付一押一</option><option>付三押一</option><option>面议</option></select></td></tr>
+<tr><td>使用面积：</td><td><input name="house_usearea"></td></tr>
+<tr><td>建筑面积：</td><td><input name="house_totalarea"></td></tr>
+<tr><td>户型：</td><td><select name="house_room"><option value="1">1</option><option value="2">2</option><option value="3">3</option></select>室<select name="house_hall"><option value="1">1</option><option value="2">2</option></select>厅<select name="house_toilet"><option value="1">1</option><option value="2">2</option></select>卫<select name="house_veranda"><option value="0">0</option><option value="1">1</option></select>阳台</td></tr>
+<tr><td>楼层：</td><td>第<input name="house_floor">层 共<input name="house_topfloor">层</td></tr>
+<tr><td>房龄：</td><td><select name="house_age"><option value="2010">2010年</option><option value="2008">2008年</option></select></td></tr>
+<tr><td>朝向：</td><td><input type="radio" name="house_toward" value="1">东<input type="radio" name="house_toward" value="2">南<input type="radio" name="house_toward" value="3">南北</td></tr>
+<tr><td>房源配套：</td><td><input type="checkbox" name="house_installation[]" value="1">车库<input type="checkbox" name="house_installation[]" value="2">电梯<input type="checkbox" name="house_installation[]" value="3">宽带</td></tr>
+<tr><td>装修情况：</td><td><input type="radio" name="house_fitment" value="1">毛坯<input type="radio" name="house_fitment" value="2">简装<input type="radio" name="house_fitment" value="3">精装</td></tr>
+<tr><td>房源特色：</td><td><input type="checkbox" name="house_feature[]" value="1">交通便利<input type="checkbox" name="house_feature[]" value="2">高尚社区<input type="checkbox" name="house_feature[]" value="3">繁华商圈<input type="checkbox" name="house_feature[]" value="4">学区房</td></tr>
+<tr><td>房源标题：</td><td><input name="house_title"></td></tr>
+<tr><td>房源描述：</td><td><textarea name="house_desc"></textarea></td></tr>
+</table><input type="submit" value="发布"></form></body></html>
