@@ -64,6 +64,7 @@ namespace HouseClient
         /// </summary>
         protected override void LoginProc()
         {
+            CurUrl = loginUrl;
             string html = PostHelper.DownloadString(loginUrl);
             if (!string.IsNullOrEmpty(html))
             {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net;
 using System.Text;
 
 namespace HouseClient.WebInfoExtracter.UI.HouseList
@@ -21,6 +20,8 @@ namespace HouseClient.WebInfoExtracter.UI.HouseList
         public string WebsiteKey;
         /// <summary>The kind shown: sale kinds filter by SellPrice, rent kinds by RentPrice.</summary>
         public SpiderType SpiderType;
+        /// <summary>The pager of the same search: a changed filter shows its first page.</summary>
+        internal PagerArgs Pager;
 
         public static readonly string[] SubTypeNames = { "住宅", "别墅", "商铺", "写字楼", "厂房", "仓库", "土地", "车位" };
 
@@ -62,6 +63,7 @@ namespace HouseClient.WebInfoExtracter.UI.HouseList
             if (row == null || index < 0 || index >= row.Items.Count) return;
             row.Items[index].Value();
             _index[row.Name] = index;
+            if (Pager != null) Pager.PageIndex = 1;
             if (row.Name != "Wymc") return;
             Common = null;
             _index.Remove("Common");
@@ -73,6 +75,7 @@ namespace HouseClient.WebInfoExtracter.UI.HouseList
             if (row == null || row.SetRange == null) return;
             row.SetRange(start, end);
             _index[row.Name] = start == 0 && end == 0 ? 0 : -1;
+            if (Pager != null) Pager.PageIndex = 1;
         }
 
         public string ToHtml()
@@ -87,7 +90,7 @@ namespace HouseClient.WebInfoExtracter.UI.HouseList
                 sb.Append("<div style=\"position: relative;\"><div class=\"condition_title\">" + row.Title + "：</div><div class=\"containerprice\">");
                 for (int i = 0; i < row.Items.Count; i++)
                 {
-                    string text = WebUtility.HtmlEncode(row.Items[i].Key);
+                    string text = row.Items[i].Key.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
                     sb.Append(i == chosen ? "<strong>" + text + "</strong>" : "<a name=\"" + name + "\" index=\"" + i + "\">" + text + "</a>");
                 }
                 if (row.Custom)

@@ -24,9 +24,17 @@ namespace HouseClient
             IsBrowser = true;
             if (browser == null) return;
             PageUrl = browser.Url == null ? string.Empty : browser.Url.ToString();
-            using (StreamReader reader = new StreamReader(browser.DocumentStream, encoding))
+            if (false)
             {
-                Html = reader.ReadToEnd();
+                // Mono's WebBrowser gives no DocumentStream; its DocumentText is the page already decoded.
+                Html = browser.DocumentText;
+            }
+            else
+            {
+                using (StreamReader reader = new StreamReader(browser.DocumentStream, encoding))
+                {
+                    Html = reader.ReadToEnd();
+                }
             }
             HtmlDocument = HtmlDocument.Create(Html);
         }

@@ -61,13 +61,14 @@ namespace HouseClient
         }
 
         /// <summary>
-        /// Url-encoded POST of the page's fields; a field of type Text or Image is instead sent as the whole body.
+        /// Url-encoded POST of the page's fields (none for a null page); a field of type Text or Image is instead sent
+        /// as the whole body.
         /// </summary>
         public void PostForm(string url, string referer, HousePostWebPage page, Dictionary<string, string> headers, ref string html)
         {
             var form = new StringBuilder();
             string contentType = "application/x-www-form-urlencoded";
-            foreach (TextField f in page.GetPostFields())
+            foreach (TextField f in page == null ? new List<TextField>() : page.GetPostFields())
             {
                 if (f.FieldType != TextFieldType.Normal)
                 {

@@ -1,12 +1,37 @@
+using System.Windows.Forms;
 using HouseClient.WebInfoExtracter;
+using HouseClient.WebInfoExtracter.UI;
 
 namespace HouseClient
 {
     public partial class MainForm
     {
+        /// <summary>One screen for the program's life: it subscribes to SpiderManager's hooks when made, so closing only hides it.</summary>
+        private PersonalHouseListForm _personalHouseForm;
+
         partial void InitPersonalHouseCommands()
         {
+            AddCommand("个人房源", delegate { ShowPersonalHouses(); });
             SpiderManager.Instance.Start();
+        }
+
+        private PersonalHouseListForm ShowPersonalHouses()
+        {
+            if (_personalHouseForm == null)
+            {
+                _personalHouseForm = new PersonalHouseListForm();
+                _personalHouseForm.Text = "个人房源";
+                _personalHouseForm.Icon = Icon;
+                _personalHouseForm.FormClosing += (s, e) =>
+                {
+                    if (e.CloseReason != CloseReason.UserClosing) return;
+                    e.Cancel = true;
+                    _personalHouseForm.Hide();
+                };
+            }
+            _personalHouseForm.Show();
+            _personalHouseForm.Activate();
+            return _personalHouseForm;
         }
     }
 }

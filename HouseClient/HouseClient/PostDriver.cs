@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using HousePost.Model;
@@ -142,12 +143,30 @@ namespace HouseClient
             {
                 return new HousePostStatus(false, "登录失败" + (string.IsNullOrEmpty(message) ? string.Empty : "：" + message));
             }
+            if (action == PostStatus.发布)
+            {
+                house = WithHeaderFooter(house);
+            }
             HousePostStatus result = null;
             Wait(delegate(Action done)
             {
                 post.RunItem(action, house, refId, delegate(HousePostStatus s) { result = s; done(); });
             });
             return result ?? new HousePostStatus(false, "网站没有返回结果");
+        }
+
+        /// <summary>A copy of the house whose content has the enabled header and footer (ContentTemplate) around it.</summary>
+        private static HouseData WithHeaderFooter(HouseData house)
+        {
+            PostEnableSiteManage settings = PostEnableSiteManage.Instance;
+            if (!settings.TopContentEnabled && !settings.BottomContentEnabled)
+            {
+                return house;
+            }
+            HouseData copy = (HouseData)typeof(object).GetMethod("MemberwiseClone", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(house, null);
+            copy.Content = (settings.TopContentEnabled ? settings.TopContentValue : null) + house.Content +
+                (settings.BottomContentEnabled ? settings.BottomContentValue : null);
+            return copy;
         }
 
         /// <summary>

@@ -214,7 +214,17 @@ namespace Mono.WebKit
         public bool Forward() => false;
         public void Home() => Go("about:blank");
         public void Reload() => Go(_document.Url);
-        public void Reload(ReloadOption option) => Go(_document.Url);
+        // WebBrowser.Refresh() asks for IfExpired (None); Mono calls it whenever a form is enabled or disabled, i.e. when
+        // a modal dialog opens or closes. Like IE, a page that has not expired stays as it is, with its DOM changes.
+        public void Reload(ReloadOption option)
+        {
+            if (option != ReloadOption.None)
+            {
+                Go(_document.Url);
+                return;
+            }
+            LoadFinished?.Invoke(this, new LoadFinishedEventArgs(_document.Url));
+        }
         public void Stop() => _seq++;
         public void Go(int index) => throw new NotSupportedException();
         public void Go(int index, bool relative) => throw new NotSupportedException();

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using DiskCommon;
+using System.Windows.Forms;
 using Xunit;
 
 namespace HouseClient.Tests
@@ -36,6 +37,25 @@ namespace HouseClient.Tests
             Assert.Equal(16, spacer.Width);
             Image missing = ResourceManager.GetImage("Images.NoSuch.png");
             Assert.Equal(new Size(1, 1), missing.Size);
+        }
+    
+        [Fact]
+        public void UserInfoIsSavedToTheSettingsFile()
+        {
+            if (Environment.GetEnvironmentVariable("HOUSECLIENT_DATA") == null)
+                Environment.SetEnvironmentVariable("HOUSECLIENT_DATA", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "hc-tests-" + Guid.NewGuid().ToString("N")));
+            string city = HouseGlobal.CurrentUser.City, mobile = HouseGlobal.CurrentUser.MobileNO;
+            using (UserInfoForm form = new UserInfoForm())
+            {
+                form.Controls.Find("City", false)[0].Text = "常州";
+                form.Controls.Find("MobileNO", false)[0].Text = "13912345678";
+                form.AcceptButton.PerformClick();
+            }
+            CurrentUserInfo saved = AppDataHelper.Load<CurrentUserInfo>(HouseGlobal.CurrentUserFile);
+            Assert.Equal("常州", saved.City);
+            Assert.Equal("13912345678", saved.MobileNO);
+            HouseGlobal.CurrentUser.City = city;
+            HouseGlobal.CurrentUser.MobileNO = mobile;
         }
     }
 }

@@ -22,7 +22,7 @@ namespace HouseClient.Tests
                 Environment.SetEnvironmentVariable("HOUSECLIENT_DATA", Path.Combine(Path.GetTempPath(), "hc-tests-" + Guid.NewGuid().ToString("N")));
         }
 
-        // Three rent listings with details and phones; gives their ids.
+        // Three rent listings with details, phones and prices 2500, 1700, 900; gives their ids.
         private static int[] Store()
         {
             DataAccess.ReCreateDB();
@@ -31,7 +31,7 @@ namespace HouseClient.Tests
             foreach (string title in new[] { "花园新村三室", "红梅新村两室", "湖塘一室" })
             {
                 var d = new RemindHouseInfo(new SpiderKey { WebsiteKey = "fccs", SpiderType = SpiderType.Rent })
-                    { PageURL = "http://cz.fccs.com/rent/" + title, Title = title, PublishTime = DateTime.Now, Contacter = "张先生" };
+                    { PageURL = "http://cz.fccs.com/rent/" + title, Title = title, PublishTime = DateTime.Now, Contacter = "张先生", Price = 2500 - 800 * ids.Count };
                 DataAccess.AddNew(d);
                 d.ContacterTelNO = "1390000000" + ids.Count;
                 DataAccess.UpdateDetail(d);
@@ -50,12 +50,19 @@ namespace HouseClient.Tests
             Assert.True(done());
         }
 
-        private static HtmlDocument Open(PersonalHouseListForm form)
+        // The page as shown now (a dialog or a reload may have replaced it).
+        private static HtmlDocument Page(PersonalHouseListForm form)
         {
+            HtmlDocument doc = ((WebBrowser)form.MainPanel.Controls[0]).Document;
+            return doc != null && doc.GetElementById("but_Search") != null ? doc : null;
+        }
+
+        private static PersonalHouseListForm Open()
+        {
+            var form = new PersonalHouseListForm();
             form.Show();
-            var wb = (WebBrowser)form.MainPanel.Controls[0];
-            Pump(() => wb.Document != null && wb.Document.GetElementById("but_Search") != null);
-            return wb.Document;
+            Pump(() => Page(form) != null);
+            return form;
         }
 
         private static int[] Rows(HtmlDocument doc)
@@ -80,12 +87,11 @@ namespace HouseClient.Tests
         public void Page_ListsTheStore_AndARowsMarkReadAndDeleteChangeIt()
         {
             int[] ids = Store();
-            using (var form = new PersonalHouseListForm())
+            using (PersonalHouseListForm form = Open())
             {
-                HtmlDocument doc = Open(form);
-                Assert.Equal(ids, Rows(doc));
+                Assert.Equal(ids, Rows(Page(form)));
 
-                Link(doc, ids[0], "SetHasReadItem").InvokeMember("click");
+                Link(Page(form), ids[0], "SetHasReadItem").InvokeMember("click");
                 Assert.Equal(new[] { ids[0] }, Stored(true));
 
                 // The delete asks first: the test answers OK.
@@ -93,13 +99,13 @@ namespace HouseClient.Tests
                 answer.Tick += delegate
                 {
                     Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox"));
-                    if (box != null) box.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                    if (box != null) box.Controls.OfType<Button>().First().PerformClick();
                 };
                 answer.Start();
-                Link(doc, ids[1], "DeleteItme").InvokeMember("click");
+                Link(Page(form), ids[1], "DeleteItme").InvokeMember("click");
                 answer.Dispose();
                 Assert.Equal(new[] { ids[0], ids[2] }, Stored().OrderBy(i => i));
-                Assert.Equal(new[] { ids[2] }, Rows(doc));
+                Assert.Equal(new[] { ids[2] }, Rows(Page(form)));
             }
         }
 
@@ -107,27 +113,38 @@ namespace HouseClient.Tests
         public void Search_NarrowsTheList()
         {
             int[] ids = Store();
-            using (var form = new PersonalHouseListForm())
+            using (PersonalHouseListForm form = Open())
             {
-                HtmlDocument doc = Open(form);
-                doc.GetElementById("txt_Keyword").SetAttribute("value", "新村");
-                doc.GetElementById("but_Search").InvokeMember("click");
-                Pump(() => Rows(doc).Length == 2);
-                Assert.Equal(new[] { ids[0], ids[1] }, Rows(doc));
+                Page(form).GetElementById("txt_Keyword").SetAttribute("value", "新村");
+                Page(form).GetElementById("but_Search").InvokeMember("click");
+                Assert.Equal(new[] { ids[0], ids[1] }, Rows(Page(form)));
             }
+        }
+
+        [Fact]
+        public void Filters_NarrowTheListFromItsFirstPage()
+        {
+            int[] ids = Store();
+            var args = new SearchArgs();
+            args.PagerArgs.PageIndex = 2;
+            args.HouseArgs.SetIndex("HouseOfRentPriceArgs", 4);
+            Assert.Contains("<strong>1500-2000元</strong>", args.HouseArgs.ToHtml());
+            Assert.Equal(new[] { ids[1] }, DataAccess.GetHouseInfoList(args).Select(d => d.HouseId));
+            args.HouseArgs.SetCustomValue("HouseOfRentPriceArgs", 800, 2000);
+            Assert.Equal(new[] { ids[1], ids[2] }, DataAccess.GetHouseInfoList(args).Select(d => d.HouseId).OrderBy(i => i));
+            Assert.Contains("id=\"HouseOfRentPriceArgs_S\" value=\"800\"", args.HouseArgs.ToHtml());
         }
 
         [Fact]
         public void BlacklistedPhone_TakesItsListingOffThePageAndOutOfTheStore()
         {
             int[] ids = Store();
-            using (var form = new PersonalHouseListForm())
+            using (PersonalHouseListForm form = Open())
             {
-                HtmlDocument doc = Open(form);
-                doc.GetElementById("AddBlackList_" + ids[2]).InvokeMember("click");
+                Page(form).GetElementById("AddBlackList_" + ids[2]).InvokeMember("click");
                 try
                 {
-                    Assert.Equal(new[] { ids[0], ids[1] }, Rows(doc));
+                    Assert.Equal(new[] { ids[0], ids[1] }, Rows(Page(form)));
                     Assert.Equal(new[] { ids[0], ids[1] }, Stored().OrderBy(i => i));
                     Assert.Contains("13900000002", BlackList.GetAll());
                 }

@@ -24,7 +24,7 @@ namespace HouseClient.WebInfoExtracter.Website
 
             _htmlDocument = HtmlDocument.Create(html);
 
-            _houseData.SubType = HouseDataSubType.Office;
+            _houseData.SubType = HouseDataSubType.ShopRent;
             _houseData.DataType = HouseDataType.Rent;
         }
 

@@ -617,7 +617,7 @@ namespace HouseClient.WebInfoExtracter.Website
                 string content = string.Empty;
 
                 //解码数据，使用浏览器直接读取中文是乱码。
-                using (StreamReader reader = new StreamReader(browser.DocumentStream, Encoding.GetEncoding(936)))
+                using (StreamReader reader = new StreamReader(browser.DocumentStream ?? new MemoryStream(Encoding.GetEncoding(936).GetBytes(browser.DocumentText)), Encoding.GetEncoding(936)))
                 {
                     content = reader.ReadToEnd();
                 }

@@ -153,12 +153,12 @@ namespace HouseClient.FormTemplate
 
 		protected virtual void MouseEnterEventHandler(object sender, HtmlElementEventArgs e)
 		{
-			HtmlElement t = e.ToElement;
+			HtmlElement t = e.ToElement ?? sender as HtmlElement;
 			t.Style = borderStyle + "background-color ='#D8E8F9'; color='red';cursor:hand;";
 		}
 		protected virtual void MouseLeaveEventHandler(object sender, HtmlElementEventArgs e)
 		{
-			HtmlElement t = e.FromElement;
+			HtmlElement t = e.FromElement ?? sender as HtmlElement;
 			t.Style = borderStyle + "background-color ='#ffffff'; color='#000000';";
 		}
 		/// <summary>

@@ -1,0 +1,1 @@
+<script>var uc = 1;</script>

@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using HousePost.Model;
+using Xunit;
+
+namespace HouseClient.Tests
+{
+    /// <summary>LFangPost, TibooPost, Yes115Post, SinaSylerioFreePost, LongCityPost (and Fc0916Post's refusal) through the driver.</summary>
+    public class SitesCTests
+    {
+        // Runs the driver from a window that answers each of its captcha dialogs with the next code (the last one repeats).
+        static T WithCaptcha<T>(Func<Control, T> run, params string[] codes)
+        {
+            T result = default(T);
+            int next = 0;
+            Thread ui = new Thread(() =>
+            {
+                Form host = new Form { ShowInTaskbar = false };
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (InputImageCodeForm d in Application.OpenForms.OfType<InputImageCodeForm>().Where(d => d.Owner == host).ToList())
+                        if (d.txtCode.Text.Length == 0 && d.btnOk.Enabled)
+                        {
+                            d.txtCode.Text = codes[Math.Min(next++, codes.Length - 1)];
+                            d.btnOk.PerformClick();
+                        }
+                };
+                host.Shown += (s, e) =>
+                {
+                    timer.Start();
+                    new Thread(() =>
+                    {
+                        try { result = run(host); }
+                        finally { host.BeginInvoke((MethodInvoker)host.Close); }
+                    }).Start();
+                };
+                Application.Run(host);
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(300000));
+            return result;
+        }
+
+        static void AssertPosted(HousePostStatus status, string url, string id, int houseId, int siteId)
+        {
+            Assert.True(status.Success, status.Url);
+            Assert.Equal(url, status.Url);
+            Assert.Equal(id, PostDriver.GetRefId(houseId, siteId));
+        }
+
+        static string[] Fields(SiteStandIn.Record r, params string[] names) => names.Select(r.Field).ToArray();
+
+        [Fact]
+        public void LFangPostsSaleAndRent()
+        {
+            HouseData sale = SitePost.NewHouse(), rent = SitePost.NewHouse(false);
+            int saleId = HouseStore.Save(sale), rentId = HouseStore.Save(rent);
+            AssertPosted(SitePost.Post(saleId, sale, 13, "lfagent", null).Single(), "http://esf.lfang.com/sale/30001.html", "30001", saleId, 13);
+
+            Assert.Equal("lfagent", StandIn.Find("esf.manage.lfang.com/login.php").Last().Field("userName"));
+            Assert.Equal("upImgFile", StandIn.Find("esf.manage.lfang.com/uploadImgAuto.php").Last().Files.Single().Name);
+            Assert.Equal(new[] { "银海花园三房出售", "120", "100", "银海花园小区", "3", "2", "1", "5", "18", "3", "3", "12|34",
+                "1|7001|客厅|/upimg/2013/7001.jpg;1|7001|卧室|/upimg/2013/7001.jpg" },
+                Fields(StandIn.Find("esf.manage.lfang.com/interface.php").Last(), "esfHouseTitle", "esfPrice", "esfBuildArea", "esfCellName",
+                    "esfRoom", "esfHall", "esfToilet", "esfFloor", "esfTotalFloor", "esfDecoration", "esfHouseToward", "gjListStr", "snImgListStr"));
+
+            Assert.True(SitePost.Post(rentId, rent, 13, "lfagent", null).Single().Success);
+            Assert.Equal(new[] { "2500", "100", "0", null }, Fields(StandIn.Find("esf.manage.lfang.com/interface.php").Last(),
+                "esfHirePrice", "esfHireArea", "esfShareHire", "esfPrice"));
+        }
+
+        [Fact]
+        public void TibooPostsSaleAndRent()
+        {
+            HouseData sale = SitePost.NewHouse(), rent = SitePost.NewHouse(false);
+            int saleId = HouseStore.Save(sale), rentId = HouseStore.Save(rent);
+            AssertPosted(SitePost.Post(saleId, sale, 14, "tbagent", null).Single(), "http://www.tiboo.cn/tiboo/view.php?id=8801", "8801", saleId, 14);
+
+            Assert.Equal("tbagent", StandIn.Find("www.tiboo.cn/login.php").Last().Field("pwuser"));
+            Assert.Equal("Filedata", StandIn.Find("tiboo/userdo.php?f=swfupload&uid=55&photoid=0&aid=2").Last().Files.Single().Name);
+            Assert.Equal(new[] { "1", "银海花园三房出售", "银海花园", "2", "77", "3", "2", "1", "3", "100", "120", "5", "18", "1",
+                "13800000000", "photo/1305/55_1.jpg,,photo/1305/55_2.jpg,," },
+                Fields(StandIn.Find("tiboo/post.php?action=add&t_id=1").Last(), "m_type", "m_title", "m_xiaoqu", "m_area", "m_comm", "m_shi",
+                    "m_ting", "m_wei", "m_zx", "m_mianji", "m_price", "m_louceng", "m_zonglouceng", "m_zj", "m_tel", "photo"));
+
+            AssertPosted(SitePost.Post(rentId, rent, 14, "tbagent", null).Single(), "http://www.tiboo.cn/tiboo/view.php?id=8802", "8802", rentId, 14);
+            Assert.Equal(new[] { "2", "1", "2500" }, Fields(StandIn.Find("tiboo/post.php?action=add&t_id=2").Last(), "m_type", "m_czfs", "m_price"));
+        }
+
+        [Fact]
+        public void Yes115PostsRefreshesAndDeletes()
+        {
+            HouseData sale = SitePost.NewHouse(), rent = SitePost.NewHouse(false);
+            int saleId = HouseStore.Save(sale), rentId = HouseStore.Save(rent);
+            AssertPosted(SitePost.Post(saleId, sale, 15, "bhagent", "bh").Single(), "http://bh.yes515.com/esf/esf_60001.html", "60001", saleId, 15);
+
+            SiteStandIn.Record upload = StandIn.Find("bh.yes515.com/duoupimg.html").Last();
+            Assert.Equal(("myfile", "Shockwave Flash"), (upload.Files.Single().Name, upload.Headers["User-Agent"]));
+            Assert.Equal(new[] { "银海花园三房出售", "450501", "45050101", "银海花园", "南北", "精装", "5", "18", "100", "120", "3", "2", "1",
+                "2008", "张三", "0:/2013/0124/8a7e7004.jpg,1:/2013/0124/8a7e7004.jpg,", "2" },
+                Fields(StandIn.Find("bh.yes515.com/member/brokermember/saveesf.html").Last(), "esf.title", "esf.zoneId", "esf.areaId", "esf.xqName",
+                    "esf.toward", "esf.fitment", "esf.floor", "esf.totalFloor", "esf.area", "esf.price", "esf.room", "esf.hall", "esf.toilet",
+                    "esf.buildYear", "esf.linkman", "imgs", "picnum"));
+
+            AssertPosted(SitePost.Post(rentId, rent, 15, "bhagent", "bh").Single(), "http://bh.yes515.com/zf/zf_60002.html", "60002", rentId, 15);
+            Assert.Equal(new[] { "2500", "1" }, Fields(StandIn.Find("bh.yes515.com/member/brokermember/savezf.html").Last(), "zf.price", "zf.rentType"));
+
+            HousePostStatus refreshed = SitePost.Post(saleId, sale, 15, "bhagent", "bh", PostStatus.刷新).Single();
+            Assert.True(refreshed.Success && refreshed.Url == "刷新成功", refreshed.Url);
+            HousePostStatus deleted = SitePost.Post(saleId, sale, 15, "bhagent", "bh", PostStatus.删除).Single();
+            Assert.True(deleted.Success && deleted.Url == "删除成功", deleted.Url);
+            Assert.Equal(sale.Title, StandIn.Find("mamagersale?rsType=1&sortType=esf&ifGrounding=&del=60001").Single().Field("searchContent"));
+            Assert.Null(PostDriver.GetRefId(saleId, 15));
+        }
+
+        [Fact]
+        public void SinaPostsAfterCaptchaAndItsDeleteAndRefreshEnd()
+        {
+            HouseData sale = SitePost.NewHouse(), rent = SitePost.NewHouse(false);
+            int saleId = HouseStore.Save(sale), rentId = HouseStore.Save(rent);
+            List<HousePostStatus> results = WithCaptcha(ui => new[]
+            {
+                SitePost.Post(saleId, sale, 16, "sinaagent", null, PostStatus.发布, ui).Single(),
+                SitePost.Post(rentId, rent, 16, "sinaagent", null, PostStatus.发布, ui).Single(),
+                SitePost.Post(saleId, sale, 16, "sinaagent", null, PostStatus.删除, ui).Single(),
+                SitePost.Post(saleId, sale, 16, "sinaagent", null, PostStatus.刷新, ui).Single(),
+            }.ToList(), "7g4k");
+
+            AssertPosted(results[0], "http://bh.eju.com/view/778899", "778899", saleId, 16);
+            Assert.True(results[1].Success, results[1].Url);
+            Assert.Equal("7g4k", StandIn.Find("j.esf.sina.com.cn/login/dologin").Last().Field("authcode"));
+            List<SiteStandIn.Record> saves = StandIn.Find("j.esf.sina.com.cn/housereal/save?pro=1");
+            Assert.Equal(new[] { "1", "银海花园三房出售", "银海花园小区", "3301", "1", "3", "3", "3", "2", "1", "100", "5", "18", "120" },
+                Fields(saves[0], "tradetype", "title", "communityname", "communityid", "housetype", "decoration", "toward", "room", "hall",
+                    "toilet", "buildarea", "floor", "totalfloor", "price"));
+            Assert.Equal(new[] { "2", "1", "2500" }, Fields(saves[1], "tradetype", "renttype", "price"));
+            SiteStandIn.Record photo = StandIn.Find("housereal/uploadimg?client_citycode=bh&pictype=sn").Last();
+            Assert.Equal(("Filedata", "5566", "bh"), (photo.Files.Single().Name, photo.Field("uid"), photo.Field("fromtype")));
+            Assert.Equal(new[] { "0|sn", "9001", "e1f2" }, Fields(StandIn.Find("housereal/savepic").First(), "pixcover", "pixdata_sn[picid][]", "pixdata_sn[picmd5][]"));
+            // The site's delete always fails and its refresh never ends the item: the driver still finishes both.
+            Assert.Equal(new[] { "请确认网络连接是否正确，并且检查服务是否打开", "网站没有返回结果" }, results.Skip(2).Select(r => r.Url));
+            Assert.Equal("778899", PostDriver.GetRefId(saleId, 16));
+        }
+
+        [Fact]
+        public void LongCityPostsAfterWrongAndRightCaptchas()
+        {
+            HouseData sale = SitePost.NewHouse(), rent = SitePost.NewHouse(false);
+            int saleId = HouseStore.Save(sale), rentId = HouseStore.Save(rent);
+            HousePostStatus[] results = WithCaptcha(ui => new[]
+            {
+                SitePost.Post(saleId, sale, 18, "lcagent", null, PostStatus.发布, ui).Single(),
+                SitePost.Post(rentId, rent, 18, "lcagent", null, PostStatus.发布, ui).Single(),
+            }, "bad", "7g4k");
+
+            AssertPosted(results[0], "http://fdc.longcity.net/sale/5501.html", "5501", saleId, 18);
+            AssertPosted(results[1], "http://fdc.longcity.net/rent/5502.html", "5502", rentId, 18);
+            // The wrong code is refused by the site's check and never posted.
+            Assert.NotEmpty(StandIn.Find("fdc.longcity.net/verifycheck/?bad"));
+            Assert.All(StandIn.Find("fdc.longcity.net/dologin"), r => Assert.Equal(("lcagent", "7g4k"), (r.Field("username"), r.Field("verify"))));
+            SiteStandIn.Record sent = StandIn.Find("fdc.longcity.net/account/broker/fyadd/esf/save/").Single();
+            Assert.Equal(new[] { "银海花园三房出售", "银海花园", "银海区", "银海区", "1", "三室二厅", "100", "5", "18", "小高层", "南北", "2008",
+                "高档装修", "120", "13800000000", "张三", "7g4k" },
+                Fields(sent, "fy_title", "fy_xq", "fy_qy", "fy_area", "fy_lx", "fy_hx", "fy_mj", "fy_lc", "fy_zlc", "fy_lx2", "fy_cx", "fy_nf",
+                    "fy_zx", "fy_jg", "fy_tel", "fy_name", "verify"));
+            Assert.Equal(2, sent.Form.Count(f => f.Name == "fy_pic" && f.Value == "/upfile/2013/lc01.jpg"));
+            Assert.Equal("file", StandIn.Find("fdc.longcity.net/account/broker/upfile/?type=esf").Last().Files.Single().Name);
+            Assert.Equal("2500", StandIn.Find("fdc.longcity.net/account/broker/fyadd/zf/save/").Single().Field("fy_jg"));
+        }
+
+        [Fact]
+        public void RefusedPostGivesSiteMessage()
+        {
+            HouseData shop = SitePost.NewHouse(), rent = SitePost.NewHouse(false);
+            shop.SubType = HouseDataSubType.Shop;
+            int houseId = HouseStore.Save(shop);
+            var cases = new (int site, HouseData house, string city, string message)[]
+            {
+                (13, shop, null, "您的账号没有发布商铺的权限"),
+                (14, shop, null, "您的会员级别不能发布商铺信息"),
+                (15, shop, "bh", "您的商铺房源发布数量已满，请升级会员"),
+                (16, shop, null, "抱歉！您目前所在城市尚未开通，二手房相关功能暂时不能使用!"),
+                (17, rent, null, "请登录[0916fc.com] 请完善您的个人信息"),
+            };
+            List<HousePostStatus> results = WithCaptcha(ui =>
+                cases.Select(c => SitePost.Post(houseId, c.house, c.site, "refused", c.city, PostStatus.发布, ui).Single()).ToList(), "7g4k");
+
+            Assert.Equal(cases.Select(c => c.message), results.Select(r => r.Url));
+            Assert.All(results, r => Assert.False(r.Success));
+            Assert.All(cases, c => Assert.Null(PostDriver.GetRefId(houseId, c.site)));
+        }
+    }
+}
