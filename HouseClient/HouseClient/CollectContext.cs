@@ -24,7 +24,7 @@ namespace HouseClient
             IsBrowser = true;
             if (browser == null) return;
             PageUrl = browser.Url == null ? string.Empty : browser.Url.ToString();
-            if (false)
+            if (browser.DocumentStream == null)
             {
                 // Mono's WebBrowser gives no DocumentStream; its DocumentText is the page already decoded.
                 Html = browser.DocumentText;

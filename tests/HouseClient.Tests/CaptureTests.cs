@@ -69,7 +69,7 @@ namespace HouseClient.Tests
         [InlineData("house365", "http://nj.house365.com/rent/14.html", "租|普通住宅|湖南路两室整租|3000|80|2-1|4/7|颐和公馆|鼓楼|湖南路||冯先生|13912340003|0")]
         [InlineData("fccs", "http://cz.fccs.com/second/11.html", "售|普通住宅|新北万达三室两厅|180|130|3-2|12/18|万达广场|新北|万达|通江中路88号|钱女士|13700002222|0")]
         [InlineData("hualongxiang", "http://fang.hualongxiang.com/esf/11.html", "售|普通住宅|天宁红梅三室出售|120|110|3-2|4/6|红梅新村|天宁|红梅|红梅路12号|孙女士|13600002222|0")]
-        [InlineData("czfcw", "http://second.czfcw.com/second/11.html", "售|普通住宅|钟楼南大街两室出售|85|80|2-1|3/6|文化宫小区|钟楼|南大街|延陵西路8号|周先生|13512342222|0")]
+        [InlineData("czfcw", "http://second.czfcw.com/sale/11.html", "售|普通住宅|钟楼南大街两室出售|85|80|2-1|3/6|文化宫小区|钟楼|南大街|延陵西路8号|周先生|13512342222|0")]
         [InlineData("soufun-house", "http://zu.cz.soufun.com/chuzu/3_11.htm", "租|普通住宅|文化宫小区两室精装出租|1800|75|2-1|3/6|文化宫小区|钟楼|南大街|延陵西路8号|李先生|13812340001|2")]
         [InlineData("soufun-house", "http://esf.cz.soufun.com/chushou/3_12.htm", "售|普通住宅|湖塘花园三室两厅满五唯一|95|118|3-2|5/6|湖塘花园|武进|湖塘||王先生|13812340002|1")]
         [InlineData("soufun-office", "http://office.cz.soufun.com/chuzu/3_13.htm", "租|写字楼|万达广场甲级写字楼整层出租|12000|200|0-0|12/28|万达广场|新北|万达||赵先生|13700001112|1")]
