@@ -46,7 +46,9 @@ namespace HouseClient
                 System.Text.RegularExpressions.Regex reg = null;
                 foreach (HtmlElement a in form.Browser.Document.GetElementsByTagName("a"))
                 {
-                    string url = new Uri(form.Browser.Url, a.GetAttribute("href")).ToString();
+                    Uri href;
+                    if (!Uri.TryCreate(form.Browser.Url, a.GetAttribute("href"), out href)) continue;
+                    string url = href.ToString();
                     if (!list.WebSite.CheckIsRightUrl(url, list.WebSiteType, ref reg)) continue;
                     string title = a.InnerText;
                     a.Click += delegate(object sender, HtmlElementEventArgs e)

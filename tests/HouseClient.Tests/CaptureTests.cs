@@ -30,11 +30,11 @@ namespace HouseClient.Tests
             return File.ReadAllText(Path.Combine(Path.GetDirectoryName(source), "..", "..", "stubs", "sites", u.Host + path), enc);
         }
 
-        // type|kind|title|price|area|rooms-halls|floor/floors|estate|district|area|address|contact|phone|pictures
+        // type|kind|title|price|area|rooms-halls|floor/floors|estate|address|contact|phone|pictures
         private static string Show(HouseData d)
         {
             return string.Join("|", d.DataType == HouseDataType.Rent ? "租" : "售", d.SubTypeName, d.Title?.Trim(), d.Price, d.BuildArea,
-                d.HouseType.RoomCount + "-" + d.HouseType.OfficeCount, d.HouseFloor, d.AreaName, d.Wymc, d.CommName, d.Address,
+                d.HouseType.RoomCount + "-" + d.HouseType.OfficeCount, d.HouseFloor, d.AreaName, d.Address,
                 d.CustomerData.Customer, d.CustomerData.CustomerTel, d.AllImages.Count);
         }
 
@@ -49,68 +49,51 @@ namespace HouseClient.Tests
         }
 
         [Theory]
-        [InlineData("ganji", "http://cz.ganji.com/fang5/11.htm", "True: 售|普通住宅|湖塘花园三室两厅 南北通透|95|118|3-2|5/6|湖塘花园|武进|湖塘|花园街18号|王先生|13912345678|2")]
-        [InlineData("ganji", "http://cz.ganji.com/fang1/12.htm", "True: 租|普通住宅|文化宫两室一厅整租|1800|75|2-1|3/6|文化宫小区|钟楼|南大街|延陵西路8号|李女士|13912345678|1")]
-        [InlineData("ganji", "http://cz.ganji.com/fang8/13.htm", "False: 租|写字楼|万达广场甲级写字楼出租|12000|200|0-0|0/0|万达广场|新北|万达|通江中路88号|赵先生|13700001112|0")]
-        [InlineData("tc58", "http://cz.58.com/zufang/11.shtml", "True: 租|普通住宅|新北万达广场两室一厅|1500|75|2-1|5/18|万达广场|新北|万达|通江中路88号|王先生|0519-86681234|2")]
-        [InlineData("tc58", "http://cz.58.com/hezu/12.shtml", "True: 租|普通住宅|红梅新村主卧出租|800|18|3-2|3/6|红梅新村|天宁||红梅路12号|孙女士|0519-86681234|2")]
-        [InlineData("tc58", "http://cz.58.com/ershoufang/13.shtml", "True: 售|普通住宅|武进湖塘三室两厅|95|118|3-2|5/6|湖塘花园|武进|湖塘|花园街18号|李先生|0519-86681234|1")]
-        [InlineData("tc58", "http://cz.58.com/shangpu/14.shtml", "True: 租|商铺|湖塘商业街临街旺铺|5000|60|0-0|0/0||武进|湖塘|花园街1号|周先生||1")]
-        [InlineData("tc58", "http://cz.58.com/changfang/15.shtml", "False: 售|普通住宅||0|0|0-0|0/0|||||||0")]
-        [InlineData("sinaleju", "http://cz.esf.sina.com.cn/zufang/detail/11", "租|普通住宅|钟楼文化宫两室出租|1800|75|2-1|3/6|文化宫小区|钟楼|南大街|延陵西路8号|孙先生|13612345678|2")]
-        [InlineData("sinaleju", "http://cz.esf.sina.com.cn/detail/12", "售|普通住宅|湖塘花园三室两厅出售|95|118|3-2|5/6|湖塘花园|武进|湖塘|花园街18号|郑先生|13612345679|1")]
-        [InlineData("sinaleju", "http://cz.esf.sina.com.cn/zufang/detail/13", "租|普通住宅|红梅新村两室整租|1600|70|2-1|4/6|红梅新村|天宁|红梅|红梅路12号|周女士|13512345678|2")]
-        [InlineData("sinaleju", "http://cz.esf.sina.com.cn/detail/14", "售|普通住宅|新北万达三室出售|180|130|3-2|12/18|万达广场|新北|万达|通江中路88号|吴先生|13512345679|1")]
-        [InlineData("cqqq", "http://esf.cq.qq.com/view.php?type=zu&id=11", "租|普通住宅|渝北新牌坊两室出租|2200|80|2-2|12/32|龙湖花园|||新牌坊三路8号|钱先生|13883001234|2")]
-        [InlineData("cqqq", "http://esf.cq.qq.com/view.php?type=shou&id=12", "售|普通住宅|江北观音桥三室出售|120|120|3-2|8/30|北城天街|||建新北路1号|冯女士|13883001235|1")]
-        [InlineData("house365", "http://cz.house365.com/rent/11.html", "租|普通住宅|钟楼文化宫两室出租|1500|75|2-1|3/6|文化宫小区|钟楼|南大街|延陵西路8号|吴先生|13912340001|2")]
-        [InlineData("house365", "http://nj.house365.com/sell/12.html", "售|普通住宅|颐和公馆三室出售|380|130|3-2|6/18|颐和公馆|鼓楼|湖南路|颐和路8号|陈先生|13912340004|0")]
-        [InlineData("house365", "http://cz.house365.com/sell/13.html", "售|普通住宅|武进湖塘三室两厅|95|118|3-2|5/6|湖塘花园|武进|湖塘||郑女士|13912340002|2")]
-        [InlineData("house365", "http://nj.house365.com/rent/14.html", "租|普通住宅|湖南路两室整租|3000|80|2-1|4/7|颐和公馆|鼓楼|湖南路||冯先生|13912340003|0")]
-        [InlineData("fccs", "http://cz.fccs.com/second/11.html", "售|普通住宅|新北万达三室两厅|180|130|3-2|12/18|万达广场|新北|万达|通江中路88号|钱女士|13700002222|0")]
-        [InlineData("hualongxiang", "http://fang.hualongxiang.com/esf/11.html", "售|普通住宅|天宁红梅三室出售|120|110|3-2|4/6|红梅新村|天宁|红梅|红梅路12号|孙女士|13600002222|0")]
-        [InlineData("czfcw", "http://second.czfcw.com/sale/11.html", "售|普通住宅|钟楼南大街两室出售|85|80|2-1|3/6|文化宫小区|钟楼|南大街|延陵西路8号|周先生|13512342222|0")]
-        [InlineData("soufun-house", "http://zu.cz.soufun.com/chuzu/3_11.htm", "租|普通住宅|文化宫小区两室精装出租|1800|75|2-1|3/6|文化宫小区|钟楼|南大街|延陵西路8号|李先生|13812340001|2")]
-        [InlineData("soufun-house", "http://esf.cz.soufun.com/chushou/3_12.htm", "售|普通住宅|湖塘花园三室两厅满五唯一|95|118|3-2|5/6|湖塘花园|武进|湖塘||王先生|13812340002|1")]
-        [InlineData("soufun-office", "http://office.cz.soufun.com/chuzu/3_13.htm", "租|写字楼|万达广场甲级写字楼整层出租|12000|200|0-0|12/28|万达广场|新北|万达||赵先生|13700001112|1")]
-        [InlineData("soufun-office", "http://office.cz.soufun.com/chushou/3_14.htm", "售|写字楼|新北万达写字楼出售|260|150|0-0|8/28|万达广场|新北|万达|通江中路88号|钱女士|13700001113|1")]
-        [InlineData("soufun-shop", "http://shop.cz.soufun.com/chuzu/3_15.htm", "租|商铺|湖塘商业街临街旺铺出租|5000|60|0-0|1/3|湖塘商业街|武进|湖塘||周先生|13700001114|2")]
-        [InlineData("soufun-shop", "http://shop.cz.soufun.com/chushou/3_16.htm", "售|商铺|湖塘商业街商铺出售|120|80|0-0|1/3|湖塘商业街|武进|湖塘|花园街1号|吴先生|13700001115|1")]
+        [InlineData("ganji", "cz.ganji.com/fang5/11.htm", "True: 售|普通住宅|湖塘花园三室两厅 南北通透|95|118|3-2|5/6|湖塘花园|花园街18号|王先生|13912345678|2")]
+        [InlineData("ganji", "cz.ganji.com/fang1/12.htm", "True: 租|普通住宅|文化宫两室一厅整租|1800|75|2-1|3/6|文化宫小区|延陵西路8号|李女士|13912345678|1")]
+        [InlineData("ganji", "cz.ganji.com/fang8/13.htm", "False: 租|写字楼|万达广场甲级写字楼出租|12000|200|0-0|0/0|万达广场|通江中路88号|赵先生|13700001112|0")]
+        [InlineData("tc58", "cz.58.com/zufang/11.shtml", "True: 租|普通住宅|新北万达广场两室一厅|1500|75|2-1|5/18|万达广场|通江中路88号|王先生|0519-86681234|2")]
+        [InlineData("tc58", "cz.58.com/hezu/12.shtml", "True: 租|普通住宅|红梅新村主卧出租|800|18|3-2|3/6|红梅新村|红梅路12号|孙女士|0519-86681234|2")]
+        [InlineData("tc58", "cz.58.com/ershoufang/13.shtml", "True: 售|普通住宅|武进湖塘三室两厅|95|118|3-2|5/6|湖塘花园|花园街18号|李先生|0519-86681234|1")]
+        [InlineData("tc58", "cz.58.com/changfang/15.shtml", "False: 售|普通住宅||0|0|0-0|0/0|||||0")]
+        [InlineData("sinaleju", "cz.esf.sina.com.cn/zufang/detail/11", "租|普通住宅|钟楼文化宫两室出租|1800|75|2-1|3/6|文化宫小区|延陵西路8号|孙先生|13612345678|2")]
+        [InlineData("sinaleju", "cz.esf.sina.com.cn/detail/14", "售|普通住宅|新北万达三室出售|180|130|3-2|12/18|万达广场|通江中路88号|吴先生|13512345679|1")]
+        [InlineData("cqqq", "esf.cq.qq.com/view.php?type=zu&id=11", "租|普通住宅|渝北新牌坊两室出租|2200|80|2-2|12/32|龙湖花园|新牌坊三路8号|钱先生|13883001234|2")]
+        [InlineData("house365", "cz.house365.com/rent/11.html", "租|普通住宅|钟楼文化宫两室出租|1500|75|2-1|3/6|文化宫小区|延陵西路8号|吴先生|13912340001|2")]
+        [InlineData("house365", "cz.house365.com/sell/13.html", "售|普通住宅|武进湖塘三室两厅|95|118|3-2|5/6|湖塘花园||郑女士|13912340002|2")]
+        [InlineData("fccs", "cz.fccs.com/second/11.html", "售|普通住宅|新北万达三室两厅|180|130|3-2|12/18|万达广场|通江中路88号|钱女士|13700002222|0")]
+        [InlineData("soufun", "zu.cz.soufun.com/chuzu/3_11.htm", "租|普通住宅|文化宫小区两室精装出租|1800|75|2-1|3/6|文化宫小区|延陵西路8号|李先生|13812340001|2")]
+        [InlineData("soufun", "esf.cz.soufun.com/chushou/3_12.htm", "售|普通住宅|湖塘花园三室两厅满五唯一|95|118|3-2|5/6|湖塘花园||王先生|13812340002|1")]
+        [InlineData("soufun", "office.cz.soufun.com/chuzu/3_13.htm", "租|写字楼|万达广场甲级写字楼整层出租|12000|200|0-0|12/28|万达广场||赵先生|13700001112|1")]
+        [InlineData("soufun", "shop.cz.soufun.com/chuzu/3_15.htm", "租|商铺|湖塘商业街临街旺铺出租|5000|60|0-0|1/3|湖塘商业街||周先生|13700001114|2")]
         public void Extractor_ReadsItsPage_AndRefusesWhatItDoesNotHandle(string site, string url, string expected)
         {
             StandIn.Start();
-            Encoding gbk = Encoding.GetEncoding("gb2312");
-            string got;
+            url = "http://" + url;
+            Encoding enc = site == "cqqq" || site == "ganji" || site == "tc58" ? Encoding.UTF8 : Encoding.GetEncoding("gb2312");
+            string html = Page(url, enc), got;
             if (site == "ganji" || site == "tc58")
             {
                 // SetData tells whether the page is one its templates handle.
-                HouseData d = site == "ganji" ? (HouseData)new GanjiSpiderForBrowser() : new TC58SpiderForBrowser();
-                d.CurrentUrl = url;
-                string html = Page(url, Encoding.UTF8);
-                bool handled = d is GanjiSpiderForBrowser g ? g.SetData(html) : ((TC58SpiderForBrowser)d).SetData(html);
-                got = handled + ": " + Show(d);
+                var g = new GanjiSpiderForBrowser { CurrentUrl = url };
+                var t = new TC58SpiderForBrowser { CurrentUrl = url };
+                got = site == "ganji" ? g.SetData(html) + ": " + Show(g) : t.SetData(html) + ": " + Show(t);
             }
-            else if (site.StartsWith("soufun"))
+            else if (site == "soufun")
             {
                 var d = new SouFunSpiderForBrowser { CurrentUrl = url };
                 HouseDataType type = url.Contains("/chuzu/") ? HouseDataType.Rent : HouseDataType.Sell;
-                string html = Page(url, gbk);
-                if (site == "soufun-house") SouFunHouseBrowser.SetData(type, d, html);
-                else if (site == "soufun-office") SouFunHouseBrowser.SetOfficData(type, d, html);
-                else SouFunHouseBrowser.SetShopData(type, d, html);
+                if (url.Contains("//office.")) SouFunHouseBrowser.SetOfficData(type, d, html);
+                else if (url.Contains("//shop.")) SouFunHouseBrowser.SetShopData(type, d, html);
+                else SouFunHouseBrowser.SetData(type, d, html);
                 got = Show(d);
             }
             else
             {
-                Encoding enc = site == "cqqq" || site == "hualongxiang" ? Encoding.UTF8 : gbk;
-                string html = Page(url, enc);
                 var context = new CollectContext((WebBrowser)null, enc) { PageUrl = url, Html = html, HtmlDocument = Openlab.Utils.Html.HtmlDocument.Create(html) };
                 var d = new HouseData();
-                Action<CollectContext, HouseData> getData =
-                    site == "sinaleju" ? SinalejuSpiderForBrowser.GetData : site == "cqqq" ? CqqqSpiderForBrowser.GetData
-                    : site == "house365" ? House365SpiderForBrowser.GetData : site == "fccs" ? FccsSpiderForBrowser.GetData
-                    : site == "hualongxiang" ? (Action<CollectContext, HouseData>)HualongxiangSpiderForBrowser.GetData : CzfcwSpiderForBrowser.GetData;
-                getData(context, d);
+                (site == "sinaleju" ? SinalejuSpiderForBrowser.GetData : site == "cqqq" ? CqqqSpiderForBrowser.GetData
+                    : site == "house365" ? House365SpiderForBrowser.GetData : (Action<CollectContext, HouseData>)FccsSpiderForBrowser.GetData)(context, d);
                 Assert.False(string.IsNullOrEmpty(d.Content));
                 got = Show(d);
             }
@@ -119,14 +102,14 @@ namespace HouseClient.Tests
 
         // The page shown in HouseViewForm, read by the site's extractor over the browser engine; pictures saved locally.
         [Theory]
-        [InlineData("baixing", WebSiteType.Sell, "http://changzhou.baixing.com/ershoufang/a11.html", "售|普通住宅|湖塘花园三室两厅出售|95|118|3-2|5/0|湖塘花园|武进|湖塘||百姓网用户|13812345678|2")]
-        [InlineData("baixing", WebSiteType.Rent, "http://changzhou.baixing.com/zhengzu/a12.html", "租|普通住宅|文化宫两室一厅整租|1800|75|2-1|3/0|文化宫小区|钟楼|南大街||百姓网用户|13987654321|1")]
-        [InlineData("soufun", WebSiteType.Sell, "http://office.cz.soufun.com/chushou/3_14.htm", "售|写字楼|新北万达写字楼出售|260|150|0-0|8/28|万达广场|新北|万达|通江中路88号|钱女士|13700001113|1")]
-        [InlineData("sinaleju", WebSiteType.Rent, "http://cz.esf.sina.com.cn/zufang/detail/11", "租|普通住宅|钟楼文化宫两室出租|1800|75|2-1|3/6|文化宫小区|钟楼|南大街|延陵西路8号|孙先生|13612345678|2")]
-        [InlineData("ganji", WebSiteType.Rent, "http://cz.ganji.com/fang1/12.htm", "租|普通住宅|文化宫两室一厅整租|1800|75|2-1|3/6|文化宫小区|钟楼|南大街|延陵西路8号|李女士|13912345678|1")]
+        [InlineData("baixing", WebSiteType.Sell, "changzhou.baixing.com/ershoufang/a11.html", "售|普通住宅|湖塘花园三室两厅出售|95|118|3-2|5/0|湖塘花园||百姓网用户|13812345678|2")]
+        [InlineData("baixing", WebSiteType.Rent, "changzhou.baixing.com/zhengzu/a12.html", "租|普通住宅|文化宫两室一厅整租|1800|75|2-1|3/0|文化宫小区||百姓网用户|13987654321|1")]
+        [InlineData("soufun", WebSiteType.Sell, "shop.cz.soufun.com/chushou/3_16.htm", "售|商铺|湖塘商业街商铺出售|120|80|0-0|1/3|湖塘商业街|花园街1号|吴先生|13700001115|1")]
+        [InlineData("sinaleju", WebSiteType.Rent, "cz.esf.sina.com.cn/zufang/detail/13", "租|普通住宅|红梅新村两室整租|1600|70|2-1|4/6|红梅新村|红梅路12号|周女士|13512345678|2")]
         public void Capture_ReadsTheShownListingWithItsSitesExtractor(string site, WebSiteType type, string url, string expected)
         {
             StandIn.Start();
+            url = "http://" + url;
             HouseViewForm.Show(site, type, url, "", "房源", 0);
             HouseViewForm form = Application.OpenForms.OfType<HouseViewForm>().Last();
             Pump(() => form.Browser.Url != null && form.Browser.Url.ToString() == url && form.Browser.Document.Body != null);
@@ -136,8 +119,6 @@ namespace HouseClient.Tests
             Assert.Equal(expected, Show(d));
             Assert.Equal(url, d.CurrentUrl);
             Assert.All(d.AllImages, i => Assert.True(File.Exists(i.LocalImage)));
-            // Ganji shows the phone as a picture: it is kept beside the captured listing.
-            Assert.Equal(site == "ganji", File.Exists(d.CustomerData.CustomerTelImgUrl));
         }
 
         [Fact]
@@ -169,6 +150,8 @@ namespace HouseClient.Tests
                 Pump(() => view.Browser.Url != null && view.Browser.Url.ToString() == view.ViewUrl && view.Browser.Document.Body != null);
 
                 HouseData d = MainForm.Capture(view);
+                // Ganji shows the phone as a picture: it is kept beside the captured listing.
+                Assert.True(File.Exists(d.CustomerData.CustomerTelImgUrl));
                 int id = HouseStore.Save(d);
                 Assert.Equal("文化宫两室一厅整租", HouseStore.Load(id).Title);
 

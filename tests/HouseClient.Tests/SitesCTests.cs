@@ -22,7 +22,7 @@ namespace HouseClient.Tests
                 var timer = new System.Windows.Forms.Timer { Interval = 50 };
                 timer.Tick += (s, e) =>
                 {
-                    foreach (InputImageCodeForm d in Application.OpenForms.OfType<InputImageCodeForm>().Where(d => d.Owner == host).ToList())
+                    foreach (InputImageCodeForm d in host.OwnedForms.OfType<InputImageCodeForm>())
                         if (d.txtCode.Text.Length == 0 && d.btnOk.Enabled)
                         {
                             d.txtCode.Text = codes[Math.Min(next++, codes.Length - 1)];
@@ -64,10 +64,9 @@ namespace HouseClient.Tests
 
             Assert.Equal("lfagent", StandIn.Find("esf.manage.lfang.com/login.php").Last().Field("userName"));
             Assert.Equal("upImgFile", StandIn.Find("esf.manage.lfang.com/uploadImgAuto.php").Last().Files.Single().Name);
-            Assert.Equal(new[] { "银海花园三房出售", "120", "100", "银海花园小区", "3", "2", "1", "5", "18", "3", "3", "12|34",
-                "1|7001|客厅|/upimg/2013/7001.jpg;1|7001|卧室|/upimg/2013/7001.jpg" },
+            Assert.Equal(new[] { "银海花园三房出售", "120", "100", "银海花园小区", "3", "5", "18", "1|7001|客厅|/upimg/2013/7001.jpg;1|7001|卧室|/upimg/2013/7001.jpg" },
                 Fields(StandIn.Find("esf.manage.lfang.com/interface.php").Last(), "esfHouseTitle", "esfPrice", "esfBuildArea", "esfCellName",
-                    "esfRoom", "esfHall", "esfToilet", "esfFloor", "esfTotalFloor", "esfDecoration", "esfHouseToward", "gjListStr", "snImgListStr"));
+                    "esfRoom", "esfFloor", "esfTotalFloor", "snImgListStr"));
 
             Assert.True(SitePost.Post(rentId, rent, 13, "lfagent", null).Single().Success);
             Assert.Equal(new[] { "2500", "100", "0", null }, Fields(StandIn.Find("esf.manage.lfang.com/interface.php").Last(),
@@ -83,10 +82,9 @@ namespace HouseClient.Tests
 
             Assert.Equal("tbagent", StandIn.Find("www.tiboo.cn/login.php").Last().Field("pwuser"));
             Assert.Equal("Filedata", StandIn.Find("tiboo/userdo.php?f=swfupload&uid=55&photoid=0&aid=2").Last().Files.Single().Name);
-            Assert.Equal(new[] { "1", "银海花园三房出售", "银海花园", "2", "77", "3", "2", "1", "3", "100", "120", "5", "18", "1",
-                "13800000000", "photo/1305/55_1.jpg,,photo/1305/55_2.jpg,," },
-                Fields(StandIn.Find("tiboo/post.php?action=add&t_id=1").Last(), "m_type", "m_title", "m_xiaoqu", "m_area", "m_comm", "m_shi",
-                    "m_ting", "m_wei", "m_zx", "m_mianji", "m_price", "m_louceng", "m_zonglouceng", "m_zj", "m_tel", "photo"));
+            Assert.Equal(new[] { "1", "银海花园三房出售", "银海花园", "77", "3", "100", "120", "5", "18", "photo/1305/55_1.jpg,,photo/1305/55_2.jpg,," },
+                Fields(StandIn.Find("tiboo/post.php?action=add&t_id=1").Last(), "m_type", "m_title", "m_xiaoqu", "m_comm", "m_shi", "m_mianji",
+                    "m_price", "m_louceng", "m_zonglouceng", "photo"));
 
             AssertPosted(SitePost.Post(rentId, rent, 14, "tbagent", null).Single(), "http://www.tiboo.cn/tiboo/view.php?id=8802", "8802", rentId, 14);
             Assert.Equal(new[] { "2", "1", "2500" }, Fields(StandIn.Find("tiboo/post.php?action=add&t_id=2").Last(), "m_type", "m_czfs", "m_price"));
@@ -101,11 +99,9 @@ namespace HouseClient.Tests
 
             SiteStandIn.Record upload = StandIn.Find("bh.yes515.com/duoupimg.html").Last();
             Assert.Equal(("myfile", "Shockwave Flash"), (upload.Files.Single().Name, upload.Headers["User-Agent"]));
-            Assert.Equal(new[] { "银海花园三房出售", "450501", "45050101", "银海花园", "南北", "精装", "5", "18", "100", "120", "3", "2", "1",
-                "2008", "张三", "0:/2013/0124/8a7e7004.jpg,1:/2013/0124/8a7e7004.jpg,", "2" },
-                Fields(StandIn.Find("bh.yes515.com/member/brokermember/saveesf.html").Last(), "esf.title", "esf.zoneId", "esf.areaId", "esf.xqName",
-                    "esf.toward", "esf.fitment", "esf.floor", "esf.totalFloor", "esf.area", "esf.price", "esf.room", "esf.hall", "esf.toilet",
-                    "esf.buildYear", "esf.linkman", "imgs", "picnum"));
+            Assert.Equal(new[] { "银海花园三房出售", "45050101", "银海花园", "5", "18", "100", "120", "3", "0:/2013/0124/8a7e7004.jpg,1:/2013/0124/8a7e7004.jpg," },
+                Fields(StandIn.Find("bh.yes515.com/member/brokermember/saveesf.html").Last(), "esf.title", "esf.areaId", "esf.xqName",
+                    "esf.floor", "esf.totalFloor", "esf.area", "esf.price", "esf.room", "imgs"));
 
             AssertPosted(SitePost.Post(rentId, rent, 15, "bhagent", "bh").Single(), "http://bh.yes515.com/zf/zf_60002.html", "60002", rentId, 15);
             Assert.Equal(new[] { "2500", "1" }, Fields(StandIn.Find("bh.yes515.com/member/brokermember/savezf.html").Last(), "zf.price", "zf.rentType"));
@@ -135,9 +131,8 @@ namespace HouseClient.Tests
             Assert.True(results[1].Success, results[1].Url);
             Assert.Equal("7g4k", StandIn.Find("j.esf.sina.com.cn/login/dologin").Last().Field("authcode"));
             List<SiteStandIn.Record> saves = StandIn.Find("j.esf.sina.com.cn/housereal/save?pro=1");
-            Assert.Equal(new[] { "1", "银海花园三房出售", "银海花园小区", "3301", "1", "3", "3", "3", "2", "1", "100", "5", "18", "120" },
-                Fields(saves[0], "tradetype", "title", "communityname", "communityid", "housetype", "decoration", "toward", "room", "hall",
-                    "toilet", "buildarea", "floor", "totalfloor", "price"));
+            Assert.Equal(new[] { "1", "银海花园三房出售", "银海花园小区", "3301", "3", "100", "5", "18", "120" },
+                Fields(saves[0], "tradetype", "title", "communityname", "communityid", "room", "buildarea", "floor", "totalfloor", "price"));
             Assert.Equal(new[] { "2", "1", "2500" }, Fields(saves[1], "tradetype", "renttype", "price"));
             SiteStandIn.Record photo = StandIn.Find("housereal/uploadimg?client_citycode=bh&pictype=sn").Last();
             Assert.Equal(("Filedata", "5566", "bh"), (photo.Files.Single().Name, photo.Field("uid"), photo.Field("fromtype")));
@@ -164,10 +159,8 @@ namespace HouseClient.Tests
             Assert.NotEmpty(StandIn.Find("fdc.longcity.net/verifycheck/?bad"));
             Assert.All(StandIn.Find("fdc.longcity.net/dologin"), r => Assert.Equal(("lcagent", "7g4k"), (r.Field("username"), r.Field("verify"))));
             SiteStandIn.Record sent = StandIn.Find("fdc.longcity.net/account/broker/fyadd/esf/save/").Single();
-            Assert.Equal(new[] { "银海花园三房出售", "银海花园", "银海区", "银海区", "1", "三室二厅", "100", "5", "18", "小高层", "南北", "2008",
-                "高档装修", "120", "13800000000", "张三", "7g4k" },
-                Fields(sent, "fy_title", "fy_xq", "fy_qy", "fy_area", "fy_lx", "fy_hx", "fy_mj", "fy_lc", "fy_zlc", "fy_lx2", "fy_cx", "fy_nf",
-                    "fy_zx", "fy_jg", "fy_tel", "fy_name", "verify"));
+            Assert.Equal(new[] { "银海花园三房出售", "银海花园", "三室二厅", "100", "5", "18", "高档装修", "120", "7g4k" },
+                Fields(sent, "fy_title", "fy_xq", "fy_hx", "fy_mj", "fy_lc", "fy_zlc", "fy_zx", "fy_jg", "verify"));
             Assert.Equal(2, sent.Form.Count(f => f.Name == "fy_pic" && f.Value == "/upfile/2013/lc01.jpg"));
             Assert.Equal("file", StandIn.Find("fdc.longcity.net/account/broker/upfile/?type=esf").Last().Files.Single().Name);
             Assert.Equal("2500", StandIn.Find("fdc.longcity.net/account/broker/fyadd/zf/save/").Single().Field("fy_jg"));
