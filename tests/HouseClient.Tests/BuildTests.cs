@@ -47,6 +47,7 @@ namespace HouseClient.Tests
             string city = HouseGlobal.CurrentUser.City, mobile = HouseGlobal.CurrentUser.MobileNO;
             using (UserInfoForm form = new UserInfoForm())
             {
+                form.Show();
                 form.Controls.Find("City", false)[0].Text = "常州";
                 form.Controls.Find("MobileNO", false)[0].Text = "13912345678";
                 form.AcceptButton.PerformClick();

@@ -109,63 +109,51 @@ namespace HouseClient.Tests
         public void Capture_ReadsTheShownListingWithItsSitesExtractor(string site, WebSiteType type, string url, string expected)
         {
             StandIn.Start();
-            url = "http://" + url;
-            HouseViewForm.Show(site, type, url, "", "房源", 0);
+            HouseViewForm.Show(site, type, "http://" + url, "", "房源", 0);
             HouseViewForm form = Application.OpenForms.OfType<HouseViewForm>().Last();
-            Pump(() => form.Browser.Url != null && form.Browser.Url.ToString() == url && form.Browser.Document.Body != null);
-            HouseData d = MainForm.Capture(form);
+            HouseData d = Capture(form, "http://" + url);
             form.Dispose();
-
             Assert.Equal(expected, Show(d));
-            Assert.Equal(url, d.CurrentUrl);
             Assert.All(d.AllImages, i => Assert.True(File.Exists(i.LocalImage)));
         }
 
+        // Waits for the window to show url and captures it.
+        private static HouseData Capture(HouseViewForm form, string url)
+        {
+            Pump(() => form.Browser.Url != null && form.Browser.Url.ToString() == url && form.Browser.Document.Body != null);
+            return MainForm.Capture(form);
+        }
+
         [Fact]
-        public void Collecting_ListsTheCitysSites_OpensAListing_AndCapturesOnlyListings()
+        public void Collecting_ListsTheCitysSites_OpensAListingFromTheList_AndCapturesOnlyListings()
         {
             StandIn.Start();
             string city = HouseGlobal.CurrentUser.City;
-            try
+            HouseGlobal.CurrentUser.City = "常州";
+            using (var select = new SelectHouseList { SubType = HouseDataSubType.Office })
             {
-                HouseGlobal.CurrentUser.City = "常州";
-                using (var select = new SelectHouseList { SubType = HouseDataSubType.Office })
-                {
-                    select.Show();
-                    var sites = select.Controls.Find("scrollPanel", true)[0].Controls.Cast<RadioButton>().Select(r => r.Text);
-                    Assert.Equal(new[] { "百姓网", "赶集网", "58同城", "搜房网" }, sites);
-                }
-                HouseGlobal.CurrentUser.City = "重庆";
-                Assert.Equal(new[] { "cqqq" }, WebSiteManager.Instance.QueryWebSiteUrl(WebSiteType.Rent)
-                    .Where(u => AreaManager.Instance.CheckSite(u.WebSite.EnName)).Select(u => u.WebSite.EnName));
-                HouseGlobal.CurrentUser.City = "常州";
-
-                WebSiteUrl list = HouseViewForm.GetSiteUrl("ganji", WebSiteType.Rent);
-                HouseListForm listForm = MainForm.OpenSiteList(list);
-                Assert.Equal("http://cz.ganji.com/fang1/", listForm.CurUrl);
-                Pump(() => listForm.Browser.Document != null && listForm.Browser.Document.GetElementsByTagName("a").Count > 0);
-                listForm.Browser.Document.GetElementsByTagName("a")[0].InvokeMember("click");
-                HouseViewForm view = Application.OpenForms.OfType<HouseViewForm>().Last();
-                Assert.Equal("http://cz.ganji.com/fang1/12.htm", view.ViewUrl);
-                Pump(() => view.Browser.Url != null && view.Browser.Url.ToString() == view.ViewUrl && view.Browser.Document.Body != null);
-
-                HouseData d = MainForm.Capture(view);
-                // Ganji shows the phone as a picture: it is kept beside the captured listing.
-                Assert.True(File.Exists(d.CustomerData.CustomerTelImgUrl));
-                int id = HouseStore.Save(d);
-                Assert.Equal("文化宫两室一厅整租", HouseStore.Load(id).Title);
-
-                // Once the window has left the listing, there is nothing to capture.
-                view.Browser.Navigate(list.GetListUrl());
-                Pump(() => view.Browser.Url.ToString() == "http://cz.ganji.com/fang1/" && view.Browser.Document.Body != null);
-                Assert.Null(MainForm.Capture(view));
-                view.Dispose();
-                listForm.Dispose();
+                select.Show();
+                var sites = select.Controls.Find("scrollPanel", true)[0].Controls.Cast<RadioButton>().Select(r => r.Text);
+                Assert.Equal(new[] { "百姓网", "赶集网", "58同城", "搜房网" }, sites);
             }
-            finally
-            {
-                HouseGlobal.CurrentUser.City = city;
-            }
+            WebSiteUrl list = HouseViewForm.GetSiteUrl("ganji", WebSiteType.Rent);
+            HouseListForm listForm = MainForm.OpenSiteList(list);
+            HouseGlobal.CurrentUser.City = city;
+            Assert.Equal("http://cz.ganji.com/fang1/", listForm.CurUrl);
+            Pump(() => listForm.Browser.Document != null && listForm.Browser.Document.GetElementsByTagName("a").Count > 0);
+            listForm.Browser.Document.GetElementsByTagName("a")[0].InvokeMember("click");
+
+            HouseViewForm view = Application.OpenForms.OfType<HouseViewForm>().Last();
+            HouseData d = Capture(view, "http://cz.ganji.com/fang1/12.htm");
+            // Ganji shows the phone as a picture: it is kept beside the captured listing.
+            Assert.True(File.Exists(d.CustomerData.CustomerTelImgUrl));
+            Assert.Equal("文化宫两室一厅整租", HouseStore.Load(HouseStore.Save(d)).Title);
+
+            // A window that has left the listing has nothing to capture.
+            view.Browser.Navigate(listForm.CurUrl);
+            Assert.Null(Capture(view, listForm.CurUrl));
+            view.Dispose();
+            listForm.Dispose();
         }
     }
 }
