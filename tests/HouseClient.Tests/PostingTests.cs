@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using HousePost.Model;
 using Xunit;
@@ -53,38 +52,11 @@ namespace HouseClient.Tests
         public void CaptchaIsAnsweredThroughTheDialog()
         {
             HouseData house = SitePost.NewHouse();
-            List<HousePostStatus> results = null;
-            bool answered = false;
-            Thread ui = new Thread(() =>
-            {
-                Form host = new Form { ShowInTaskbar = false };
-                var timer = new System.Windows.Forms.Timer { Interval = 50 };
-                timer.Tick += (s, e) =>
-                {
-                    InputImageCodeForm dialog = Application.OpenForms.OfType<InputImageCodeForm>().FirstOrDefault();
-                    if (dialog != null && !answered)
-                    {
-                        answered = true;
-                        dialog.txtCode.Text = "7g4k";
-                        dialog.btnOk.PerformClick();
-                    }
-                };
-                host.Shown += (s, e) =>
-                {
-                    timer.Start();
-                    new Thread(() =>
-                    {
-                        results = SitePost.Post(9001, house, 17, "fcagent", null, PostStatus.发布, host);
-                        host.BeginInvoke((MethodInvoker)host.Close);
-                    }).Start();
-                };
-                Application.Run(host);
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            Assert.True(ui.Join(60000));
+            var prompts = new List<string>();
+            List<HousePostStatus> results = SitePost.WithCaptcha(60, prompts,
+                ui => SitePost.Post(9001, house, 17, "fcagent", null, PostStatus.发布, ui), "7g4k");
 
-            Assert.True(answered);
+            Assert.NotEmpty(prompts);
             Assert.NotEmpty(StandIn.Find("0916fc.com/zujian/code.aspx"));
             Assert.Equal("7g4k", StandIn.Find("0916fc.com/user/login.aspx").Last(r => r.Method == "POST").Field("TextBox3"));
             // Logged in: the item ran and ended with the site class's own message.

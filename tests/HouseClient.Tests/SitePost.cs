@@ -3,8 +3,11 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using HousePost.Model;
+using Xunit;
 
 namespace HouseClient.Tests
 {
@@ -77,5 +80,45 @@ namespace HouseClient.Tests
             driver.Run(houseId, house, new List<PostWebSite> { PostWebSiteManager.Instance.GetPostWebSite(siteId) }, action);
             return results;
         }
-    }
+    
+        /// <summary>
+        /// Runs work (given the window to hand to the driver) on a worker thread under a window that answers each captcha
+        /// dialog it owns with the next code (the last one repeats); prompts, when given, gets each answered dialog's
+        /// prompt. The work must end within the given seconds.
+        /// </summary>
+        public static T WithCaptcha<T>(int seconds, List<string> prompts, Func<Control, T> work, params string[] codes)
+        {
+            T result = default(T);
+            int next = 0;
+            Thread ui = new Thread(() =>
+            {
+                Form host = new Form { ShowInTaskbar = false };
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (InputImageCodeForm dialog in host.OwnedForms.OfType<InputImageCodeForm>())
+                        if (dialog.txtCode.Text.Length == 0 && dialog.btnOk.Enabled)
+                        {
+                            prompts?.Add(dialog.Controls.OfType<Label>().First().Text);
+                            dialog.txtCode.Text = codes[Math.Min(next++, codes.Length - 1)];
+                            dialog.btnOk.PerformClick();
+                        }
+                };
+                host.Shown += (s, e) =>
+                {
+                    timer.Start();
+                    new Thread(() =>
+                    {
+                        try { result = work(host); }
+                        finally { host.BeginInvoke((MethodInvoker)host.Close); }
+                    }).Start();
+                };
+                Application.Run(host);
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(seconds * 1000));
+            return result;
+        }
+}
 }

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
-using System.Windows.Forms;
 using HousePost.Model;
 using Record = SiteStandIn.Record;
 using Xunit;
@@ -11,41 +9,10 @@ namespace HouseClient.Tests
     /// <summary>Sites 1–6 (ChinaHouse, FuFangWang, FzFangke, LetFind, Nhaidu, YinSha) against their stand-in pages.</summary>
     public class SitesATests
     {
-        // Runs the driver under a window whose captcha dialogs are answered with codes in turn (the last one repeats);
-        // prompts gets the dialog's prompt text at each answer.
         static List<HousePostStatus> PostWithCaptcha(int houseId, HouseData house, int siteId, string user, PostStatus action,
             List<string> prompts, params string[] codes)
         {
-            List<HousePostStatus> results = null;
-            int answers = 0;
-            Thread ui = new Thread(() =>
-            {
-                Form host = new Form { ShowInTaskbar = false };
-                var timer = new System.Windows.Forms.Timer { Interval = 50 };
-                timer.Tick += (s, e) =>
-                {
-                    InputImageCodeForm dialog = host.OwnedForms.OfType<InputImageCodeForm>().FirstOrDefault();
-                    if (dialog == null || !dialog.btnOk.Enabled || dialog.txtCode.Text.Length > 0)
-                        return;
-                    prompts?.Add(dialog.Controls.OfType<Label>().First().Text);
-                    dialog.txtCode.Text = codes[System.Math.Min(answers++, codes.Length - 1)];
-                    dialog.btnOk.PerformClick();
-                };
-                host.Shown += (s, e) =>
-                {
-                    timer.Start();
-                    new Thread(() =>
-                    {
-                        results = SitePost.Post(houseId, house, siteId, user, null, action, host);
-                        host.BeginInvoke((MethodInvoker)host.Close);
-                    }).Start();
-                };
-                Application.Run(host);
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            Assert.True(ui.Join(90000));
-            return results;
+            return SitePost.WithCaptcha(90, prompts, ui => SitePost.Post(houseId, house, siteId, user, null, action, ui), codes);
         }
 
         static HousePostStatus Run(int houseId, HouseData house, int siteId, string user, PostStatus action = PostStatus.发布)

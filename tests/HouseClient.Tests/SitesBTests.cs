@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
-using System.Windows.Forms;
 using HousePost.Model;
 using Record = SiteStandIn.Record;
 using Xunit;
@@ -172,40 +170,14 @@ namespace HouseClient.Tests
             HouseData sale = SitePost.NewHouse(), rent = Rent();
             sale.Wymc = rent.Wymc = "西湖区";
             int saleId = HouseStore.Save(sale), rentId = HouseStore.Save(rent);
-            var results = new List<HousePostStatus>();
-            int answered = 0;
-            Thread ui = new Thread(() =>
-            {
-                Form host = new Form { ShowInTaskbar = false };
-                var timer = new System.Windows.Forms.Timer { Interval = 50 };
-                timer.Tick += (s, e) =>
-                {
-                    foreach (InputImageCodeForm dialog in Application.OpenForms.OfType<InputImageCodeForm>().Where(d => d.txtCode.Text.Length == 0).ToList())
-                    {
-                        answered++;
-                        dialog.txtCode.Text = "x9k2";
-                        dialog.btnOk.PerformClick();
-                    }
-                };
-                host.Shown += (s, e) =>
-                {
-                    timer.Start();
-                    new Thread(() =>
-                    {
-                        results.AddRange(SitePost.Post(saleId, sale, 12, "lou19agent", null, PostStatus.发布, host));
-                        results.AddRange(SitePost.Post(rentId, rent, 12, "lou19agent", null, PostStatus.发布, host));
-                        host.BeginInvoke((MethodInvoker)host.Close);
-                    }).Start();
-                };
-                Application.Run(host);
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            Assert.True(ui.Join(60000));
+            var prompts = new List<string>();
+            List<HousePostStatus> results = SitePost.WithCaptcha(60, prompts, ui =>
+                SitePost.Post(saleId, sale, 12, "lou19agent", null, PostStatus.发布, ui)
+                    .Concat(SitePost.Post(rentId, rent, 12, "lou19agent", null, PostStatus.发布, ui)).ToList(), "x9k2");
             HouseGlobal.CurrentUser.City = city;
 
             // Each login asked for the captcha, with its image, and sent the code typed in.
-            Assert.Equal(2, answered);
+            Assert.Equal(2, prompts.Count);
             Assert.Equal(2, StandIn.Find("www.19lou.com/util/capture?").Count);
             Fields(StandIn.Find("www.19lou.com/login").Last(r => r.Method == "POST"), "", "userName", "lou19agent", "captcha", "x9k2", "cityInfo", "");
             Posted(results[0], saleId, 12, "http://www.19lou.com/forum-1638-thread-10086-1-1.html", "10086");

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
-using System.Windows.Forms;
 using HousePost.Model;
 using Xunit;
 
@@ -11,41 +9,6 @@ namespace HouseClient.Tests
     /// <summary>LFangPost, TibooPost, Yes115Post, SinaSylerioFreePost, LongCityPost (and Fc0916Post's refusal) through the driver.</summary>
     public class SitesCTests
     {
-        // Runs the driver from a window that answers each of its captcha dialogs with the next code (the last one repeats).
-        static T WithCaptcha<T>(Func<Control, T> run, params string[] codes)
-        {
-            T result = default(T);
-            int next = 0;
-            Thread ui = new Thread(() =>
-            {
-                Form host = new Form { ShowInTaskbar = false };
-                var timer = new System.Windows.Forms.Timer { Interval = 50 };
-                timer.Tick += (s, e) =>
-                {
-                    foreach (InputImageCodeForm d in host.OwnedForms.OfType<InputImageCodeForm>())
-                        if (d.txtCode.Text.Length == 0 && d.btnOk.Enabled)
-                        {
-                            d.txtCode.Text = codes[Math.Min(next++, codes.Length - 1)];
-                            d.btnOk.PerformClick();
-                        }
-                };
-                host.Shown += (s, e) =>
-                {
-                    timer.Start();
-                    new Thread(() =>
-                    {
-                        try { result = run(host); }
-                        finally { host.BeginInvoke((MethodInvoker)host.Close); }
-                    }).Start();
-                };
-                Application.Run(host);
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            Assert.True(ui.Join(300000));
-            return result;
-        }
-
         static void AssertPosted(HousePostStatus status, string url, string id, int houseId, int siteId)
         {
             Assert.True(status.Success, status.Url);
@@ -119,7 +82,7 @@ namespace HouseClient.Tests
         {
             HouseData sale = SitePost.NewHouse(), rent = SitePost.NewHouse(false);
             int saleId = HouseStore.Save(sale), rentId = HouseStore.Save(rent);
-            List<HousePostStatus> results = WithCaptcha(ui => new[]
+            List<HousePostStatus> results = SitePost.WithCaptcha(300, null, ui => new[]
             {
                 SitePost.Post(saleId, sale, 16, "sinaagent", null, PostStatus.发布, ui).Single(),
                 SitePost.Post(rentId, rent, 16, "sinaagent", null, PostStatus.发布, ui).Single(),
@@ -147,7 +110,7 @@ namespace HouseClient.Tests
         {
             HouseData sale = SitePost.NewHouse(), rent = SitePost.NewHouse(false);
             int saleId = HouseStore.Save(sale), rentId = HouseStore.Save(rent);
-            HousePostStatus[] results = WithCaptcha(ui => new[]
+            HousePostStatus[] results = SitePost.WithCaptcha(300, null, ui => new[]
             {
                 SitePost.Post(saleId, sale, 18, "lcagent", null, PostStatus.发布, ui).Single(),
                 SitePost.Post(rentId, rent, 18, "lcagent", null, PostStatus.发布, ui).Single(),
@@ -180,7 +143,7 @@ namespace HouseClient.Tests
                 (16, shop, null, "抱歉！您目前所在城市尚未开通，二手房相关功能暂时不能使用!"),
                 (17, rent, null, "请登录[0916fc.com] 请完善您的个人信息"),
             };
-            List<HousePostStatus> results = WithCaptcha(ui =>
+            List<HousePostStatus> results = SitePost.WithCaptcha(300, null, ui =>
                 cases.Select(c => SitePost.Post(houseId, c.house, c.site, "refused", c.city, PostStatus.发布, ui).Single()).ToList(), "7g4k");
 
             Assert.Equal(cases.Select(c => c.message), results.Select(r => r.Url));

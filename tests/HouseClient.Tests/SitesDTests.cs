@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
-using System.Threading;
 using System.Web;
 using System.Windows.Forms;
 using HousePost.Model;
@@ -17,40 +16,6 @@ namespace HouseClient.Tests
     public class SitesDTests
     {
         // Runs the given posts under a window that answers every captcha dialog with code.
-        static T UnderCaptchaWindow<T>(string code, Func<Control, T> work)
-        {
-            T result = default(T);
-            Thread ui = new Thread(() =>
-            {
-                Form host = new Form { ShowInTaskbar = false };
-                var answered = new HashSet<Form>();
-                var timer = new System.Windows.Forms.Timer { Interval = 50 };
-                timer.Tick += (s, e) =>
-                {
-                    foreach (InputImageCodeForm dialog in Application.OpenForms.OfType<InputImageCodeForm>().ToList())
-                        if (answered.Add(dialog))
-                        {
-                            dialog.txtCode.Text = code;
-                            dialog.btnOk.PerformClick();
-                        }
-                };
-                host.Shown += (s, e) =>
-                {
-                    timer.Start();
-                    new Thread(() =>
-                    {
-                        try { result = work(host); }
-                        finally { host.BeginInvoke((MethodInvoker)host.Close); }
-                    }).Start();
-                };
-                Application.Run(host);
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            Assert.True(ui.Join(120000));
-            return result;
-        }
-
         static HousePostStatus Run(int houseId, HouseData house, int siteId, string user, string cityId,
             PostStatus action = PostStatus.发布, Control ui = null)
         {
@@ -169,12 +134,12 @@ namespace HouseClient.Tests
             rent.AreaName = "海景新城";
             int saleId = HouseStore.Save(sale), rentId = HouseStore.Save(rent);
             int uploads = StandIn.Find("imgs.fangtuwang.com/file/imageupload.htm").Count;
-            HousePostStatus[] results = UnderCaptchaWindow("k8m2", ui => new[]
+            HousePostStatus[] results = SitePost.WithCaptcha(120, null, ui => new[]
             {
                 Run(saleId, sale, 23, "ftagent", null, PostStatus.发布, ui),
                 Run(rentId, rent, 23, "ftagent", null, PostStatus.发布, ui),
                 Run(saleId, sale, 23, "ftagent", null, PostStatus.删除, ui),
-            });
+            }, "k8m2");
 
             Assert.True(results.All(r => r.Success), string.Join(" | ", results.Select(r => r.Url)));
             Assert.Equal("http://beihai.fangtoo.com/es/300123/", results[0].Url);
@@ -211,13 +176,13 @@ namespace HouseClient.Tests
             shop.SubType = shop2.SubType = HouseDataSubType.Shop;
             int sofangId = HouseStore.Save(shop), fangtooId = HouseStore.Save(shop2);
             int deletes = StandIn.Find("a=delete").Count + StandIn.Find("/Del.htm").Count;
-            HousePostStatus[] results = UnderCaptchaWindow("k8m2", ui => new[]
+            HousePostStatus[] results = SitePost.WithCaptcha(120, null, ui => new[]
             {
                 Run(sofangId, shop, 22, "sfshop", null, PostStatus.发布, ui),
                 Run(sofangId, shop, 22, "sfshop", null, PostStatus.删除, ui),
                 Run(fangtooId, shop2, 23, "ftshop", null, PostStatus.发布, ui),
                 Run(fangtooId, shop2, 23, "ftshop", null, PostStatus.删除, ui),
-            });
+            }, "k8m2");
 
             Assert.True(results[0].Success && results[2].Success, results[0].Url + results[2].Url);
             Assert.Contains("no support subtype", results[1].Url);
