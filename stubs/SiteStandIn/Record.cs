@@ -33,19 +33,23 @@ namespace SiteStandIn
             if (m.Success)
                 try { charset = Encoding.GetEncoding(m.Groups[1].Value); } catch (ArgumentException) { }
             if (ct.StartsWith("application/x-www-form-urlencoded", StringComparison.OrdinalIgnoreCase))
-            {
-                var pairs = Latin1.GetString(body).Split('&').Where(p => p.Length > 0).Select(p =>
-                {
-                    int eq = p.IndexOf('=');
-                    return new[] { Unescape(eq < 0 ? p : p.Substring(0, eq)), Unescape(eq < 0 ? "" : p.Substring(eq + 1)) };
-                }).ToList();
-                Encoding enc = charset ?? Guess(pairs.SelectMany(p => p));
-                Form = pairs.Select(p => new FormField { Name = enc.GetString(p[0]), Value = enc.GetString(p[1]) }).ToList();
-            }
+                Form = Pairs(Latin1.GetString(body), charset);
             else if (ct.StartsWith("multipart/", StringComparison.OrdinalIgnoreCase) && ct.Contains("boundary="))
                 SetParts(body, Regex.Match(ct, @"boundary=""?([^;""]+)").Groups[1].Value.Trim(), charset);
             else
                 Body = (charset ?? Guess(new[] { body })).GetString(body);
+        }
+
+        // The fields of a url-encoded text, in the charset given or guessed.
+        internal static List<FormField> Pairs(string text, Encoding charset)
+        {
+            var pairs = text.Split('&').Where(p => p.Length > 0).Select(p =>
+            {
+                int eq = p.IndexOf('=');
+                return new[] { Unescape(eq < 0 ? p : p.Substring(0, eq)), Unescape(eq < 0 ? "" : p.Substring(eq + 1)) };
+            }).ToList();
+            Encoding enc = charset ?? Guess(pairs.SelectMany(p => p));
+            return pairs.Select(p => new FormField { Name = enc.GetString(p[0]), Value = enc.GetString(p[1]) }).ToList();
         }
 
         void SetParts(byte[] body, string boundary, Encoding charset)
@@ -99,7 +103,7 @@ namespace SiteStandIn
         }
 
         // UTF-8 when every piece is valid UTF-8, else GBK.
-        static Encoding Guess(IEnumerable<byte[]> pieces)
+        internal static Encoding Guess(IEnumerable<byte[]> pieces)
         {
             var strict = new UTF8Encoding(false, true);
             try

@@ -29,10 +29,14 @@ namespace SiteStandIn
         {
             Port = port;
             pages = pagesFolder;
+            Rules = new SiteRules(pagesFolder);
             this.logPath = logPath;
         }
 
         public int Port { get; private set; }
+
+        // The sites' accounts, sessions, captchas and listings (SiteRules).
+        public SiteRules Rules { get; private set; }
 
         // Self-signed, for api.baixing.com.cn and every host folder of the pages; also written to <log>.crt.
         public X509Certificate2 Certificate { get; private set; }
@@ -108,29 +112,52 @@ namespace SiteStandIn
             string path = Uri.UnescapeDataString(uri.AbsolutePath);
             string file = Find(uri.Host, path, q < 0 ? "" : url.Substring(q + 1), req.Method == "POST");
 
+            var rec = new Record { Method = req.Method, Url = url };
+            foreach (var h in req.Headers)
+                rec.Headers[h.Key] = rec.Headers.TryGetValue(h.Key, out string v) ? v + ", " + h.Value : h.Value;
+            rec.SetBody(req.Header("Content-Type"), req.Body);
+
+            SiteRules.Call call = null;
+            if (file != null && File.Exists(file + ".do"))
+            {
+                call = new SiteRules.Call { Url = uri, File = file, Headers = req.Headers };
+                foreach (string c in (req.Header("Cookie") ?? "").Split(';'))
+                    if (c.Contains("="))
+                        call.Cookies[c.Substring(0, c.IndexOf('=')).Trim()] = c.Substring(c.IndexOf('=') + 1).Trim();
+                SiteRules.ReadFields(call, rec);
+                Rules.Apply(call);
+                file = call.File;
+            }
+
             string status = "HTTP/1.1 404 Not Found";
             var headers = new List<string>();
             byte[] body = Encoding.ASCII.GetBytes("Not Found");
             if (file != null)
             {
                 status = "HTTP/1.1 200 OK";
-                body = File.Exists(file) ? File.ReadAllBytes(file) : new byte[0];
+                body = call?.Image ?? (File.Exists(file) ? File.ReadAllBytes(file) : new byte[0]);
+                if (call != null && call.Image == null)
+                    body = SiteRules.Render(body, call);
                 if (File.Exists(file + ".headers"))
                     foreach (string line in File.ReadAllLines(file + ".headers").Select(l => l.Trim()))
-                        if (line.StartsWith("HTTP/"))
-                            status = line;
-                        else if (line.Contains(":"))
-                            headers.Add(line);
+                    {
+                        string h = call == null ? line : Encoding.UTF8.GetString(SiteRules.Render(Encoding.UTF8.GetBytes(line), call));
+                        if (h.StartsWith("HTTP/"))
+                            status = h;
+                        else if (h.Contains(":"))
+                            headers.Add(h);
+                    }
+                if (call?.Image != null)
+                    headers.Add("Content-Type: image/png");
                 if (!headers.Any(h => h.StartsWith("Content-Type:", StringComparison.OrdinalIgnoreCase)))
                     headers.Add("Content-Type: " + ContentType(path));
+                if (call != null)
+                    headers.AddRange(call.SetCookies.Select(c => "Set-Cookie: " + c));
             }
             else
                 headers.Add("Content-Type: text/plain");
 
-            var rec = new Record { Method = req.Method, Url = url, Status = int.Parse(status.Split(' ')[1]) };
-            foreach (var h in req.Headers)
-                rec.Headers[h.Key] = rec.Headers.TryGetValue(h.Key, out string v) ? v + ", " + h.Value : h.Value;
-            rec.SetBody(req.Header("Content-Type"), req.Body);
+            rec.Status = int.Parse(status.Split(' ')[1]);
             lock (logLock)
             {
                 log.WriteLine(JsonConvert.SerializeObject(rec, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore }));
@@ -145,27 +172,34 @@ namespace SiteStandIn
         }
 
         // <pages>/<host>/<path>[@query], then the query cut before each "&" from the end (random tails such as
-        // &nowtime=…), then without the query; a POST takes <file>.post first.
+        // &nowtime=…), then without the query; a POST takes <file>.post first. At each step a "#" in a name stands for
+        // the numbers (ids) of the query's values; where no name fits, for the path's last number as well.
         string Find(string host, string path, string query, bool post)
         {
-            string local = Path.Combine(pages, host, path.TrimStart('/'));
-            if (path.EndsWith("/") || Directory.Exists(local))
-                local = Path.Combine(local, "index.html");
-            var names = new List<string>();
-            for (string q = query; q.Length > 0; q = q.Substring(0, Math.Max(q.LastIndexOf('&'), 0)))
-                names.Add(local + "@" + q);
-            names.Add(local);
-            foreach (string c in names)
+            foreach (string p in new[] { path, Regex.Replace(path, @"\d+(?=\D*$)", "#") })
             {
-                if (post && Exists(c + ".post"))
-                    return c + ".post";
-                if (Exists(c))
-                    return c;
+                string local = Path.Combine(pages, host, p.TrimStart('/'));
+                if (p.EndsWith("/") || Directory.Exists(local))
+                    local = Path.Combine(local, "index.html");
+                var names = new List<string>();
+                for (string q = query; q.Length > 0; q = q.Substring(0, Math.Max(q.LastIndexOf('&'), 0)))
+                {
+                    names.Add(local + "@" + q);
+                    names.Add(local + "@" + Regex.Replace(q, @"=\d+(?=&|$)", "=#"));
+                }
+                names.Add(local);
+                foreach (string c in names)
+                {
+                    if (post && Exists(c + ".post"))
+                        return c + ".post";
+                    if (Exists(c))
+                        return c;
+                }
             }
             return null;
         }
 
-        static bool Exists(string file) => File.Exists(file) || File.Exists(file + ".headers");
+        static bool Exists(string file) => File.Exists(file) || File.Exists(file + ".headers") || File.Exists(file + ".do");
 
         static string ContentType(string path)
         {

@@ -65,12 +65,12 @@ namespace HouseClient.Tests
         /// refresh) and gives each finished item's status.
         /// </summary>
         public static List<HousePostStatus> Post(int houseId, HouseData house, int siteId, string user, string cityId,
-            PostStatus action = PostStatus.发布, Control ui = null)
+            PostStatus action = PostStatus.发布, Control ui = null, string password = "pw")
         {
             StandIn.Start();
             SiteUser account = PostEnableSiteManage.Instance.GetSiteUser(siteId);
             account.UserName = user;
-            account.Password = "pw";
+            account.Password = password;
             account.CityId = cityId;
             HouseGlobal.CurrentUser.MobileNO = "13800000000";
             HouseGlobal.CurrentUser.DisplayName = "张三";
@@ -81,9 +81,12 @@ namespace HouseClient.Tests
             return results;
         }
     
+        /// <summary>A captcha answer: the code that the stand-in drew, as a user reads it off the image.</summary>
+        public const string Shown = null;
+
         /// <summary>
         /// Runs work (given the window to hand to the driver) on a worker thread under a window that answers each captcha
-        /// dialog it owns with the next code (the last one repeats); prompts, when given, gets each answered dialog's
+        /// dialog it owns with the next code (the last one repeats; Shown types the code drawn); prompts, when given, gets each answered dialog's
         /// prompt. The work must end within the given seconds.
         /// </summary>
         public static T WithCaptcha<T>(int seconds, List<string> prompts, Func<Control, T> work, params string[] codes)
@@ -100,7 +103,7 @@ namespace HouseClient.Tests
                         if (dialog.txtCode.Text.Length == 0 && dialog.btnOk.Enabled)
                         {
                             prompts?.Add(dialog.Controls.OfType<Label>().First().Text);
-                            dialog.txtCode.Text = codes[Math.Min(next++, codes.Length - 1)];
+                            dialog.txtCode.Text = codes[Math.Min(next++, codes.Length - 1)] ?? StandIn.Start().Rules.LastCaptcha;
                             dialog.btnOk.PerformClick();
                         }
                 };

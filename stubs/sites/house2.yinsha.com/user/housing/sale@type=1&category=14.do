@@ -1,0 +1,1 @@
+session house2.yinsha.com/login/index.html
