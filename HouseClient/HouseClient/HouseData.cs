@@ -13,6 +13,12 @@ namespace HouseClient
     {
         private static readonly string[] SubTypeNames = { "普通住宅", "别墅", "商铺", "写字楼", "厂房", "仓库", "土地", "车位" };
 
+        /// <summary>A copy of the house that shares its pictures and parts.</summary>
+        public HouseData Clone()
+        {
+            return (HouseData)MemberwiseClone();
+        }
+
         /// <summary>Raised by UpdateImageState while a site uploads the pictures of a listing.</summary>
         public static event Action<HousePostBase, SiteUser, HouseImage> ImageStateUpdated;
 

@@ -151,7 +151,11 @@ namespace HouseClient
             driver.Finished += delegate { form.BeginInvoke((MethodInvoker)delegate { running = false; form.Text += " - 完成"; }); };
             driver.ItemFinished += delegate(PostWebSite site, HousePostStatus status)
             {
-                string text = (status.Success ? action + "成功 " : action + "失败：") + status.Url;
+                string text = status.Url;
+                if (text == null || !text.Contains(action.ToString()))
+                {
+                    text = (status.Success ? action + "成功 " : action + "失败：") + text;
+                }
                 form.BeginInvoke((MethodInvoker)delegate { list.Items[sites.IndexOf(site)].SubItems[1].Text = text; });
             };
             driver.Start(house.Id, house.Data, sites, action);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using HousePost.Model;
@@ -9,8 +8,9 @@ using HousePost.Model;
 namespace HouseClient
 {
     /// <summary>
-    /// Runs one house through a list of posting sites on a worker thread: for each site it creates the site class,
-    /// gives it the account and the user's contact data, logs in, then posts, deletes or refreshes the house. Captcha
+    /// Runs one house through a list of posting sites on a worker thread: for each site it takes the site class that
+    /// logged in before with the account (or a new one), gives it the account and the user's contact data, logs in
+    /// when the site's CheckLogin says the session has ended, then posts, deletes or refreshes the house. Captcha
     /// requests open an InputImageCodeForm on the UI thread. Each result is reported through ItemFinished and each
     /// success recorded in HousePostTable.
     /// </summary>
@@ -18,6 +18,9 @@ namespace HouseClient
     {
         public const string CreateTableSql = "CREATE TABLE IF NOT EXISTS [HousePostTable] ([Id] INTEGER PRIMARY KEY AUTOINCREMENT, " +
             "[HouseId] INTEGER NOT NULL, [SiteId] INTEGER NOT NULL, [PostTime] DATETIME, [Title] TEXT, [Url] TEXT, [AccountName] TEXT, [RefId] TEXT)";
+
+        /// <summary>The site objects that logged in during this run of the program, by site and account: their sessions go on.</summary>
+        private static readonly Dictionary<string, HousePostBase> Sessions = new Dictionary<string, HousePostBase>();
 
         private readonly Control _ui;
         private readonly object _gate = new object();
@@ -108,12 +111,22 @@ namespace HouseClient
 
         private HousePostStatus RunSite(int houseId, HouseData house, PostWebSite site, PostStatus action)
         {
-            HousePostBase post = site.CreatePost();
+            SiteUser user = PostEnableSiteManage.Instance.GetSiteUser(site.SiteId);
+            string key = site.SiteId + "\n" + user.UserName + "\n" + user.Password;
+            HousePostBase post;
+            bool kept;
+            lock (Sessions)
+            {
+                kept = Sessions.TryGetValue(key, out post);
+            }
+            if (!kept)
+            {
+                post = site.CreatePost();
+            }
             if (post == null)
             {
                 return new HousePostStatus(false, "程序中没有该网站的发布类");
             }
-            SiteUser user = PostEnableSiteManage.Instance.GetSiteUser(site.SiteId);
             if (string.IsNullOrEmpty(user.UserName))
             {
                 return new HousePostStatus(false, "请先设置该网站的账号");
@@ -133,12 +146,26 @@ namespace HouseClient
             post.DisplayName = HouseGlobal.CurrentUser.DisplayName;
             post.UserInputImageCode = delegate(InputImageCodeArgs args) { ShowCaptcha(args); };
 
-            bool loggedIn = false;
+            bool loggedIn = kept && post.CheckLogin();
             string message = null;
-            Wait(delegate(Action done)
+            if (!loggedIn)
             {
-                post.Login(delegate(bool ok, string msg) { loggedIn = ok; message = msg; done(); });
-            });
+                Wait(delegate(Action done)
+                {
+                    post.Login(delegate(bool ok, string msg) { loggedIn = ok; message = msg; done(); });
+                });
+            }
+            lock (Sessions)
+            {
+                if (loggedIn)
+                {
+                    Sessions[key] = post;
+                }
+                else
+                {
+                    Sessions.Remove(key);
+                }
+            }
             if (!loggedIn)
             {
                 return new HousePostStatus(false, "登录失败" + (string.IsNullOrEmpty(message) ? string.Empty : "：" + message));
@@ -163,7 +190,7 @@ namespace HouseClient
             {
                 return house;
             }
-            HouseData copy = (HouseData)typeof(object).GetMethod("MemberwiseClone", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(house, null);
+            HouseData copy = house.Clone();
             copy.Content = (settings.TopContentEnabled ? settings.TopContentValue : null) + house.Content +
                 (settings.BottomContentEnabled ? settings.BottomContentValue : null);
             return copy;
