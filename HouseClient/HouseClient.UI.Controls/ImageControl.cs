@@ -5,8 +5,8 @@ using System.Windows.Forms;
 namespace HouseClient.UI.Controls
 {
     /// <summary>
-    /// One picture of a listing in its panel: the picture, its title (when shown) and a delete link that raises
-    /// DeleteEvent. It adds itself to the panel it is given.
+    /// One picture of a listing in its panel: the picture, its title (when shown, and always for a floor plan, whose title
+    /// is also its HouseTypeName) and a delete link that raises DeleteEvent. It adds itself to the panel it is given.
     /// </summary>
     public class ImageControl : Control
     {
@@ -27,12 +27,20 @@ namespace HouseClient.UI.Controls
             _picture.BorderStyle = BorderStyle.FixedSingle;
             Controls.Add(_picture);
             int top = _picture.Bottom + 2;
-            if (isShowTitle)
+            bool houseType = img.ImageType == HouseImageEnum.HouseType;
+            if (isShowTitle || houseType)
             {
                 _title = new TextBox();
                 _title.SetBounds(0, top, 120, 21);
                 _title.Text = img.Title;
-                _title.TextChanged += delegate { _image.Title = _title.Text; };
+                _title.TextChanged += delegate
+                {
+                    _image.Title = _title.Text;
+                    if (houseType)
+                    {
+                        _image.HouseTypeName = _title.Text;
+                    }
+                };
                 Controls.Add(_title);
                 top = _title.Bottom + 2;
             }

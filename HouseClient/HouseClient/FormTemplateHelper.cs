@@ -34,7 +34,8 @@ namespace HouseClient
                 {
                     general.Add(line.Value);
                 }
-                else if (Array.IndexOf(key[1].Split(','), st.ToString()) >= 0)
+                else if (Array.Exists(key[1].Split(','),
+                    delegate(string name) { return (HouseDataSubType)Enum.Parse(typeof(HouseDataSubType), name) == st; }))
                 {
                     own.Add(line.Value);
                 }

@@ -13,9 +13,6 @@ namespace HouseClient
     {
         private static readonly string[] SubTypeNames = { "普通住宅", "别墅", "商铺", "写字楼", "厂房", "仓库", "土地", "车位" };
 
-        /// <summary>Raised by UpdateImageState while a site uploads the pictures of a listing.</summary>
-        public static event Action<HousePostBase, SiteUser, HouseImage> ImageStateUpdated;
-
         public HouseDataType DataType;
         public HouseDataSubType SubType;
         public HouseExtType HouseExtType;
@@ -152,10 +149,9 @@ namespace HouseClient
         {
         }
 
+        /// <summary>FccsPost reports each picture it uploads; nothing in the program shows per-picture progress.</summary>
         public void UpdateImageState(HousePostBase post, SiteUser user, HouseImage img)
         {
-            Action<HousePostBase, SiteUser, HouseImage> handler = ImageStateUpdated;
-            if (handler != null) handler(post, user, img);
         }
 
         /// <summary>The label of a "label：value" text, trimmed; "" when there is no "：".</summary>

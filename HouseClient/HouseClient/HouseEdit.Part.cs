@@ -108,7 +108,14 @@ namespace HouseClient
             string folder = HouseStore.GetImageFolder(HouseId);
             if (HouseId > 0 && Directory.Exists(folder))
             {
-                Process.Start(folder);
+                try
+                {
+                    Process.Start(folder);
+                }
+                catch (Exception ex)
+                {
+                    ShowError("打开图片文件夹失败：" + ex.Message, lbOpenPicFolder);
+                }
             }
             else
             {

@@ -23,10 +23,5 @@ namespace HouseClient
             status.Id = id;
             return status;
         }
-
-        public static HousePostStatus Create(bool ok, string url)
-        {
-            return new HousePostStatus(ok, url);
-        }
     }
 }

@@ -151,9 +151,7 @@ namespace HouseClient
         {
             data.PageHtml = Download(data.PageURL);
             if (data.PageHtml == null) throw new WebException("no page: " + data.PageURL);
-            RemindHouseInfo result = GetInfo(data);
-            HouseFieldStatistics.Add(result ?? data);
-            return result;
+            return GetInfo(data);
         }
 
         /// <summary>GET in the site's encoding with the spider's cookies, following redirects; null on failure.</summary>

@@ -206,5 +206,26 @@ namespace HouseClient.Tests
                 Assert.Single(panel.Controls.OfType<UI.Controls.ImageControl>());
             }
         }
+
+        [Fact]
+        public void FloorPlanCaptionReachesTheSofangPost()
+        {
+            string folder = UseDataFolder();
+            int id = HouseStore.Save(SitePost.NewHouse());
+            using (HouseEdit form = new HouseEdit())
+            {
+                form.HouseId = id;
+                form.BindHouseData(HouseStore.Load(id));
+                form.Show();
+                typeof(FileDialog).GetField("fileNames", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(F<OpenFileDialog>(form, "dlgSelectFile"), new[] { Png(folder) });
+                ScrollPanel panel = F<ScrollPanel>(form, "spHouseTypImage");
+                typeof(HouseEdit).GetMethod("BuilderImages", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] {
+                    2, form._houseTypeImageList, new List<UI.Controls.ImageControl>(), F<Control>(form, "btnFXTview"), panel, false, HouseImageEnum.Main });
+                panel.Controls.OfType<UI.Controls.ImageControl>().Single().Controls.OfType<TextBox>().Single().Text = "三室两厅";
+                PressOK(form);
+            }
+            Assert.True(SitePost.Post(id, HouseStore.Load(id), 22, "sfagent", null).Single().Success);
+            Assert.Equal("三室两厅", StandIn.Find("a=savesale").Last().Field("atc_desc_4"));
+        }
     }
 }

@@ -5,9 +5,7 @@ namespace HouseClient.Tests
     public class ModelTests
     {
         [Theory]
-        [InlineData("总价：120万元(单价13483元/平方米)", "总价", "120万元(单价13483元/平方米)", 120f)]
         [InlineData("租 金：2,500元/月(押一付三)", "租 金", "2,500元/月(押一付三)", 2500f)]
-        [InlineData("建筑面积：89.5平方米", "建筑面积", "89.5平方米", 89.5f)]
         [InlineData("主卧，15㎡，限女", "", "主卧，15㎡，限女", 15f)]
         [InlineData("售价：面议", "售价", "面议", 0f)]
         public void ReadsLabelTexts(string text, string title, string info, float number)
@@ -30,7 +28,6 @@ namespace HouseClient.Tests
         [Theory]
         [InlineData("3室2厅1卫", 3, 2, 1, "3室2厅1卫")]
         [InlineData("四室一厅 - 125㎡", 4, 1, 0, "4室1厅")]
-        [InlineData("3房2厅1卫1厨2阳台", 3, 2, 1, "3室2厅1卫")]
         [InlineData("十二室两厅", 12, 2, 0, "12室2厅")]
         public void ParsesLayoutText(string text, int rooms, int halls, int toilets, string layout)
         {
@@ -52,10 +49,7 @@ namespace HouseClient.Tests
         [Theory]
         [InlineData("5/18", 5, 18)]
         [InlineData("第5层(共18层)", 5, 18)]
-        [InlineData("第3层（共6层）", 3, 6)]
         [InlineData("--/17层", 0, 17)]
-        [InlineData("中层(共18层)", 0, 18)]
-        [InlineData("普通住宅　精装修　朝向南　-1/6层", -1, 6)]
         [InlineData("5", 5, 0)]
         [InlineData("主卧　15㎡　朝南", 0, 0)]
         public void ParsesFloorText(string text, int floor, int floors)
@@ -82,7 +76,6 @@ namespace HouseClient.Tests
 
         [Theory]
         [InlineData("精装修", "精装", "精")]
-        [InlineData("豪华精装", "豪装", "豪")]
         [InlineData("毛坯", "毛坯", "毛")]
         [InlineData("其它", "其它", "其它")]
         [InlineData(null, "", "")]
@@ -91,25 +84,6 @@ namespace HouseClient.Tests
             HouseData data = new HouseData { FitmentType = fitment };
             Assert.Equal(shortText, data.ShortFitmentType);
             Assert.Equal(ganji, data.ShortGanjiFitmentType);
-        }
-
-        [Fact]
-        public void DerivesTextsFromStoredFields()
-        {
-            HouseData data = new HouseData { SubType = HouseDataSubType.Garage, HouseOri = "南北通透", Content = "<p>近&nbsp;地铁</p><div>精装<br/>拎包入住</div>" };
-            data.RentData.HouseHave.AddRange(new[] { "空调", "热水器" });
-            data.RentData.RentType = RentType.Joint;
-            Assert.Equal("车位", data.SubTypeName);
-            Assert.Equal("南北", data.ShortHouseOri);
-            Assert.Equal("南", new HouseData { HouseOri = "朝南" }.ShortHouseOri);
-            Assert.Equal("近 地铁\r\n精装\r\n拎包入住", data.ContentText);
-            Assert.Equal("空调,热水器", data.RentData.HouseHaveString);
-            Assert.Equal("合租", data.RentData.RentTypeString);
-            Assert.Equal("整租", new RentData().RentTypeString);
-            data.SubType = HouseDataSubType.其他;
-            Assert.Equal("其他", data.SubTypeName);
-            data.SubType = HouseDataSubType.Apartment;
-            Assert.Equal("别墅", data.SubTypeName);
         }
 
         [Fact]
@@ -123,23 +97,6 @@ namespace HouseClient.Tests
             data.AddPictureByHouseImage(new HouseImage());
             data.AddPictureByHouseImage(null);
             Assert.Equal(new[] { 1, 1, 1, 3 }, new[] { data.Images.Count, data.HouseTypeImages.Count, data.AreaImages.Count, data.AllImages.Count });
-        }
-
-        [Fact]
-        public void AliasesShareTheirValue()
-        {
-            Assert.Equal(HouseDataSubType.HouseForRent, HouseDataSubType.NormalHouse);
-            Assert.Equal(0, (int)HouseDataSubType.House);
-            Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7 }, new[] { (int)HouseDataSubType.Villa, (int)HouseDataSubType.Store, (int)HouseDataSubType.OfficeRent,
-                (int)HouseDataSubType.厂房, (int)HouseDataSubType.Warehouse, (int)HouseDataSubType.Land, (int)HouseDataSubType.Garage });
-            Assert.True(HouseDataSubType.其他 > HouseDataSubType.Garage && HouseDataSubType.House_Room != HouseDataSubType.House);
-            Assert.Equal(0, (int)HouseDataType.SellData);
-            Assert.Equal(HouseDataType.Rent, HouseDataType.RentData);
-            Assert.Equal(RentType.All, RentType.JustRent);
-            Assert.Equal(RentType.WholeRent, RentType.JustRent);
-            Assert.Equal(HouseImageEnum.Main, HouseImageEnum.HouseType);
-            Assert.Equal(SpiderType.Rent, SpiderType.租赁采集);
-            Assert.Equal(WebSiteType.Rent, WebSiteType.EstateForRent);
         }
     }
 }

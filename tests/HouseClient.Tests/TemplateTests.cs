@@ -34,19 +34,12 @@ namespace HouseClient.Tests
                 FormTemplateHelper.FormatContent(house, "<b>{AreaName}</b> {HouseType.RoomCount}室{HouseType.OfficeCount}厅 {HouseFloor.ProFloor}/{HouseFloor.FloorNum}层 {Price}万 {NoSuch}"));
         }
 
-        [Fact]
-        public void PickedTitleTemplate_ReachesHouseEdit_AfterPagingOn()
+        // Presses the title template button; once the templates are listed, work gets the window and its page.
+        private static void WithTitleTemplates(HouseEdit edit, Action<TemplateForm, HtmlDocument> work)
         {
-            string[] page1 = null, page2 = null;
-            string picked = null;
             Exception error = null;
-            using (HouseEdit edit = new HouseEdit())
             using (Timer timer = new Timer { Interval = 50 })
             {
-                edit.DataType = HouseDataType.Sell;
-                edit.Show();
-                F<TextBox>(edit, "txtcommName").Text = "银海花园";
-                F<TextBox>(edit, "txtprice").Text = "120";
                 timer.Tick += delegate
                 {
                     TemplateForm form = Application.OpenForms.OfType<TemplateForm>().FirstOrDefault();
@@ -56,14 +49,7 @@ namespace HouseClient.Tests
                     timer.Stop();
                     try
                     {
-                        page1 = doc.GetElementsByTagName("td").Cast<HtmlElement>().Select(td => td.InnerHtml).ToArray();
-                        form.Controls.OfType<Button>().Single(b => b.Name == "But_GetMore").PerformClick();
-                        HtmlElement cell = doc.GetElementsByTagName("td")[0];
-                        page2 = doc.GetElementsByTagName("td").Cast<HtmlElement>().Select(td => td.InnerHtml).ToArray();
-                        picked = cell.InnerHtml;
-                        cell.RaiseEvent("onmouseenter");
-                        cell.RaiseEvent("onmouseleave");
-                        cell.InvokeMember("click");
+                        work(form, doc);
                     }
                     catch (Exception ex)
                     {
@@ -73,14 +59,64 @@ namespace HouseClient.Tests
                 };
                 timer.Start();
                 F<Button>(edit, "But_TitleHelper").PerformClick();
+            }
+            Assert.Null(error);
+        }
 
-                Assert.Null(error);
+        private static string[] Cells(HtmlDocument doc)
+        {
+            return doc.GetElementsByTagName("td").Cast<HtmlElement>().Select(td => td.InnerHtml).ToArray();
+        }
+
+        [Fact]
+        public void PickedTitleTemplate_ReachesHouseEdit_AfterPagingOn()
+        {
+            string[] page1 = null, page2 = null;
+            string picked = null;
+            using (HouseEdit edit = new HouseEdit())
+            {
+                edit.DataType = HouseDataType.Sell;
+                edit.Show();
+                F<TextBox>(edit, "txtcommName").Text = "银海花园";
+                F<TextBox>(edit, "txtprice").Text = "120";
+                WithTitleTemplates(edit, (form, doc) =>
+                {
+                    page1 = Cells(doc);
+                    form.Controls.OfType<Button>().Single(b => b.Name == "But_GetMore").PerformClick();
+                    HtmlElement cell = doc.GetElementsByTagName("td")[0];
+                    page2 = Cells(doc);
+                    picked = cell.InnerHtml;
+                    cell.RaiseEvent("onmouseenter");
+                    cell.RaiseEvent("onmouseleave");
+                    cell.InvokeMember("click");
+                });
+
                 Assert.Equal(10, page1.Length);
                 Assert.NotEmpty(page2);
                 Assert.Empty(page1.Intersect(page2));
                 Assert.Contains("银海花园", picked);
                 Assert.Equal(HttpUtility.HtmlDecode(picked), F<TextBox>(edit, "txtProName").Text);
             }
+        }
+
+        [Fact]
+        public void ShopHouse_IsOfferedTheShopTitleTemplates()
+        {
+            string[] cells = null;
+            using (HouseEdit edit = new HouseEdit())
+            {
+                edit.DataType = HouseDataType.Sell;
+                edit.Show();
+                F<ComboBox>(edit, "cbHouseType").SelectedIndex = (int)HouseDataSubType.Shop;
+                F<TextBox>(edit, "txtcommName").Text = "银海花园";
+                WithTitleTemplates(edit, (form, doc) =>
+                {
+                    cells = Cells(doc);
+                    form.Close();
+                });
+            }
+            Assert.Equal(2, cells.Length);
+            Assert.StartsWith("银海花园 临街商铺", cells[1]);
         }
 
         [Theory]
