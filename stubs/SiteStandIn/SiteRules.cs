@@ -13,7 +13,8 @@
 //   delete ID FILE / refresh ID FILE
 //                                act on the account's listing whose id is the field ID (or /regex/ over the URL);
 //                                FILE when the account has no such listing
-//   estates FIELD FILE           {each}…{/each} repeats for the estates of the site that contain FIELD's text; else FILE
+//   estates FIELD FILE           {each}…{/each} repeats for the estates of the site that contain FIELD's text; else FILE.
+//                                FIELD may be /regex/ over the URL path+query and the body (a DWR call's lines), unescaped
 // FILE is a path under the pages folder. A site is a registrable domain (yinsha.com, letfind.com.cn); its folder
 // <pages>/<domain>/site.txt holds "account USER PASS [STATE]", "estate FIELD|FIELD|…" and "ids FIRST" lines.
 // The answer and its .headers are templates: {user} {session} {id} {title} {time} {f:FIELD} and, in {each} blocks of
@@ -67,6 +68,7 @@ namespace SiteStandIn
             public Dictionary<string, string> Cookies = new Dictionary<string, string>();
             public List<KeyValuePair<string, string>> Headers;
             public Dictionary<string, string> Fields = new Dictionary<string, string>();
+            public string Body;
             // Results: the answer file, cookies to set, template values, repeated items, or an image.
             public string File;
             public List<string> SetCookies = new List<string>();
@@ -164,7 +166,7 @@ namespace SiteStandIn
                             created = found ?? created;
                             break;
                         case "estates":
-                            string text = Field(call, a[1]).Trim();
+                            string text = (a[1].StartsWith("/") ? Uri.UnescapeDataString(Regex.Match(call.Url.PathAndQuery + "\n" + call.Body, a[1].Trim('/')).Groups[1].Value) : Field(call, a[1])).Trim();
                             call.Items = Lines(Path.Combine(pages, site, "site.txt")).Where(l => l[0] == "estate" && text.Length > 0 && l[1].Contains(text))
                                 .Select(l => l[1].Split('|').Select((v, i) => new { v, i }).ToDictionary(x => (x.i + 1).ToString(), x => x.v)).ToList();
                             if (call.Items.Count == 0)
@@ -246,6 +248,7 @@ namespace SiteStandIn
                     call.Fields[f.Name] = f.Value;
             foreach (FormField f in rec.Form ?? new List<FormField>())
                 call.Fields[f.Name] = f.Value;
+            call.Body = rec.Body;
             if (rec.Body != null && rec.Body.TrimStart().StartsWith("{"))
                 try
                 {
