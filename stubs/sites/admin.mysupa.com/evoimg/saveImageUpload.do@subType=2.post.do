@@ -1,0 +1,2 @@
+session u.mysupa.com/login.jsp
+refresh journalId admin.mysupa.com/propertyNewManage/unknown.html

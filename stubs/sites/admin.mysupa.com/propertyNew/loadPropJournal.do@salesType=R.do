@@ -1,0 +1,1 @@
+session u.mysupa.com/login.jsp

@@ -1,0 +1,1 @@
+session api.baixing.com.cn/v1/login.json

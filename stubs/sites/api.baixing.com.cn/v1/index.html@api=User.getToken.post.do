@@ -1,0 +1,1 @@
+login identity password api.baixing.com.cn/v1/refused.json

@@ -1,0 +1,2 @@
+login username password bbs.wangjing.cn/refused.xml
+cookie wj_auth

@@ -1,0 +1,2 @@
+session www.sofang.com/login.php
+list sale

@@ -1,0 +1,1 @@
+session www.sofang.com/login.php

@@ -1,0 +1,2 @@
+session esf.wangjing.cn/person/login.html
+post rent estate esf.wangjing.cn/person/incomplete.html price

@@ -1,0 +1,1 @@
+session esf.wangjing.cn/person/login.html

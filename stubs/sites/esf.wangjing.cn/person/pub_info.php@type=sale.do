@@ -1,0 +1,2 @@
+session esf.wangjing.cn/person/login.html
+list sale

@@ -1,0 +1,1 @@
+session user.fangtoo.com/index.html

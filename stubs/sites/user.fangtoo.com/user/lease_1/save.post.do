@@ -1,0 +1,2 @@
+session user.fangtoo.com/index.html
+post rent Title user.fangtoo.com/user/incomplete.json Price

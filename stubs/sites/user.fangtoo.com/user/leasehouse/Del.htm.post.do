@@ -1,0 +1,2 @@
+session user.fangtoo.com/index.html
+delete ids user.fangtoo.com/user/unknown.json

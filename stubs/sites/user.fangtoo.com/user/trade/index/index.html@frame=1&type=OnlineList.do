@@ -1,0 +1,2 @@
+session user.fangtoo.com/index.html
+list sale

@@ -1,0 +1,2 @@
+login pwuser pwpwd www.sofang.com/refused.html
+cookie winduser;domain=.sofang.com
