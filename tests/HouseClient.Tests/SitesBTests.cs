@@ -15,11 +15,14 @@ namespace HouseClient.Tests
             return SitePost.Post(houseId, house, siteId, user, cityId).Single();
         }
 
-        private static void Posted(HousePostStatus status, int houseId, int siteId, string url, string id)
+        // The post succeeded with the listing URL ({0} = the id the site issued), and its id was recorded.
+        private static string Posted(HousePostStatus status, int houseId, int siteId, string url)
         {
             Assert.True(status.Success, status.Url);
-            Assert.Equal(url, status.Url);
-            Assert.Equal(id, PostDriver.GetRefId(houseId, siteId));
+            Assert.NotEmpty(status.Id);
+            Assert.Equal(string.Format(url, status.Id), status.Url);
+            Assert.Equal(status.Id, PostDriver.GetRefId(houseId, siteId));
+            return status.Id;
         }
 
         // Asserts the logged fields: name, value, name, value... (names after prefix).
@@ -47,7 +50,7 @@ namespace HouseClient.Tests
         {
             int houseId;
             HousePostStatus status = Post(SitePost.NewHouse(), 7, "bh365agent", null, out houseId);
-            Posted(status, houseId, 7, "http://www.beihai365.com/read.php?tid=2332", "2332");
+            Posted(status, houseId, 7, "http://www.beihai365.com/read.php?tid={0}");
             Assert.Equal("bh365agent", StandIn.Find("beihai365.com/login.php").Last(r => r.Method == "POST").Field("pwuser"));
             Assert.NotEmpty(StandIn.Find("beihai365.com/post1.php?fid=77"));
             Record sent = StandIn.Find("beihai365.com/post.php").Last();
@@ -69,7 +72,7 @@ namespace HouseClient.Tests
         {
             int houseId;
             HousePostStatus status = Post(SitePost.NewHouse(false), 8, "bhdcrent", null, out houseId);
-            Posted(status, houseId, 8, "http://www.beihaidc.com/house/12346.html", "12346");
+            Posted(status, houseId, 8, "http://www.beihaidc.com/house/{0}.html");
             Record sent = StandIn.Find("beihaidc.com/manage.php?action=add&catid=41").Last(r => r.Method == "POST");
             Fields(sent, "info", "[xqmc]", "银海花园", "[areaid]", "2", "[address]", "北海大道8号", "[chaoxiang]", "5", "[mianji]", "100",
                 "[zujin]", "2500", "[fang]", "三房", "[ting]", "二厅", "[wei]", "一卫", "[louceng]", "5", "[zonglouceng]", "18",
@@ -78,13 +81,14 @@ namespace HouseClient.Tests
             Assert.Equal(new[] { "fy_pic[1]", "fy_pic[2]" }, FileNames(sent));
         }
 
+        // Two houses get two ids; deleting one leaves the other listed, and the deleted one is then unknown.
         [Fact]
-        public void GuifunPostsRefreshesAndDeletesSaleAndPostsRent()
+        public void GuifunPostsSaleAndRentAndDeletesOnlyTheOneAsked()
         {
-            int houseId;
-            HouseData sale = SitePost.NewHouse();
+            int houseId, rentId;
+            HouseData sale = SitePost.NewHouse(), rent = Rent();
             HousePostStatus status = Post(sale, 9, "gfagent", null, out houseId);
-            Posted(status, houseId, 9, "http://www.guifun.com/sechouse/view?id=8801", "8801");
+            string id = Posted(status, houseId, 9, "http://www.guifun.com/sechouse/view?id={0}");
             Assert.Equal("gfagent", StandIn.Find("guifun.com/user/login").Last(r => r.Method == "POST").Field("data[user][username]"));
             Record upload = StandIn.Find("guifun.com/index.php/sechouse/swfupload").Last();
             Fields(upload, "", "uid", "7788", "pspidname", "ps_5531");
@@ -97,14 +101,28 @@ namespace HouseClient.Tests
             Assert.Equal(new[] { "2", "3" }, sent.Form.Where(f => f.Name == "data[tese][]").Select(f => f.Value));
             Assert.Equal(2, sent.Form.Count(f => f.Name == "aid[]" && f.Value == "501"));
 
-            Assert.True(SitePost.Post(houseId, sale, 9, "gfagent", null, PostStatus.刷新).Single().Success);
-            Assert.Equal("8801", StandIn.Find("guifun.com/sechouse/editorTime/").Last().Field("boxvalue"));
-            Assert.True(SitePost.Post(houseId, sale, 9, "gfagent", null, PostStatus.删除).Single().Success);
-            Assert.Equal("8801", StandIn.Find("guifun.com/sechouse/removeall/").Last().Field("box[]"));
-            Assert.Null(PostDriver.GetRefId(houseId, 9));
+            string rentRef = Posted(Post(rent, 9, "gfagent", null, out rentId), rentId, 9, "http://www.guifun.com/sechouse/view?id={0}");
+            Assert.NotEqual(id, rentRef);
+            Fields(StandIn.Find("guifun.com/sechouse/zhu/save").Last(), "data", "[price]", "2500", "[mianji]", "90", "[fukuan]", "6");
 
-            Assert.True(Post(Rent(), 9, "gfagent", null, out houseId).Success);
-            Fields(StandIn.Find("guifun.com/sechouse/zhu/save").Last(), "data", "[price]", "2500", "[mianji]", "90", "[fukuan]", "3");
+            Assert.True(SitePost.Post(houseId, sale, 9, "gfagent", null, PostStatus.刷新).Single().Success);
+            Assert.Equal(id, StandIn.Find("guifun.com/sechouse/editorTime/").Last().Field("boxvalue"));
+            Assert.True(SitePost.Post(houseId, sale, 9, "gfagent", null, PostStatus.删除).Single().Success);
+            Assert.Equal(id, StandIn.Find("guifun.com/sechouse/removeall/").Last().Field("box[]"));
+            Assert.Null(PostDriver.GetRefId(houseId, 9));
+            Assert.True(SitePost.Post(rentId, rent, 9, "gfagent", null, PostStatus.刷新).Single().Success);
+            DbHelper.Insert("INSERT INTO [HousePostTable] ([HouseId],[SiteId],[RefId]) VALUES (@p0,@p1,@p2)", houseId, 9, id);
+            Assert.Equal("房源不存在或已删除", SitePost.Post(houseId, sale, 9, "gfagent", null, PostStatus.刷新).Single().Url);
+        }
+
+        [Fact]
+        public void PostWithoutTitleIsRefused()
+        {
+            int houseId;
+            HouseData house = SitePost.NewHouse();
+            house.Title = "";
+            Assert.Equal("请填写标题和价格", Post(house, 9, "gfagent", null, out houseId).Url);
+            Assert.Null(PostDriver.GetRefId(houseId, 9));
         }
 
         [Fact]
@@ -112,7 +130,7 @@ namespace HouseClient.Tests
         {
             int houseId;
             HousePostStatus status = Post(SitePost.NewHouse(), 10, "zpagent", null, out houseId);
-            Posted(status, houseId, 10, "http://my.zp365.com/newesf/SaleView.aspx?saleid=30001", "30001");
+            Posted(status, houseId, 10, "http://my.zp365.com/newesf/SaleView.aspx?saleid={0}");
             Record login = StandIn.Find("zp365.com/public/loginZPGY.aspx").Last(r => r.Method == "POST");
             Fields(login, "ctl00$ContentPage$", "txtUserName", "zpagent", "ImageButtonOwner1.x", "67");
             Assert.NotEmpty(StandIn.Find("bbs.zp365.com/api/uc1.aspx?code=zp9f3"));
@@ -129,7 +147,7 @@ namespace HouseClient.Tests
             Assert.Equal("1", sent.Field("protocol"));
 
             status = Post(Rent(), 10, "zpagent", null, out houseId);
-            Posted(status, houseId, 10, "http://my.zp365.com/newesf/RentView.aspx?rentid=40001", "40001");
+            Posted(status, houseId, 10, "http://my.zp365.com/newesf/RentView.aspx?rentid={0}");
             Assert.Equal(2, StandIn.Find("zp365.com/newesf/servers/rentup_pic.ashx").Count);
             sent = StandIn.Find("zp365.com/newesf/RentHouse.aspx").Last(r => r.Method == "POST");
             Fields(sent, "ctl00$ContentPage$", "Rent", "2500", "PayType", "付3押1");
@@ -141,7 +159,7 @@ namespace HouseClient.Tests
         {
             int houseId;
             HousePostStatus status = Post(SitePost.NewHouse(), 11, "wzagent", "wz", out houseId);
-            Posted(status, houseId, 11, "http://wz.fccs.com/sale/778899.htm", "778899");
+            string id = Posted(status, houseId, 11, "http://wz.fccs.com/sale/{0}.htm");
             Fields(StandIn.Find("wz.fccs.com/userv2/UserLoginAction.do").Last(), "", "username", "wzagent", "randNumber", "1");
             Record sent = StandIn.Find("wz.fccs.com/userAgency/saleSave.do").Last();
             Fields(sent, "", "floorId", "3301", "areaID", "12", "floor-input", "银海花园", "houseTypeID", "1", "houseUse", "住宅",
@@ -151,17 +169,18 @@ namespace HouseClient.Tests
             Assert.Equal(2, uploads.Count);
             Assert.Contains("watermarkWords=wzfccs", uploads[0].Url);
             Assert.Equal("http://wz.fccs.com/ftl/templates/userAgency/YUploadImgAgency.swf", uploads[0].Headers["Referer"]);
-            Assert.Contains("saleID=778899&photoUrl=http://img.fccs.com/second/201305/a778.jpg&housePicSortId=3&group=g17",
+            Assert.Contains("saleID=" + id + "&photoUrl=http://img.fccs.com/second/201305/a778.jpg&housePicSortId=3&group=g17",
                 StandIn.Find("wz.fccs.com/house/NewSalePicAction.do").Last().Url);
-            Assert.Equal("778899", StandIn.Find("wz.fccs.com/userAgency/salePicSave.do").Last().Field("saleID"));
+            Assert.Equal(id, StandIn.Find("wz.fccs.com/userAgency/salePicSave.do").Last().Field("saleID"));
 
             status = Post(Rent(), 11, "wzagent", "wz", out houseId);
-            Posted(status, houseId, 11, "http://wz.fccs.com/lease/556677.htm", "556677");
+            id = Posted(status, houseId, 11, "http://wz.fccs.com/lease/{0}.htm");
             Fields(StandIn.Find("wz.fccs.com/userAgency/leaseSave.do").Last(), "", "leaseType", "1", "buildYear", "2008",
                 "leaseTerm", "6", "payMonth", "3", "depositMonth", "1", "price", "2500");
-            Assert.Equal("556677", StandIn.Find("wz.fccs.com/userAgency/leasePicSave.do").Last().Field("leaseID"));
+            Assert.Equal(id, StandIn.Find("wz.fccs.com/userAgency/leasePicSave.do").Last().Field("leaseID"));
         }
 
+        // The first code typed is wrong: the dialog asks again with the site's text.
         [Fact]
         public void Lou19LogsInWithTheCaptchaAndPostsSaleAndRent()
         {
@@ -171,16 +190,19 @@ namespace HouseClient.Tests
             sale.Wymc = rent.Wymc = "西湖区";
             int saleId = HouseStore.Save(sale), rentId = HouseStore.Save(rent);
             var prompts = new List<string>();
+            int captures = StandIn.Find("www.19lou.com/util/capture?").Count;
             List<HousePostStatus> results = SitePost.WithCaptcha(60, prompts, ui =>
                 SitePost.Post(saleId, sale, 12, "lou19agent", null, PostStatus.发布, ui)
-                    .Concat(SitePost.Post(rentId, rent, 12, "lou19agent", null, PostStatus.发布, ui)).ToList(), "x9k2");
+                    .Concat(SitePost.Post(rentId, rent, 12, "lou19agent", null, PostStatus.发布, ui)).ToList(), "abcd", SitePost.Shown);
             HouseGlobal.CurrentUser.City = city;
 
             // Each login asked for the captcha, with its image, and sent the code typed in.
-            Assert.Equal(2, prompts.Count);
-            Assert.Equal(2, StandIn.Find("www.19lou.com/util/capture?").Count);
-            Fields(StandIn.Find("www.19lou.com/login").Last(r => r.Method == "POST"), "", "userName", "lou19agent", "captcha", "x9k2", "cityInfo", "");
-            Posted(results[0], saleId, 12, "http://www.19lou.com/forum-1638-thread-10086-1-1.html", "10086");
+            Assert.Equal(new[] { "请输入登录验证码", "验证码输入错误", "请输入登录验证码" }, prompts);
+            Assert.Equal(captures + 2, StandIn.Find("www.19lou.com/util/capture?").Count);
+            List<Record> logins = StandIn.Find("www.19lou.com/login").FindAll(r => r.Method == "POST");
+            Assert.Equal("abcd", logins[logins.Count - 3].Field("captcha"));
+            Fields(logins.Last(), "", "userName", "lou19agent", "captcha", StandIn.Start().Rules.LastCaptcha, "cityInfo", "");
+            Posted(results[0], saleId, 12, "http://www.19lou.com/forum-1638-thread-{0}-1-1.html");
             List<Record> published = StandIn.Find("www.19lou.com/thread/category/structure/publish").FindAll(r => r.Method == "POST");
             Assert.Equal("XMLHttpRequest", published[0].Headers["x-requested-with"]);
             // A plain flat is typed by its floor count: 18 floors is 高层住宅.
@@ -190,15 +212,34 @@ namespace HouseClient.Tests
             Assert.Equal(2, StandIn.Find("www.19lou.com/upload/attach?fid=1638&type=img").Count);
             Assert.Equal(2, published[0].Form.Count(f => f.Name == "fileName"));
 
-            Assert.True(results[1].Success, results[1].Url);
+            Posted(results[1], rentId, 12, "http://www.19lou.com/forum-1637-thread-{0}-1-1.html");
             Fields(published[1], "", "fid", "1637", "zulin", "1", "price", "2500", "fukuan", "3", "yajin", "1");
         }
 
+        // Each site's own refusal of a wrong password (BeihaiDc's answer is not "1": the class's own text).
+        [Theory]
+        [InlineData(7, "bh365agent", null, "密码错误，您还可以尝试4次")]
+        [InlineData(8, "bhdcrent", null, "登录失败，用户名或密码错误")]
+        [InlineData(9, "gfagent", null, "用户名或密码错误")]
+        [InlineData(10, "zpagent", null, "用户名或密码错误！")]
+        [InlineData(11, "wzagent", "wz", "用户名或密码不正确")]
+        [InlineData(12, "lou19agent", null, "用户名或密码错误")]
+        public void WrongPasswordIsRefusedWithTheSitesText(int siteId, string user, string cityId, string text)
+        {
+            HouseData house = SitePost.NewHouse();
+            int houseId = HouseStore.Save(house);
+            HousePostStatus status = SitePost.WithCaptcha(60, null, ui =>
+                SitePost.Post(houseId, house, siteId, user, cityId, PostStatus.发布, ui, "WRONGpw").Single(), SitePost.Shown);
+            Assert.Equal("登录失败：" + text, status.Url);
+            Assert.Null(PostDriver.GetRefId(houseId, siteId));
+        }
+
+        // An account the site has not activated.
         [Fact]
         public void RejectedLoginReportsTheSitesReason()
         {
             int houseId;
-            HousePostStatus status = Post(SitePost.NewHouse(), 11, "jhagent", "jh", out houseId);
+            HousePostStatus status = Post(SitePost.NewHouse(), 11, "jhagent", "wz", out houseId);
             Assert.Equal("登录失败：您的帐号还没有被激活", status.Url);
             Assert.Null(PostDriver.GetRefId(houseId, 11));
         }

@@ -1,2 +1,4 @@
 <!-- Stand-in page of zp365.com (ZupengPost) -->
-<html><head><meta charset="utf-8"></head><body><table><tr><td><a href="RentView.aspx?rentid=40001">银海花园三房出租</a></td></tr></table></body></html>
+<html><head><meta charset="utf-8"></head><body><table>{each}
+<tr><td><a href="RentView.aspx?rentid={id}">{title}</a></td><td>{time}</td><td><a href="RentHouse.aspx?rentid={id}&amp;act=edit">修改</a></td></tr>{/each}
+</table></body></html>

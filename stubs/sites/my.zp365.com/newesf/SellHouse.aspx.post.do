@@ -1,0 +1,2 @@
+session my.zp365.com/public/loginZPGY.aspx
+post sale ctl00$ContentPage$Title my.zp365.com/newesf/incomplete.html ctl00$ContentPage$Price

@@ -1,0 +1,2 @@
+session my.zp365.com/public/loginZPGY.aspx
+list sale

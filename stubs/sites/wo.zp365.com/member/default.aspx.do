@@ -1,0 +1,1 @@
+session my.zp365.com/public/loginZPGY.aspx

@@ -1,0 +1,1 @@
+session www.19lou.com/login

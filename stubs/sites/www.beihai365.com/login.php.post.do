@@ -1,0 +1,2 @@
+login pwuser pwpwd www.beihai365.com/refused.html
+cookie winduser

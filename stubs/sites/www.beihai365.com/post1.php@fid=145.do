@@ -1,0 +1,1 @@
+session www.beihai365.com/login.php

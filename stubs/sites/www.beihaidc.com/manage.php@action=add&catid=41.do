@@ -1,0 +1,1 @@
+session www.beihaidc.com/index.html

@@ -1,0 +1,2 @@
+session www.beihaidc.com/index.html
+list sale

@@ -1,0 +1,2 @@
+login username password www.beihaidc.com/member/refused.txt
+cookie auth

@@ -1,0 +1,2 @@
+session www.guifun.com/user/relogin.html
+list all

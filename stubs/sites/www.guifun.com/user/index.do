@@ -1,0 +1,1 @@
+session www.guifun.com/user/relogin.html

@@ -1,0 +1,1 @@
+session wz.fccs.com/userv2/login.jhtml

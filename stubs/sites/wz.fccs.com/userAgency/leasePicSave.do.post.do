@@ -1,0 +1,3 @@
+session wz.fccs.com/userv2/login.jhtml
+# the photo step ends the listing that the first step issued
+refresh leaseID wz.fccs.com/userAgency/unknown.html
