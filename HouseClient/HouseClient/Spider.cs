@@ -97,7 +97,7 @@ namespace HouseClient
             }
             if (info == null)
             {
-                DataAccess.DeletePageInfoByHouseId(record);
+                Delete(record);
                 return;
             }
             info.HouseId = record.HouseId;
@@ -109,7 +109,7 @@ namespace HouseClient
             }
             if (BlackList.Exists(info))
             {
-                DataAccess.DeletePageInfoByHouseId(info);
+                Delete(info);
                 SpiderManager.Raise(SpiderManager.GetDetailedInBlackListHandler, info);
             }
             else
@@ -117,6 +117,16 @@ namespace HouseClient
                 DataAccess.UpdateDetail(info);
                 SpiderManager.Raise(SpiderManager.GetDetailedHouseInfoHandler, info);
             }
+        }
+
+        /// <summary>Deletes a listing announced as new; while unread it counted as unread (UnreadHouse), and no longer does.</summary>
+        private static void Delete(RemindHouseInfo record)
+        {
+            if (!record.IsRead)
+            {
+                UnreadHouse.Reduction(record.ListpagerKey.SpiderType);
+            }
+            DataAccess.DeletePageInfoByHouseId(record);
         }
 
         /// <summary>Sets RootUrl and ListPageStartUrl; overrides call this first.</summary>
