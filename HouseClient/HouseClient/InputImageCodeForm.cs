@@ -9,15 +9,9 @@ namespace HouseClient
     /// Shows a site's captcha image and prompt; 换一张 reloads the image, 确定 sends the typed code to the site
     /// (InputImageCodeCallback) off the UI thread. The site answers (false, msg) to ask again, (true, ...) to close.
     /// </summary>
-    public class InputImageCodeForm : Form
+    public partial class InputImageCodeForm : Form
     {
         private readonly InputImageCodeArgs _args;
-        private readonly Label lblPrompt;
-        private readonly PictureBox picCode;
-        private readonly Button btnRefresh;
-        private readonly Button btnCancel;
-        public readonly TextBox txtCode;
-        public readonly Button btnOk;
         private int _holds = 1;
         private bool _busy;
 
@@ -29,43 +23,26 @@ namespace HouseClient
 
         public InputImageCodeForm(InputImageCodeArgs args)
         {
+            InitializeComponent();
             _args = args;
             Text = "请输入验证码" + (args.Sender.WebSite != null ? " - " + args.Sender.WebSite.SiteName : string.Empty);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
-            ClientSize = new Size(320, 150);
-
-            lblPrompt = new Label();
-            lblPrompt.SetBounds(12, 10, 296, 20);
             lblPrompt.Text = args.Prompt;
-            picCode = new PictureBox();
-            picCode.SetBounds(12, 36, 140, 44);
-            picCode.SizeMode = PictureBoxSizeMode.Zoom;
-            picCode.BorderStyle = BorderStyle.FixedSingle;
             picCode.Image = args.Image;
-            btnRefresh = new Button();
-            btnRefresh.SetBounds(164, 46, 80, 24);
-            btnRefresh.Text = "换一张";
-            txtCode = new TextBox();
-            txtCode.SetBounds(12, 92, 140, 24);
-            btnOk = new Button();
-            btnOk.SetBounds(164, 110, 70, 26);
-            btnOk.Text = "确定";
-            btnCancel = new Button();
-            btnCancel.SetBounds(240, 110, 70, 26);
-            btnCancel.Text = "取消";
-            Controls.AddRange(new Control[] { lblPrompt, picCode, btnRefresh, txtCode, btnOk, btnCancel });
-            AcceptButton = btnOk;
-            CancelButton = btnCancel;
+        }
 
-            btnOk.Click += btnOk_Click;
-            btnRefresh.Click += btnRefresh_Click;
-            btnCancel.Click += delegate { Close(); };
-            FormClosing += delegate(object sender, FormClosingEventArgs e) { e.Cancel = _busy && !Answered; };
-            FormClosed += delegate { Release(); };
+        private void btnCancel_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void InputImageCodeForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            e.Cancel = _busy && !Answered;
+        }
+
+        private void InputImageCodeForm_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            Release();
         }
 
         private void btnOk_Click(object sender, EventArgs e)

@@ -48,8 +48,8 @@ namespace HouseClient.Tests
             using (UserInfoForm form = new UserInfoForm())
             {
                 form.Show();
-                form.Controls.Find("City", false)[0].Text = "常州";
-                form.Controls.Find("MobileNO", false)[0].Text = "13912345678";
+                form.Controls.Find("txtCity", false)[0].Text = "常州";
+                form.Controls.Find("txtMobileNO", false)[0].Text = "13912345678";
                 form.AcceptButton.PerformClick();
             }
             CurrentUserInfo saved = AppDataHelper.Load<CurrentUserInfo>(HouseGlobal.CurrentUserFile);
