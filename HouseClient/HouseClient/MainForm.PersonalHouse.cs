@@ -22,9 +22,12 @@ namespace HouseClient
                 _personalHouseForm = new PersonalHouseListForm();
                 _personalHouseForm.Text = "个人房源";
                 _personalHouseForm.Icon = Icon;
-                _personalHouseForm.FormClosing += (s, e) =>
+                _personalHouseForm.FormClosing += delegate(object sender, FormClosingEventArgs e)
                 {
-                    if (e.CloseReason != CloseReason.UserClosing) return;
+                    if (e.CloseReason != CloseReason.UserClosing)
+                    {
+                        return;
+                    }
                     e.Cancel = true;
                     _personalHouseForm.Hide();
                 };

@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 using HouseClient.WebInfoExtracter.UI;
 
@@ -11,38 +10,16 @@ namespace HouseClient
     /// </summary>
     public partial class MainForm : Form
     {
-        protected ListView lvHouses;
-        protected ToolStrip toolStrip;
         private ListViewColumnSorter _sorter;
 
         public MainForm()
         {
-            Text = "HouseClient";
-            ClientSize = new Size(900, 560);
-            StartPosition = FormStartPosition.CenterScreen;
+            InitializeComponent();
             Icon = ResourceManager.Icon;
-
-            toolStrip = new ToolStrip();
-            toolStrip.Dock = DockStyle.Top;
-
-            lvHouses = new ListView();
-            lvHouses.Dock = DockStyle.Fill;
-            lvHouses.View = View.Details;
-            lvHouses.FullRowSelect = true;
-            lvHouses.HideSelection = false;
-            lvHouses.MultiSelect = false;
-            lvHouses.Columns.Add("标题", 320);
-            lvHouses.Columns.Add("类型", 90);
-            lvHouses.Columns.Add("价格", 90);
-            lvHouses.Columns.Add("面积", 90);
-            lvHouses.Columns.Add("小区", 180);
             _sorter = new ListViewColumnSorter(lvHouses,
                 ListViewColumnSorter.ColumnType.String, ListViewColumnSorter.ColumnType.String,
                 ListViewColumnSorter.ColumnType.Integer, ListViewColumnSorter.ColumnType.Integer,
                 ListViewColumnSorter.ColumnType.String);
-
-            Controls.Add(lvHouses);
-            Controls.Add(toolStrip);
 
             InitHouseCommands();
             InitPostingCommands();
@@ -56,11 +33,6 @@ namespace HouseClient
         partial void InitCaptureCommands();
         partial void InitPersonalHouseCommands();
         partial void InitUpdaterCommands();
-
-        public ListView HouseList
-        {
-            get { return lvHouses; }
-        }
 
         /// <summary>Adds a command button to the tool strip.</summary>
         public ToolStripButton AddCommand(string text, EventHandler onClick)
