@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
@@ -9,28 +8,22 @@ using HouseClient.WebInfoExtracter.UI.HouseList;
 namespace HouseClient.WebInfoExtracter.UI
 {
     /// <summary>导出房源: writes the collected listings of a kind to a CSV file (UTF-8 with BOM, which Excel opens).</summary>
-    public class ExportExcelForm : Form
+    public partial class ExportExcelForm : Form
     {
-        private readonly ComboBox cbKind = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(80, 12), Width = 150 };
-        private readonly CheckBox chkUnread = new CheckBox { Text = "只导出未读房源", AutoSize = true, Location = new Point(80, 42) };
-        private readonly Label lblMsg = new Label { AutoSize = true, Location = new Point(12, 105) };
-
         public ExportExcelForm()
         {
-            Text = "导出房源";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = false;
-            ClientSize = new Size(330, 135);
-            Button export = new Button { Text = "导出...", Location = new Point(80, 72) };
-            export.Click += delegate
+            InitializeComponent();
+        }
+
+        private void btnExport_Click(object sender, EventArgs e)
+        {
+            using (SaveFileDialog dlg = new SaveFileDialog { Filter = "Excel CSV 文件 (*.csv)|*.csv", FileName = "房源.csv" })
             {
-                using (SaveFileDialog dlg = new SaveFileDialog { Filter = "Excel CSV 文件 (*.csv)|*.csv", FileName = "房源.csv" })
+                if (dlg.ShowDialog(this) == DialogResult.OK)
                 {
-                    if (dlg.ShowDialog(this) == DialogResult.OK)
-                        lblMsg.Text = "已导出 " + Export(SpiderTypeArgs.Kinds[cbKind.SelectedIndex], chkUnread.Checked, dlg.FileName) + " 条房源到 " + dlg.FileName;
+                    lblMsg.Text = "已导出 " + Export(SpiderTypeArgs.Kinds[cbKind.SelectedIndex], chkUnread.Checked, dlg.FileName) + " 条房源到 " + dlg.FileName;
                 }
-            };
-            Controls.AddRange(new Control[] { new Label { Text = "房源:", AutoSize = true, Location = new Point(12, 15) }, cbKind, chkUnread, export, lblMsg });
+            }
         }
 
         public void Init()
@@ -46,7 +39,10 @@ namespace HouseClient.WebInfoExtracter.UI
         {
             var args = new SearchArgs();
             args.ReSetSpiderType(kind);
-            if (unreadOnly) args.HouseArgs.IsRead = false;
+            if (unreadOnly)
+            {
+                args.HouseArgs.IsRead = false;
+            }
             args.PagerArgs.PageSize = int.MaxValue;
             List<RemindHouseInfo> list = DataAccess.GetHouseInfoList(args);
             var sb = new StringBuilder("标题,价格,面积,户型,楼层,区域,小区,地址,联系人,电话,发布时间,来源,网址\r\n");
@@ -56,7 +52,9 @@ namespace HouseClient.WebInfoExtracter.UI
                     d.Address, d.Contacter, d.ContacterTelNO, d.PublishTime.ToString("yyyy-MM-dd HH:mm"),
                     d.SpiderWebsite == null ? d.ListpagerKey.WebsiteKey : d.SpiderWebsite.WebsiteName, d.PageURL };
                 for (int i = 0; i < cells.Length; i++)
+                {
                     sb.Append(i == 0 ? "" : ",").Append("\"" + Convert.ToString(cells[i]).Replace("\"", "\"\"") + "\"");
+                }
                 sb.Append("\r\n");
             }
             File.WriteAllText(path, sb.ToString(), new UTF8Encoding(true));

@@ -1,35 +1,26 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 using HouseClient.WebInfoExtracter.UI.HouseList;
 
 namespace HouseClient.WebInfoExtracter.UI
 {
     /// <summary>What SpiderManager is doing: whether it runs, its crawlers, and the one running now.</summary>
-    public class MonitorForm : Form
+    public partial class MonitorForm : Form
     {
-        private readonly Label lblState = new Label { Dock = DockStyle.Top, Height = 24, TextAlign = ContentAlignment.MiddleLeft };
-        private readonly ListView lvSpiders = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true };
-        private readonly Timer timer = new Timer { Interval = 1000 };
-
         public MonitorForm()
         {
-            Text = "采集监控";
-            ClientSize = new Size(520, 320);
-            lvSpiders.Columns.Add("网站", 120);
-            lvSpiders.Columns.Add("城市", 80);
-            lvSpiders.Columns.Add("类型", 100);
-            lvSpiders.Columns.Add("内容", 80);
-            lvSpiders.Columns.Add("状态", 100);
-            Controls.Add(lvSpiders);
-            Controls.Add(lblState);
-            timer.Tick += delegate { RefreshState(); };
-            Load += delegate
-            {
-                RefreshState();
-                timer.Start();
-            };
-            FormClosed += delegate { timer.Dispose(); };
+            InitializeComponent();
+        }
+
+        private void MonitorForm_Load(object sender, EventArgs e)
+        {
+            RefreshState();
+            timer.Start();
+        }
+
+        private void timer_Tick(object sender, EventArgs e)
+        {
+            RefreshState();
         }
 
         private void RefreshState()
