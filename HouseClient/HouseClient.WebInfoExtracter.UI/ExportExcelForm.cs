@@ -48,7 +48,7 @@ namespace HouseClient.WebInfoExtracter.UI
             var sb = new StringBuilder("标题,价格,面积,户型,楼层,区域,小区,地址,联系人,电话,发布时间,来源,网址\r\n");
             foreach (RemindHouseInfo d in list)
             {
-                object[] cells = { d.Title, d.Price, d.BuildArea, d.HouseType.RoomCount > 0 ? d.HouseType.ToString() : "", d.Floor, d.Wymc, d.Common,
+                object[] cells = { d.Title, d.Price, d.BuildArea, d.HouseType.RoomCount > 0 ? d.HouseType.ToString() : "", d.Floor, d.Wymc, d.AreaName,
                     d.Address, d.Contacter, d.ContacterTelNO, d.PublishTime.ToString("yyyy-MM-dd HH:mm"),
                     d.SpiderWebsite == null ? d.ListpagerKey.WebsiteKey : d.SpiderWebsite.WebsiteName, d.PageURL };
                 for (int i = 0; i < cells.Length; i++)

@@ -66,6 +66,7 @@ namespace HouseClient.WebInfoExtracter.UI
             // 
             // txtKeywords
             // 
+            this.txtKeywords.AcceptsReturn = true;
             this.txtKeywords.Location = new System.Drawing.Point(12, 103);
             this.txtKeywords.Multiline = true;
             this.txtKeywords.Name = "txtKeywords";
