@@ -27,19 +27,37 @@ namespace HouseClient.Updater
             Setting = new SystemSetting();
             UpdateUrl = null;
             string path = AppDataHelper.GetDataFile(FileName);
-            if (!File.Exists(path)) return;
+            if (!File.Exists(path))
+            {
+                return;
+            }
             Dictionary<string, string> values = new Dictionary<string, string>();
             foreach (string line in File.ReadAllLines(path))
             {
                 int i = line.IndexOf('=');
-                if (i > 0) values[line.Substring(0, i).Trim()] = line.Substring(i + 1).Trim();
+                if (i > 0)
+                {
+                    values[line.Substring(0, i).Trim()] = line.Substring(i + 1).Trim();
+                }
             }
             string value;
             long number;
-            if (values.TryGetValue("ClientType", out value)) Setting.ClientType = value;
-            if (values.TryGetValue("ClientVersion", out value) && long.TryParse(value, out number)) Setting.ClientVersion = number;
-            if (values.TryGetValue("UpdaterVersion", out value) && long.TryParse(value, out number)) Setting.UpdaterVersion = number;
-            if (values.TryGetValue("UpdateUrl", out value) && value.Length > 0) UpdateUrl = value;
+            if (values.TryGetValue("ClientType", out value))
+            {
+                Setting.ClientType = value;
+            }
+            if (values.TryGetValue("ClientVersion", out value) && long.TryParse(value, out number))
+            {
+                Setting.ClientVersion = number;
+            }
+            if (values.TryGetValue("UpdaterVersion", out value) && long.TryParse(value, out number))
+            {
+                Setting.UpdaterVersion = number;
+            }
+            if (values.TryGetValue("UpdateUrl", out value) && value.Length > 0)
+            {
+                UpdateUrl = value;
+            }
         }
 
         public static void Save()

@@ -15,14 +15,18 @@ namespace HouseClient.Updater
         public static UpdaterConfig GetUpdaterConfig()
         {
             if (string.IsNullOrEmpty(SystemSettingManager.UpdateUrl))
+            {
                 throw new InvalidOperationException("没有设置升级服务器地址");
+            }
             string xml;
             using (HttpClient client = new HttpClient(null, Encoding.UTF8))
             {
                 xml = client.DownloadString(SystemSettingManager.UpdateUrl);
             }
             if (string.IsNullOrEmpty(xml))
+            {
                 throw new InvalidOperationException("升级服务器没有应答: " + SystemSettingManager.UpdateUrl);
+            }
             using (StringReader reader = new StringReader(xml))
             {
                 return (UpdaterConfig)new XmlSerializer(typeof(UpdaterConfig)).Deserialize(reader);

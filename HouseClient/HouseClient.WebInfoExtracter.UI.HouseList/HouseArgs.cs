@@ -60,11 +60,20 @@ namespace HouseClient.WebInfoExtracter.UI.HouseList
         public void SetIndex(string name, int index)
         {
             Row row = (_rows ?? BuildRows()).Find(r => "HouseOf" + r.Name + "Args" == name);
-            if (row == null || index < 0 || index >= row.Items.Count) return;
+            if (row == null || index < 0 || index >= row.Items.Count)
+            {
+                return;
+            }
             row.Items[index].Value();
             _index[row.Name] = index;
-            if (Pager != null) Pager.PageIndex = 1;
-            if (row.Name != "Wymc") return;
+            if (Pager != null)
+            {
+                Pager.PageIndex = 1;
+            }
+            if (row.Name != "Wymc")
+            {
+                return;
+            }
             Common = null;
             _index.Remove("Common");
         }
@@ -72,10 +81,16 @@ namespace HouseClient.WebInfoExtracter.UI.HouseList
         public void SetCustomValue(string name, int start, int end)
         {
             Row row = (_rows ?? BuildRows()).Find(r => "HouseOf" + r.Name + "Args" == name);
-            if (row == null || row.SetRange == null) return;
+            if (row == null || row.SetRange == null)
+            {
+                return;
+            }
             row.SetRange(start, end);
             _index[row.Name] = start == 0 && end == 0 ? 0 : -1;
-            if (Pager != null) Pager.PageIndex = 1;
+            if (Pager != null)
+            {
+                Pager.PageIndex = 1;
+            }
         }
 
         public string ToHtml()
@@ -96,7 +111,10 @@ namespace HouseClient.WebInfoExtracter.UI.HouseList
                 if (row.Custom)
                 {
                     float s = 0, e = 0;
-                    if (chosen == -1) Range(row.Name, out s, out e);
+                    if (chosen == -1)
+                    {
+                        Range(row.Name, out s, out e);
+                    }
                     sb.Append("<span class=\"pricecond\"><input type=\"text\" id=\"" + GetCustomSInputId(name) + "\" value=\"" + (s > 0 ? s.ToString() : "") +
                         "\" />-<input type=\"text\" id=\"" + GetCustomEInputId(name) + "\" value=\"" + (e > 0 ? e.ToString() : "") + "\" />" + row.Unit +
                         " <input type=\"button\" name=\"" + name + "\" class=\"smit\" value=\"确定\" /></span>");
@@ -150,12 +168,21 @@ namespace HouseClient.WebInfoExtracter.UI.HouseList
                 bool crawls = false;
                 foreach (KeyValuePair<HouseDataSubType, SpiderType> kind in site.Kinds)
                 {
-                    if (kind.Value != SpiderType) continue;
+                    if (kind.Value != SpiderType)
+                    {
+                        continue;
+                    }
                     crawls = true;
-                    if (!subTypes.Contains(kind.Key)) subTypes.Add(kind.Key);
+                    if (!subTypes.Contains(kind.Key))
+                    {
+                        subTypes.Add(kind.Key);
+                    }
                 }
                 string key = site.WebsiteKey;
-                if (crawls) website.Items.Add(new KeyValuePair<string, Action>(site.WebsiteName, () => WebsiteKey = key));
+                if (crawls)
+                {
+                    website.Items.Add(new KeyValuePair<string, Action>(site.WebsiteName, () => WebsiteKey = key));
+                }
             }
             subTypes.Sort();
             foreach (HouseDataSubType t in subTypes)

@@ -44,7 +44,10 @@ namespace HouseClient.WebInfoExtracter.Website
             var rows = new List<HtmlElement>();
             foreach (string[] block in layout1 ? new[] { new[] { "dl", "price" }, new[] { "dl", "house" } } : new[] { new[] { "div", "base_info" } })
             {
-                if (!OpenlabHtmlHelper.TryGetHtmlElement(_htmlDocument, TryGetHEByTagEnum.TagNameCssClass, block[0], block[1], ref e)) continue;
+                if (!OpenlabHtmlHelper.TryGetHtmlElement(_htmlDocument, TryGetHEByTagEnum.TagNameCssClass, block[0], block[1], ref e))
+                {
+                    continue;
+                }
                 rows.AddRange(e.GetElementsByTagName("dt"));
                 rows.AddRange(e.GetElementsByTagName("dd"));
             }
@@ -73,7 +76,10 @@ namespace HouseClient.WebInfoExtracter.Website
                         _houseData.FitmentType = info;
                         break;
                     case "配套设施":
-                        if (info != "暂无资料") _houseData.RentData.HouseHave.AddRange(info.Replace('/', ',').Replace('，', ',').Split(','));
+                        if (info != "暂无资料")
+                        {
+                            _houseData.RentData.HouseHave.AddRange(info.Replace('/', ',').Replace('，', ',').Split(','));
+                        }
                         break;
                 }
             }
@@ -99,7 +105,10 @@ namespace HouseClient.WebInfoExtracter.Website
 
             foreach (HtmlElement gallery in _htmlDocument.GetElementsByTagName(layout1 ? "dl" : "div"))
             {
-                if (gallery.GetAttributeString("class", string.Empty) != (layout1 ? "xqpic" : "img")) continue;
+                if (gallery.GetAttributeString("class", string.Empty) != (layout1 ? "xqpic" : "img"))
+                {
+                    continue;
+                }
                 foreach (HtmlElement img in gallery.GetElementsByTagName("img"))
                     _houseData.AddPictureByHouseImage(HouseDataHelper.GetHouseImageByImageHE(img));
             }
@@ -110,10 +119,16 @@ namespace HouseClient.WebInfoExtracter.Website
         {
             string[] parts = info.Split(new[] { '(' }, 2);
             _houseData.AreaName = parts[0].Trim();
-            if (parts.Length < 2) return;
+            if (parts.Length < 2)
+            {
+                return;
+            }
             string[] inner = parts[1].Trim().TrimEnd(')').Split(new[] { ' ' }, 2);
             _houseData.Wymc = inner[0].Trim();
-            if (inner.Length == 2) _houseData.CommName = inner[1].Trim();
+            if (inner.Length == 2)
+            {
+                _houseData.CommName = inner[1].Trim();
+            }
         }
     }
 }

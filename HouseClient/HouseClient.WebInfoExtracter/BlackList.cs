@@ -11,7 +11,10 @@ namespace HouseClient.WebInfoExtracter
         public static bool Exists(RemindHouseInfo d)
         {
             string tel = Normalize(d.ContacterTelNO);
-            if (tel.Length == 0) return false;
+            if (tel.Length == 0)
+            {
+                return false;
+            }
             DbHelper.EnsureTable(CreateSql);
             return System.Convert.ToInt32(DbHelper.ExecuteScalar("SELECT COUNT(*) FROM PhoneBlackList WHERE Tel = @p0", tel)) > 0;
         }
@@ -19,7 +22,10 @@ namespace HouseClient.WebInfoExtracter
         public static void Add(string tel)
         {
             tel = Normalize(tel);
-            if (tel.Length == 0) return;
+            if (tel.Length == 0)
+            {
+                return;
+            }
             DbHelper.EnsureTable(CreateSql);
             DbHelper.ExecuteNonQuery("INSERT OR IGNORE INTO PhoneBlackList (Tel) VALUES (@p0)", tel);
         }

@@ -56,7 +56,9 @@ namespace HouseClient.WebInfoExtracter
             DataRow row = t.Rows[0];
             DateTime old = Convert.ToDateTime(row["PublishTime"]);
             if (Convert.ToInt32(row["Deleted"]) != 0 || d.PublishTime - old <= HouseGlobal.SrvDateTime - d.PublishTime + TimeSpan.FromHours(1))
+            {
                 return false;
+            }
             d.HouseId = Convert.ToInt32(row["HouseId"]);
             d.NewType = NewTypeEnum.Refresh;
             DbHelper.ExecuteNonQuery("UPDATE PersonalHouse SET PublishTime = @p0, NewType = @p1, IsRead = 0, IsSimple = 1 WHERE HouseId = @p2",
@@ -82,7 +84,10 @@ namespace HouseClient.WebInfoExtracter
             var values = new List<object> { (int)args.SpiderTypeArgs.SpiderType };
             Action<bool, string, object> add = (on, condition, value) =>
             {
-                if (!on) return;
+                if (!on)
+                {
+                    return;
+                }
                 where.Append(" AND ").Append(condition.Replace("@p", "@p" + values.Count));
                 values.Add(value);
             };

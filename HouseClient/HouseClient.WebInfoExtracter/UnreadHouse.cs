@@ -25,7 +25,10 @@ namespace HouseClient.WebInfoExtracter
         {
             lock (_lock)
             {
-                if (_counts == null) _counts = DataAccess.GetUnreadCounts();
+                if (_counts == null)
+                {
+                    _counts = DataAccess.GetUnreadCounts();
+                }
                 int n;
                 return _counts.TryGetValue((int)t, out n) ? n : 0;
             }
@@ -52,7 +55,10 @@ namespace HouseClient.WebInfoExtracter
         private static void Show(SpiderType t)
         {
             Action<SpiderType> act = SetUnreadCountAct;
-            if (act != null) act(t);
+            if (act != null)
+            {
+                act(t);
+            }
         }
     }
 }

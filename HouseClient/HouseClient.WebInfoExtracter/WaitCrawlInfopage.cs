@@ -18,7 +18,10 @@ namespace HouseClient.WebInfoExtracter
             lock (_queue)
             {
                 int i = _queue.FindIndex(d => d.ListpagerKey == key);
-                if (i < 0) return null;
+                if (i < 0)
+                {
+                    return null;
+                }
                 RemindHouseInfo d = _queue[i];
                 _queue.RemoveAt(i);
                 return d;
@@ -37,7 +40,10 @@ namespace HouseClient.WebInfoExtracter
             lock (_queue)
             {
                 foreach (RemindHouseInfo w in _queue)
-                    if (w.HouseId == d.HouseId) w.IsRead = true;
+                    if (w.HouseId == d.HouseId)
+                    {
+                        w.IsRead = true;
+                    }
             }
         }
     }

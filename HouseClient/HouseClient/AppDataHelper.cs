@@ -16,7 +16,9 @@ namespace HouseClient
             {
                 string folder = Environment.GetEnvironmentVariable("HOUSECLIENT_DATA");
                 if (string.IsNullOrEmpty(folder))
+                {
                     folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "HouseClient");
+                }
                 Directory.CreateDirectory(folder);
                 return folder;
             }

@@ -17,14 +17,22 @@ namespace HouseClient
 
         public AreaManager(string file)
         {
-            if (!File.Exists(file)) return;
+            if (!File.Exists(file))
+            {
+                return;
+            }
             foreach (string line in File.ReadAllLines(file))
             {
                 string[] parts = line.Split('\t');
-                if (parts.Length < 3 || line.StartsWith("#")) continue;
+                if (parts.Length < 3 || line.StartsWith("#"))
+                {
+                    continue;
+                }
                 Dictionary<string, string> cities;
                 if (!_sites.TryGetValue(parts[0], out cities))
+                {
                     _sites[parts[0]] = cities = new Dictionary<string, string>();
+                }
                 cities[parts[1]] = parts[2];
             }
         }
@@ -39,10 +47,16 @@ namespace HouseClient
         public bool CheckSite(string siteKey, ref string areaName)
         {
             Dictionary<string, string> cities;
-            if (siteKey == null || !_sites.TryGetValue(siteKey, out cities)) return true;
+            if (siteKey == null || !_sites.TryGetValue(siteKey, out cities))
+            {
+                return true;
+            }
             string city = HouseGlobal.CurrentUser.City;
             string code;
-            if (city == null || !cities.TryGetValue(city, out code)) return false;
+            if (city == null || !cities.TryGetValue(city, out code))
+            {
+                return false;
+            }
             areaName = code;
             return true;
         }

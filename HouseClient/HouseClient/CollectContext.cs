@@ -22,7 +22,10 @@ namespace HouseClient
         {
             _encoding = encoding;
             IsBrowser = true;
-            if (browser == null) return;
+            if (browser == null)
+            {
+                return;
+            }
             PageUrl = browser.Url == null ? string.Empty : browser.Url.ToString();
             if (browser.DocumentStream == null)
             {

@@ -10,11 +10,17 @@ namespace HouseClient
         /// left as it was when none is.</summary>
         public static bool TryGetTopElementByClass(HtmlDocument doc, string tag, string cls, ref HtmlElement found)
         {
-            if (doc == null) return false;
+            if (doc == null)
+            {
+                return false;
+            }
             foreach (HtmlElement e in doc.GetElementsByTagName(tag))
             {
                 string c = e.GetAttribute("className");
-                if (string.IsNullOrEmpty(c)) c = e.GetAttribute("class");
+                if (string.IsNullOrEmpty(c))
+                {
+                    c = e.GetAttribute("class");
+                }
                 if (c == cls)
                 {
                     found = e;

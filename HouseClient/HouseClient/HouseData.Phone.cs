@@ -13,7 +13,10 @@ namespace HouseClient
             {
                 using (Image image = http.GetImage(imageUrl, CurrentUrl))
                 {
-                    if (image != null) CustomerData.CustomerTel = ParseImageToPhone.Read(cdsFile, image);
+                    if (image != null)
+                    {
+                        CustomerData.CustomerTel = ParseImageToPhone.Read(cdsFile, image);
+                    }
                 }
             }
             catch (Exception ex)

@@ -119,7 +119,10 @@ namespace HouseClient
                 string s = FitmentType ?? string.Empty;
                 foreach (string level in new[] { "豪", "精", "中", "简", "毛" })
                 {
-                    if (s.Contains(level)) return level;
+                    if (s.Contains(level))
+                    {
+                        return level;
+                    }
                 }
                 return s;
             }
@@ -133,7 +136,10 @@ namespace HouseClient
                 List<HouseImage> all = new List<HouseImage>();
                 foreach (List<HouseImage> list in new[] { Images, HouseTypeImages, AreaImages })
                 {
-                    if (list != null) all.AddRange(list);
+                    if (list != null)
+                    {
+                        all.AddRange(list);
+                    }
                 }
                 return all;
             }
@@ -155,7 +161,10 @@ namespace HouseClient
         public void UpdateImageState(HousePostBase post, SiteUser user, HouseImage img)
         {
             Action<HousePostBase, SiteUser, HouseImage> handler = ImageStateUpdated;
-            if (handler != null) handler(post, user, img);
+            if (handler != null)
+            {
+                handler(post, user, img);
+            }
         }
 
         /// <summary>The label of a "label：value" text, trimmed; "" when there is no "：".</summary>
@@ -168,7 +177,10 @@ namespace HouseClient
         /// <summary>The value of a "label：value" text, trimmed; the whole text when there is no "：".</summary>
         public static string GetInfo(string text)
         {
-            if (text == null) return string.Empty;
+            if (text == null)
+            {
+                return string.Empty;
+            }
             int i = text.IndexOf('：');
             return text.Substring(i + 1).Trim();
         }
@@ -201,10 +213,16 @@ namespace HouseClient
         /// <summary>Adds a collected picture to the list its ImageType names; pictures without an address and repeats are skipped.</summary>
         public void AddPictureByHouseImage(HouseImage image)
         {
-            if (image == null || (string.IsNullOrEmpty(image.Image) && string.IsNullOrEmpty(image.LocalImage))) return;
+            if (image == null || (string.IsNullOrEmpty(image.Image) && string.IsNullOrEmpty(image.LocalImage)))
+            {
+                return;
+            }
             foreach (HouseImage old in AllImages)
             {
-                if (old.Image == image.Image && old.LocalImage == image.LocalImage) return;
+                if (old.Image == image.Image && old.LocalImage == image.LocalImage)
+                {
+                    return;
+                }
             }
             List<HouseImage> list = image.ImageType == HouseImageEnum.Main ? HouseTypeImages
                 : image.ImageType == HouseImageEnum.Area ? AreaImages : Images;
@@ -214,7 +232,10 @@ namespace HouseClient
         /// <summary>Adds the pictures of a browser element (an img, or an a/dd/div holding img elements).</summary>
         public void AddPicture(System.Windows.Forms.HtmlElement e)
         {
-            if (e == null) return;
+            if (e == null)
+            {
+                return;
+            }
             List<System.Windows.Forms.HtmlElement> imgs = new List<System.Windows.Forms.HtmlElement>();
             if (string.Equals(e.TagName, "img", StringComparison.OrdinalIgnoreCase))
             {

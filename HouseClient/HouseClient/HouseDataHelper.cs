@@ -8,7 +8,10 @@ namespace HouseClient
         /// <summary>A picture from an img element: src (entities decoded) as Image, alt or else title as Title.</summary>
         public static HouseImage GetHouseImageByImageHE(HtmlElement img)
         {
-            if (img == null) return null;
+            if (img == null)
+            {
+                return null;
+            }
             HouseImage image = new HouseImage();
             image.Image = WebUtility.HtmlDecode(img.GetAttributeString("src", string.Empty));
             string title = img.GetAttributeString("alt", string.Empty);

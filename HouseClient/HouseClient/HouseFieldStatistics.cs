@@ -18,9 +18,15 @@ namespace HouseClient
             lock (_counts)
             {
                 int[] counts;
-                if (!_counts.TryGetValue(site, out counts)) _counts[site] = counts = new int[FieldNames.Length];
+                if (!_counts.TryGetValue(site, out counts))
+                {
+                    _counts[site] = counts = new int[FieldNames.Length];
+                }
                 for (int i = 0; i < found.Length; i++)
-                    if (found[i]) counts[i]++;
+                    if (found[i])
+                    {
+                        counts[i]++;
+                    }
             }
         }
 

@@ -37,7 +37,10 @@ namespace HouseClient
         /// </summary>
         public string GetValueByParamName(string html, string name, string defaultValue)
         {
-            if (string.IsNullOrEmpty(html) || string.IsNullOrEmpty(name)) return defaultValue;
+            if (string.IsNullOrEmpty(html) || string.IsNullOrEmpty(name))
+            {
+                return defaultValue;
+            }
             string n = Regex.Escape(name);
             Match m = Regex.Match(html, @"(?<!\w)[""']?" + n + @"[""']?\s*[:=](?!=)\s*(?:""([^""]*)""|'([^']*)'|([^\s&;,""'<>)}\]]*))");
             if (m.Success)
@@ -48,7 +51,10 @@ namespace HouseClient
             if (m.Success)
             {
                 Match v = Regex.Match(m.Value, @"\bvalue\s*=\s*(?:""([^""]*)""|'([^']*)'|([^\s>]*))", RegexOptions.IgnoreCase);
-                if (v.Success) return v.Groups[1].Success ? v.Groups[1].Value : v.Groups[2].Success ? v.Groups[2].Value : v.Groups[3].Value;
+                if (v.Success)
+                {
+                    return v.Groups[1].Success ? v.Groups[1].Value : v.Groups[2].Success ? v.Groups[2].Value : v.Groups[3].Value;
+                }
             }
             return defaultValue;
         }
@@ -56,7 +62,10 @@ namespace HouseClient
         /// <summary>Value (not decoded) of name=… in a URL or in text holding one; string.Empty when absent.</summary>
         public string GetUrlParamByName(string url, string name)
         {
-            if (string.IsNullOrEmpty(url) || string.IsNullOrEmpty(name)) return string.Empty;
+            if (string.IsNullOrEmpty(url) || string.IsNullOrEmpty(name))
+            {
+                return string.Empty;
+            }
             Match m = Regex.Match(url, @"(?:^|[?&;#\s""'])" + Regex.Escape(name) + @"=([^&#""'\s<>]*)", RegexOptions.IgnoreCase);
             return m.Success ? m.Groups[1].Value : string.Empty;
         }
@@ -65,7 +74,10 @@ namespace HouseClient
         public string[] ParseJsParam(string args, char quote)
         {
             var list = new List<string>();
-            if (string.IsNullOrEmpty(args)) return list.ToArray();
+            if (string.IsNullOrEmpty(args))
+            {
+                return list.ToArray();
+            }
             var cur = new StringBuilder();
             bool inQuote = false, quoted = false;
             for (int i = args.IndexOf('(') + 1; i < args.Length; i++)
@@ -73,9 +85,18 @@ namespace HouseClient
                 char c = args[i];
                 if (inQuote)
                 {
-                    if (c == '\\' && i + 1 < args.Length) cur.Append(args[++i]);
-                    else if (c == quote) inQuote = false;
-                    else cur.Append(c);
+                    if (c == '\\' && i + 1 < args.Length)
+                    {
+                        cur.Append(args[++i]);
+                    }
+                    else if (c == quote)
+                    {
+                        inQuote = false;
+                    }
+                    else
+                    {
+                        cur.Append(c);
+                    }
                 }
                 else if (c == quote)
                 {
@@ -89,21 +110,30 @@ namespace HouseClient
                     }
                     cur.Length = 0;
                     quoted = false;
-                    if (c == ')') return list.ToArray();
+                    if (c == ')')
+                    {
+                        return list.ToArray();
+                    }
                 }
                 else if (!quoted)
                 {
                     cur.Append(c);
                 }
             }
-            if (quoted || cur.ToString().Trim().Length > 0) list.Add(quoted ? cur.ToString() : cur.ToString().Trim());
+            if (quoted || cur.ToString().Trim().Length > 0)
+            {
+                list.Add(quoted ? cur.ToString() : cur.ToString().Trim());
+            }
             return list.ToArray();
         }
 
         /// <summary>Body of a response in the charset it names (UTF-8 otherwise); null for no response.</summary>
         public string GetResponseBody(WebResponse r)
         {
-            if (r == null) return null;
+            if (r == null)
+            {
+                return null;
+            }
             using (r)
             {
                 Encoding enc = Encoding.UTF8;
@@ -128,7 +158,10 @@ namespace HouseClient
         /// <summary>Text of an HTML fragment: tags removed, entities decoded.</summary>
         public string GetInnerText(string html)
         {
-            if (string.IsNullOrEmpty(html)) return string.Empty;
+            if (string.IsNullOrEmpty(html))
+            {
+                return string.Empty;
+            }
             return HttpUtility.HtmlDecode(Regex.Replace(html, "<[^>]*>", string.Empty)).Replace('\u00a0', ' ');
         }
     }

@@ -7,7 +7,10 @@ namespace HouseClient
         public static string Substring(string s, char start, char end)
         {
             int i = s == null ? -1 : s.LastIndexOf(start);
-            if (i < 0) return string.Empty;
+            if (i < 0)
+            {
+                return string.Empty;
+            }
             int j = s.IndexOf(end, i + 1);
             return j < 0 ? s.Substring(i + 1) : s.Substring(i + 1, j - i - 1);
         }

@@ -35,16 +35,25 @@ namespace HouseClient
         /// <summary>58's wording: "押一付三", "押一付半年", "年付不押"; "面议" when the terms are not known.</summary>
         public string To58String()
         {
-            if (PayNum <= 0) return "面议";
+            if (PayNum <= 0)
+            {
+                return "面议";
+            }
             string pay = PayNum == 12 ? "年" : PayNum == 6 ? "半年" : CrawlHelper.CovertIntToToUpper(PayNum);
-            if (DepositNum <= 0) return pay + "付不押";
+            if (DepositNum <= 0)
+            {
+                return pay + "付不押";
+            }
             return "押" + CrawlHelper.CovertIntToToUpper(DepositNum) + "付" + pay;
         }
 
         /// <summary>Ganji VIP's wording: "付3押1"; "面议" when the terms are not known.</summary>
         public string ToGanjiVipString()
         {
-            if (PayNum <= 0) return "面议";
+            if (PayNum <= 0)
+            {
+                return "面议";
+            }
             return "付" + PayNum + "押" + DepositNum;
         }
 

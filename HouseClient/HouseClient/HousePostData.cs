@@ -46,7 +46,9 @@ namespace HouseClient
         public void DownloadString(string url, string referer, Dictionary<string, string> headers, ref string html, ref string responseUrl)
         {
             if (Request("GET", url, referer, headers, null, null, ref html))
+            {
                 responseUrl = Url;
+            }
         }
 
         public void PostForm(string url, HousePostWebPage page, ref string html)
@@ -78,7 +80,9 @@ namespace HouseClient
                     break;
                 }
                 if (form.Length > 0)
+                {
                     form.Append('&');
+                }
                 form.Append(HttpUtility.UrlEncode(f.FieldName, HtmEncoding)).Append('=')
                     .Append(HttpUtility.UrlEncode(f.FieldValue ?? string.Empty, HtmEncoding));
             }
@@ -108,8 +112,10 @@ namespace HouseClient
                     continue;
                 }
                 if (file.ExtraFields != null)
+                {
                     foreach (var p in file.ExtraFields)
                         WritePart(body, boundary, p.Key, null, null, HtmEncoding.GetBytes(p.Value ?? string.Empty));
+                }
                 string path = file.Image == null ? null : file.Image.LocalImage;
                 byte[] data = string.IsNullOrEmpty(path) || !File.Exists(path) ? new byte[0] : File.ReadAllBytes(path);
                 WritePart(body, boundary, f.FieldName, string.IsNullOrEmpty(path) ? string.Empty : Path.GetFileName(path),
@@ -143,7 +149,9 @@ namespace HouseClient
             HttpWebResponse response;
             byte[] data = HttpClient.Send("GET", url, referer, headers, null, null, BrowseModel.Cookies, true, out response);
             if (response != null)
+            {
                 BrowseModel.Response = response;
+            }
             try
             {
                 return data == null ? null : Image.FromStream(new MemoryStream(data));
@@ -174,11 +182,15 @@ namespace HouseClient
         public void ChangeCookieUrl(string url, string domain)
         {
             if (!domain.StartsWith(".") && !new Uri(url).Host.Equals(domain, StringComparison.OrdinalIgnoreCase))
+            {
                 domain = "." + domain;
+            }
             foreach (Cookie c in BrowseModel.Cookies.GetCookies(new Uri(url)))
             {
                 if (c.Domain.Equals(domain, StringComparison.OrdinalIgnoreCase) && c.Path == "/")
+                {
                     continue;
+                }
                 c.Expired = true;
                 SetCookie(new Cookie(c.Name, c.Value, "/", domain));
             }
@@ -192,7 +204,9 @@ namespace HouseClient
         {
             var result = new CookieCollection();
             if (string.IsNullOrEmpty(setCookieHeader))
+            {
                 return result;
+            }
             string host = hostOrUrl.Contains("://") ? new Uri(hostOrUrl).Host : hostOrUrl;
             foreach (string one in CookieSplit.Split(setCookieHeader))
             {
@@ -200,16 +214,22 @@ namespace HouseClient
                 string[] nv = parts[0].Split(new[] { '=' }, 2);
                 string name = nv[0].Trim();
                 if (name.Length == 0 || Array.IndexOf(CookieAttributes, name.ToLowerInvariant()) >= 0)
+                {
                     continue;
+                }
                 string path = "/", domain = host;
                 for (int i = 1; i < parts.Length; i++)
                 {
                     string[] av = parts[i].Split(new[] { '=' }, 2);
                     string attr = av[0].Trim().ToLowerInvariant(), value = av.Length > 1 ? av[1].Trim() : string.Empty;
                     if (attr == "path" && value.Length > 0)
+                    {
                         path = value;
+                    }
                     else if (attr == "domain" && value.Length > 0)
+                    {
                         domain = value.StartsWith(".") ? value : "." + value;
+                    }
                 }
                 try
                 {
@@ -232,7 +252,9 @@ namespace HouseClient
             var head = new StringBuilder("--").Append(boundary)
                 .Append("\r\nContent-Disposition: form-data; name=\"").Append(name).Append('"');
             if (fileName != null)
+            {
                 head.Append("; filename=\"").Append(fileName).Append("\"\r\nContent-Type: ").Append(contentType);
+            }
             byte[] h = HtmEncoding.GetBytes(head.Append("\r\n\r\n").ToString());
             s.Write(h, 0, h.Length);
             s.Write(data, 0, data.Length);
@@ -248,7 +270,9 @@ namespace HouseClient
             byte[] data = HttpClient.Send(method, url, referer, headers, contentType, body, BrowseModel.Cookies,
                 BrowseModel.Redirect, out response);
             if (response == null)
+            {
                 return false;
+            }
             BrowseModel.Response = response;
             string location = response.Headers["Location"];
             int status = (int)response.StatusCode;
@@ -256,7 +280,9 @@ namespace HouseClient
                 ? new Uri(response.ResponseUri, location).AbsoluteUri
                 : response.ResponseUri.AbsoluteUri;
             if (data == null)
+            {
                 return false;
+            }
             html = HtmEncoding.GetString(data);
             return true;
         }

@@ -28,21 +28,36 @@ namespace HouseClient
         public HousePostWebPage(HtmlElement form)
         {
             Form = form;
-            if (form == null) return;
+            if (form == null)
+            {
+                return;
+            }
             foreach (Hap.HtmlNode n in form.Node.Descendants())
             {
-                if (n.NodeType != Hap.HtmlNodeType.Element || !Controls.Contains(n.Name)) continue;
+                if (n.NodeType != Hap.HtmlNodeType.Element || !Controls.Contains(n.Name))
+                {
+                    continue;
+                }
                 string name = n.GetAttributeValue("name", string.Empty);
-                if (name.Length == 0) continue;
+                if (name.Length == 0)
+                {
+                    continue;
+                }
                 HtmlElement e = (HtmlElement)HtmlNode.Wrap(n);
                 string type = n.Name == "input" ? n.GetAttributeValue("type", "text").ToLowerInvariant() : n.Name;
-                if (type == "button" || type == "reset" || type == "image") continue;
+                if (type == "button" || type == "reset" || type == "image")
+                {
+                    continue;
+                }
                 bool box = type == "radio" || type == "checkbox";
                 string value = type == "textarea" ? e.Text
                     : type == "select" ? SelectedValue(e)
                     : Hap.HtmlEntity.DeEntitize(n.GetAttributeValue("value", box ? "on" : string.Empty));
                 TextField f = new TextField(name, value, e, type);
-                if (box) f.Checked = n.Attributes["checked"] != null;
+                if (box)
+                {
+                    f.Checked = n.Attributes["checked"] != null;
+                }
                 _fields.Add(f);
             }
         }
@@ -89,7 +104,10 @@ namespace HouseClient
         public void SetFieldValue(HtmlElement ele, string value)
         {
             TextField f = GetFieldByHtmlElement(ele);
-            if (f != null) f.FieldValue = value;
+            if (f != null)
+            {
+                f.FieldValue = value;
+            }
         }
 
         /// <summary>First field of that name; for a radio or checkbox group the first ticked one if any.</summary>
@@ -173,10 +191,22 @@ namespace HouseClient
         public void SelectedRadioByValue(HtmlElement ele, string value, int n)
         {
             TextField f = GetFieldByHtmlElement(ele);
-            if (f == null) return;
-            if (f.InputType == "select") SetSelectByValue(ele, value, n);
-            else if (!f.IsBox) f.FieldValue = value;
-            else Pick(ele, x => x.FieldValue, value, false, n);
+            if (f == null)
+            {
+                return;
+            }
+            if (f.InputType == "select")
+            {
+                SetSelectByValue(ele, value, n);
+            }
+            else if (!f.IsBox)
+            {
+                f.FieldValue = value;
+            }
+            else
+            {
+                Pick(ele, x => x.FieldValue, value, false, n);
+            }
         }
 
         public void SelectedCheckboxByNextText(HtmlElement cb, List<string> texts)
@@ -214,17 +244,26 @@ namespace HouseClient
         private void Select(HtmlElement sel, Func<HtmlElement, string> key, string text, bool loose, int n)
         {
             TextField f = GetFieldByHtmlElement(sel);
-            if (f == null) return;
+            if (f == null)
+            {
+                return;
+            }
             List<HtmlElement> options = sel.GetElementsByTagName("option");
             int i = Choose(options, key, text, loose, n);
-            if (i >= 0) f.FieldValue = OptionValue(options[i]);
+            if (i >= 0)
+            {
+                f.FieldValue = OptionValue(options[i]);
+            }
         }
 
         private void Pick(HtmlElement radio, Func<TextField, string> key, string text, bool loose, int n)
         {
             List<TextField> group = Group(radio);
             int i = Choose(group, key, text, loose, n);
-            if (i < 0) return;
+            if (i < 0)
+            {
+                return;
+            }
             group.ForEach(g => g.Checked = false);
             group[i].Checked = true;
         }
@@ -232,14 +271,26 @@ namespace HouseClient
         private void Tick(HtmlElement cb, Func<TextField, string> key, List<string> texts, bool loose, bool single)
         {
             List<TextField> group = Group(cb);
-            if (texts == null) return;
-            if (single) group.ForEach(g => g.Checked = false);
+            if (texts == null)
+            {
+                return;
+            }
+            if (single)
+            {
+                group.ForEach(g => g.Checked = false);
+            }
             foreach (string t in texts)
             {
                 int i = Choose(group, key, t, loose, NoDefault);
-                if (i < 0) continue;
+                if (i < 0)
+                {
+                    continue;
+                }
                 group[i].Checked = true;
-                if (single) return;
+                if (single)
+                {
+                    return;
+                }
             }
         }
 
@@ -261,7 +312,10 @@ namespace HouseClient
             {
                 i = items.FindLastIndex(x => Clear(key(x)).IndexOf(want, StringComparison.OrdinalIgnoreCase) >= 0);
             }
-            if (i < 0) i = n == -1 ? items.Count - 1 : n;
+            if (i < 0)
+            {
+                i = n == -1 ? items.Count - 1 : n;
+            }
             return i < items.Count ? i : -1;
         }
 
@@ -306,13 +360,22 @@ namespace HouseClient
                     while (cur.NextSibling == null)
                     {
                         cur = cur.ParentNode;
-                        if (cur == null || Blocks.Contains(cur.Name)) return sb.ToString();
+                        if (cur == null || Blocks.Contains(cur.Name))
+                        {
+                            return sb.ToString();
+                        }
                     }
                     cur = cur.NextSibling;
                 }
                 descend = true;
-                if (cur.NodeType == Hap.HtmlNodeType.Element && Controls.Contains(cur.Name)) break;
-                if (cur.NodeType == Hap.HtmlNodeType.Text) sb.Append(HtmlNode.Decode(cur));
+                if (cur.NodeType == Hap.HtmlNodeType.Element && Controls.Contains(cur.Name))
+                {
+                    break;
+                }
+                if (cur.NodeType == Hap.HtmlNodeType.Text)
+                {
+                    sb.Append(HtmlNode.Decode(cur));
+                }
             }
             return sb.ToString();
         }

@@ -84,10 +84,16 @@ namespace HouseClient
             HashSet<string> kept = new HashSet<string>();
             foreach (List<HouseImage> list in lists)
             {
-                if (list == null) continue;
+                if (list == null)
+                {
+                    continue;
+                }
                 foreach (HouseImage img in list)
                 {
-                    if (string.IsNullOrEmpty(img.LocalImage) || !File.Exists(img.LocalImage)) continue;
+                    if (string.IsNullOrEmpty(img.LocalImage) || !File.Exists(img.LocalImage))
+                    {
+                        continue;
+                    }
                     string path = Path.GetFullPath(img.LocalImage);
                     if (Path.GetDirectoryName(path) != folder)
                     {
@@ -105,7 +111,10 @@ namespace HouseClient
                     kept.Add(path);
                 }
             }
-            if (!Directory.Exists(folder)) return;
+            if (!Directory.Exists(folder))
+            {
+                return;
+            }
             foreach (string file in Directory.GetFiles(folder))
             {
                 if (!kept.Contains(Path.GetFullPath(file)))

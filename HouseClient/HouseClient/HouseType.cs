@@ -49,11 +49,17 @@ namespace HouseClient
         internal static int ParseNumber(string s)
         {
             int n;
-            if (int.TryParse(s, out n)) return n;
+            if (int.TryParse(s, out n))
+            {
+                return n;
+            }
             const string digits = "零一二三四五六七八九";
             s = s.Replace('两', '二');
             int ten = s.IndexOf('十');
-            if (ten < 0) return digits.IndexOf(s[s.Length - 1]);
+            if (ten < 0)
+            {
+                return digits.IndexOf(s[s.Length - 1]);
+            }
             int tens = ten == 0 ? 1 : digits.IndexOf(s[ten - 1]);
             int units = ten == s.Length - 1 ? 0 : digits.IndexOf(s[s.Length - 1]);
             return tens * 10 + units;

@@ -56,12 +56,18 @@ namespace HouseClient
                 req.UserAgent = UserAgent;
                 req.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
                 if (!string.IsNullOrEmpty(referer))
+                {
                     req.Referer = referer;
+                }
                 if (contentType != null)
+                {
                     req.ContentType = contentType;
+                }
                 if (headers != null)
+                {
                     foreach (var h in headers)
                         SetHeader(req, h.Key, h.Value);
+                }
                 if (body != null)
                 {
                     req.ContentLength = body.Length;

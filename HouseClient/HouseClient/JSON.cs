@@ -10,7 +10,10 @@ namespace HouseClient
         /// <summary>Arrays as ArrayList, objects as Hashtable, scalars as string/long/double/bool/null; null for bad text.</summary>
         public static object JsonDecode(string json)
         {
-            if (string.IsNullOrEmpty(json)) return null;
+            if (string.IsNullOrEmpty(json))
+            {
+                return null;
+            }
             try
             {
                 using (var reader = new JsonTextReader(new StringReader(json)) { DateParseHandling = DateParseHandling.None })
@@ -18,7 +21,10 @@ namespace HouseClient
                     JToken token = JToken.ReadFrom(reader);
                     while (reader.Read())
                     {
-                        if (reader.TokenType != JsonToken.Comment) return null;
+                        if (reader.TokenType != JsonToken.Comment)
+                        {
+                            return null;
+                        }
                     }
                     return Convert(token);
                 }

@@ -27,7 +27,10 @@ namespace HouseClient
             using (SelectHouseList select = new SelectHouseList())
             {
                 select.ShowDialog(this);
-                if (!select.IsSelected) return;
+                if (!select.IsSelected)
+                {
+                    return;
+                }
                 list = select.CurrentItem;
             }
             OpenSiteList(list);
@@ -47,9 +50,15 @@ namespace HouseClient
                 foreach (HtmlElement a in form.Browser.Document.GetElementsByTagName("a"))
                 {
                     Uri href;
-                    if (!Uri.TryCreate(form.Browser.Url, a.GetAttribute("href"), out href)) continue;
+                    if (!Uri.TryCreate(form.Browser.Url, a.GetAttribute("href"), out href))
+                    {
+                        continue;
+                    }
                     string url = href.ToString();
-                    if (!list.WebSite.CheckIsRightUrl(url, list.WebSiteType, ref reg)) continue;
+                    if (!list.WebSite.CheckIsRightUrl(url, list.WebSiteType, ref reg))
+                    {
+                        continue;
+                    }
                     string title = a.InnerText;
                     a.Click += delegate(object sender, HtmlElementEventArgs e)
                     {
@@ -129,7 +138,10 @@ namespace HouseClient
             {
                 using (Image image = http.GetImage(url, data.CurrentUrl))
                 {
-                    if (image == null) return null;
+                    if (image == null)
+                    {
+                        return null;
+                    }
                     string file = Path.Combine(folder, Guid.NewGuid().ToString("N") + (phone ? ".png" : ".jpg"));
                     if (!phone)
                     {

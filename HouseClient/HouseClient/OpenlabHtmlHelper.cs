@@ -9,9 +9,15 @@ namespace HouseClient
         /// was when nothing matches.</summary>
         public static bool TryGetHtmlElement(HtmlNode parent, TryGetHEByTagEnum mode, string tag, string value, ref HtmlElement found)
         {
-            if (parent == null) return false;
+            if (parent == null)
+            {
+                return false;
+            }
             HtmlElement e = parent.Collect(tag).Find(x => Matches(x, mode, value));
-            if (e == null) return false;
+            if (e == null)
+            {
+                return false;
+            }
             found = e;
             return true;
         }
@@ -25,9 +31,15 @@ namespace HouseClient
         /// <summary>First descendant of parent with that tag.</summary>
         public static bool TryGetTopHtmlElement(HtmlNode parent, string tag, ref HtmlElement found)
         {
-            if (parent == null) return false;
+            if (parent == null)
+            {
+                return false;
+            }
             List<HtmlElement> all = parent.Collect(tag);
-            if (all.Count == 0) return false;
+            if (all.Count == 0)
+            {
+                return false;
+            }
             found = all[0];
             return true;
         }

@@ -21,15 +21,24 @@ namespace HouseClient
         {
             DateTime now = HouseGlobal.SrvDateTime;
             DateTime? t = ParseTime(CrawlHelper.ClearHTML(s ?? string.Empty).Replace('\u00a0', ' ').Trim(' ', '\u3000', '(', ')', '（', '）', '[', ']', '\r', '\n', '\t'), now);
-            if (t == null || t.Value > now.AddMinutes(5) || t.Value < now.AddDays(-MaxAgeDays)) return false;
+            if (t == null || t.Value > now.AddMinutes(5) || t.Value < now.AddDays(-MaxAgeDays))
+            {
+                return false;
+            }
             info.PublishTime = t.Value;
             return true;
         }
 
         private static DateTime? ParseTime(string s, DateTime now)
         {
-            if (s.StartsWith("刚刚")) return now;
-            if (s.StartsWith("半小时")) return now.AddMinutes(-30);
+            if (s.StartsWith("刚刚"))
+            {
+                return now;
+            }
+            if (s.StartsWith("半小时"))
+            {
+                return now.AddMinutes(-30);
+            }
             Match m = Regex.Match(s, @"^(\d+)\s*(秒|分钟|分|小时|天|周|个月)(钟)?(前|以前)?$");
             if (m.Success)
             {
@@ -49,7 +58,10 @@ namespace HouseClient
             {
                 int back = day.Value == "今天" ? 0 : day.Value == "昨天" ? 1 : 2;
                 m = Regex.Match(s, @"(\d{1,2}):(\d{2})");
-                if (!m.Success) return back == 0 ? now : now.Date.AddDays(-back);
+                if (!m.Success)
+                {
+                    return back == 0 ? now : now.Date.AddDays(-back);
+                }
                 return At(now.Date.AddDays(-back), m.Groups[1].Value, m.Groups[2].Value, null);
             }
             m = Regex.Match(s, @"^(?:(\d{4})[-./年])?(\d{1,2})[-./月](\d{1,2})日?(?:\s*(\d{1,2}):(\d{2})(?::(\d{2}))?)?$");
@@ -57,9 +69,15 @@ namespace HouseClient
             {
                 int month = int.Parse(m.Groups[2].Value), date = int.Parse(m.Groups[3].Value);
                 int year = m.Groups[1].Success ? int.Parse(m.Groups[1].Value) : now.Year;
-                if (month < 1 || month > 12 || date < 1 || date > DateTime.DaysInMonth(year, month)) return null;
+                if (month < 1 || month > 12 || date < 1 || date > DateTime.DaysInMonth(year, month))
+                {
+                    return null;
+                }
                 DateTime d = new DateTime(year, month, date);
-                if (!m.Groups[1].Success && d > now.Date) d = d.AddYears(-1);
+                if (!m.Groups[1].Success && d > now.Date)
+                {
+                    d = d.AddYears(-1);
+                }
                 return m.Groups[4].Success ? At(d, m.Groups[4].Value, m.Groups[5].Value, m.Groups[6].Value) : d;
             }
             m = Regex.Match(s, @"^(\d{1,2}):(\d{2})$");
@@ -74,7 +92,10 @@ namespace HouseClient
         private static DateTime? At(DateTime date, string hour, string minute, string second)
         {
             int h = int.Parse(hour), mi = int.Parse(minute), sec = string.IsNullOrEmpty(second) ? 0 : int.Parse(second);
-            if (h > 23 || mi > 59 || sec > 59) return null;
+            if (h > 23 || mi > 59 || sec > 59)
+            {
+                return null;
+            }
             return date.AddHours(h).AddMinutes(mi).AddSeconds(sec);
         }
 
@@ -82,7 +103,10 @@ namespace HouseClient
         public static bool TryParsePrice(string s, ref RemindHouseInfo info)
         {
             float price = ParsePrice(s);
-            if (price <= 0) return false;
+            if (price <= 0)
+            {
+                return false;
+            }
             info.Price = price;
             return true;
         }
@@ -90,7 +114,10 @@ namespace HouseClient
         public static bool TryParsePrice(string s, ref HouseData data)
         {
             float price = ParsePrice(s);
-            if (price <= 0) return false;
+            if (price <= 0)
+            {
+                return false;
+            }
             data.Price = price;
             return true;
         }
@@ -104,7 +131,10 @@ namespace HouseClient
         public static bool TryParseBuildArea(string s, ref RemindHouseInfo info)
         {
             float area = FirstNumber(s);
-            if (area <= 0) return false;
+            if (area <= 0)
+            {
+                return false;
+            }
             info.BuildArea = area;
             return true;
         }
@@ -112,7 +142,10 @@ namespace HouseClient
         public static bool TryParseBuildArea(string s, ref HouseData data)
         {
             float area = FirstNumber(s);
-            if (area <= 0) return false;
+            if (area <= 0)
+            {
+                return false;
+            }
             data.BuildArea = area;
             return true;
         }
@@ -121,7 +154,10 @@ namespace HouseClient
         public static bool TryParseHouseType1(string s, ref RemindHouseInfo info)
         {
             HouseType type = new HouseType(CrawlHelper.ClearHTML(s ?? string.Empty));
-            if (type.RoomCount <= 0) return false;
+            if (type.RoomCount <= 0)
+            {
+                return false;
+            }
             info.HouseType = type;
             return true;
         }
@@ -129,7 +165,10 @@ namespace HouseClient
         public static bool TryParseHouseType1(string s, ref HouseData data)
         {
             HouseType type = new HouseType(CrawlHelper.ClearHTML(s ?? string.Empty));
-            if (type.RoomCount <= 0) return false;
+            if (type.RoomCount <= 0)
+            {
+                return false;
+            }
             data.HouseType = type;
             return true;
         }
@@ -145,7 +184,10 @@ namespace HouseClient
         public static bool TryParseHouseFloor(string s, ref HouseData data)
         {
             HouseFloor floor = HouseFloor.Create1(CrawlHelper.ClearHTML(s ?? string.Empty));
-            if (floor.ProFloor == 0 && floor.FloorNum == 0) return false;
+            if (floor.ProFloor == 0 && floor.FloorNum == 0)
+            {
+                return false;
+            }
             data.HouseFloor = floor;
             return true;
         }
@@ -154,9 +196,18 @@ namespace HouseClient
         public static void ParseAddress(ref RemindHouseInfo info)
         {
             string[] parts = (info.Address ?? string.Empty).Split(new[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
-            if (parts.Length < 2) return;
-            if (string.IsNullOrEmpty(info.Wymc)) info.Wymc = parts[0].Trim();
-            if (string.IsNullOrEmpty(info.Common)) info.Common = parts[1].Trim();
+            if (parts.Length < 2)
+            {
+                return;
+            }
+            if (string.IsNullOrEmpty(info.Wymc))
+            {
+                info.Wymc = parts[0].Trim();
+            }
+            if (string.IsNullOrEmpty(info.Common))
+            {
+                info.Common = parts[1].Trim();
+            }
         }
 
         /// <summary>A place given by levels (district, area, sub-area, finest): district and area fill Wymc and Common.</summary>
@@ -164,11 +215,23 @@ namespace HouseClient
         {
             var parts = new List<string>();
             foreach (string p in new[] { lvl1, lvl2, lvl3, finest })
-                if (!string.IsNullOrEmpty(p) && p.Trim().Length > 0) parts.Add(p.Trim());
-            if (parts.Count == 0) return;
-            if (!string.IsNullOrEmpty(lvl1)) info.Wymc = lvl1.Trim();
+                if (!string.IsNullOrEmpty(p) && p.Trim().Length > 0)
+                {
+                    parts.Add(p.Trim());
+                }
+            if (parts.Count == 0)
+            {
+                return;
+            }
+            if (!string.IsNullOrEmpty(lvl1))
+            {
+                info.Wymc = lvl1.Trim();
+            }
             string area = !string.IsNullOrEmpty(lvl2) ? lvl2 : lvl3;
-            if (!string.IsNullOrEmpty(area)) info.Common = area.Trim();
+            if (!string.IsNullOrEmpty(area))
+            {
+                info.Common = area.Trim();
+            }
             info.Address = string.Join("-", parts.ToArray());
         }
 
@@ -193,7 +256,10 @@ namespace HouseClient
             if (string.IsNullOrEmpty(e.GetAttributeString("src", string.Empty)))
             {
                 List<HtmlElement> imgs = e.GetElementsByTagName("img");
-                if (imgs.Count == 0) return null;
+                if (imgs.Count == 0)
+                {
+                    return null;
+                }
                 img = imgs[0];
             }
             return new HouseImage { Image = img.GetAttributeString("src", string.Empty), Title = img.GetAttributeString("alt", string.Empty) };

@@ -50,10 +50,22 @@ namespace HouseClient
             dst.Contacter = Pick(src.CustomerData.Customer, dst.Contacter);
             dst.ContacterTelNO = Pick(src.CustomerData.CustomerTel, dst.ContacterTelNO);
             dst.ContacterTelNOImgUrl = Pick(src.CustomerData.CustomerTelImgUrl, dst.ContacterTelNOImgUrl);
-            if (src.Price > 0) dst.Price = src.Price;
-            if (src.BuildArea > 0) dst.BuildArea = src.BuildArea;
-            if (src.HouseType.RoomCount > 0) dst.HouseType = src.HouseType;
-            if (src.HouseFloor.ProFloor != 0) dst.Floor = src.HouseFloor.ProFloor;
+            if (src.Price > 0)
+            {
+                dst.Price = src.Price;
+            }
+            if (src.BuildArea > 0)
+            {
+                dst.BuildArea = src.BuildArea;
+            }
+            if (src.HouseType.RoomCount > 0)
+            {
+                dst.HouseType = src.HouseType;
+            }
+            if (src.HouseFloor.ProFloor != 0)
+            {
+                dst.Floor = src.HouseFloor.ProFloor;
+            }
         }
 
         private static string Pick(string found, string old)
@@ -66,14 +78,29 @@ namespace HouseClient
         {
             bool rent = ListpagerKey != null && (ListpagerKey.SpiderType == SpiderType.Rent || ListpagerKey.SpiderType == SpiderType.ToHire);
             var info = new List<string>();
-            if (HouseType != null && HouseType.RoomCount > 0) info.Add(HouseType.ToString());
-            if (BuildArea > 0) info.Add(BuildArea + "㎡");
-            if (Price > 0) info.Add(Price + (rent ? "元/月" : "万"));
+            if (HouseType != null && HouseType.RoomCount > 0)
+            {
+                info.Add(HouseType.ToString());
+            }
+            if (BuildArea > 0)
+            {
+                info.Add(BuildArea + "㎡");
+            }
+            if (Price > 0)
+            {
+                info.Add(Price + (rent ? "元/月" : "万"));
+            }
             var place = new List<string>();
             foreach (string s in new[] { Wymc, Common, AreaName })
-                if (!string.IsNullOrEmpty(s)) place.Add(s);
+                if (!string.IsNullOrEmpty(s))
+                {
+                    place.Add(s);
+                }
             string address = string.Join("-", place.ToArray());
-            if (!string.IsNullOrEmpty(Address)) address = (address + " " + Address).Trim();
+            if (!string.IsNullOrEmpty(Address))
+            {
+                address = (address + " " + Address).Trim();
+            }
             KeywordEx = new KeywordEx
             {
                 TitleHTML = Mark(Title, keyword),
@@ -85,7 +112,10 @@ namespace HouseClient
         private static string Mark(string text, string keyword)
         {
             string html = WebUtility.HtmlEncode(text ?? string.Empty);
-            if (string.IsNullOrEmpty(keyword)) return html;
+            if (string.IsNullOrEmpty(keyword))
+            {
+                return html;
+            }
             string kw = WebUtility.HtmlEncode(keyword);
             return html.Replace(kw, "<font color=\"red\">" + kw + "</font>");
         }

@@ -59,17 +59,26 @@ namespace HouseClient
                 {
                     _pageUrl = url;
                     listpager.CurrPageHtml = Download(url);
-                    if (listpager.CurrPageHtml == null) break;
+                    if (listpager.CurrPageHtml == null)
+                    {
+                        break;
+                    }
                     listpager.CurrPageHtmlDoc = HtmlDocument.Create(listpager.CurrPageHtml);
                     int found = 0;
                     foreach (RemindHouseInfo info in GetInfoList(listpager))
                     {
-                        if (string.IsNullOrEmpty(info.PageURL) || !DataAccess.AddNew(info)) continue;
+                        if (string.IsNullOrEmpty(info.PageURL) || !DataAccess.AddNew(info))
+                        {
+                            continue;
+                        }
                         found++;
                         WaitCrawlInfopage.Add(info);
                         SpiderManager.Raise(SpiderManager.GetNewHouseDataHandler, info);
                     }
-                    if (found == 0) break;
+                    if (found == 0)
+                    {
+                        break;
+                    }
                     url = GetNextPageUrl(listpager);
                 }
             }
@@ -122,8 +131,14 @@ namespace HouseClient
         /// <summary>Sets RootUrl and ListPageStartUrl; overrides call this first.</summary>
         protected virtual void NextpageInit(Listpager listpager)
         {
-            if (listpager.RootUrl == null) listpager.RootUrl = string.Empty;
-            if (listpager.ListPageStartUrl == null) listpager.ListPageStartUrl = string.Empty;
+            if (listpager.RootUrl == null)
+            {
+                listpager.RootUrl = string.Empty;
+            }
+            if (listpager.ListPageStartUrl == null)
+            {
+                listpager.ListPageStartUrl = string.Empty;
+            }
         }
 
         /// <summary>The link of the page's first "下一页" anchor; "" on the last page.</summary>
@@ -132,7 +147,9 @@ namespace HouseClient
             foreach (HtmlElement a in listpager.CurrPageHtmlDoc.GetElementsByTagName("a"))
             {
                 if ((a.Text ?? string.Empty).Trim() == "下一页")
+                {
                     return ToolSet.GetAbsoluteUrl(a.GetAttributeString("href", string.Empty), _pageUrl);
+                }
             }
             return string.Empty;
         }
@@ -150,7 +167,10 @@ namespace HouseClient
         public virtual RemindHouseInfo CrawlInfopage(RemindHouseInfo data)
         {
             data.PageHtml = Download(data.PageURL);
-            if (data.PageHtml == null) throw new WebException("no page: " + data.PageURL);
+            if (data.PageHtml == null)
+            {
+                throw new WebException("no page: " + data.PageURL);
+            }
             RemindHouseInfo result = GetInfo(data);
             HouseFieldStatistics.Add(result ?? data);
             return result;
@@ -163,7 +183,10 @@ namespace HouseClient
             {
                 HttpWebResponse response;
                 byte[] body = HttpClient.Send("GET", url, null, null, null, null, _cookies, false, out response);
-                if (body == null) return null;
+                if (body == null)
+                {
+                    return null;
+                }
                 using (response)
                 {
                     int status = (int)response.StatusCode;
@@ -171,7 +194,10 @@ namespace HouseClient
                     if (status >= 300 && status < 400 && !string.IsNullOrEmpty(location))
                     {
                         url = new Uri(new Uri(url), location).AbsoluteUri;
-                        if (RedirectUrlHandler != null) url = RedirectUrlHandler(url);
+                        if (RedirectUrlHandler != null)
+                        {
+                            url = RedirectUrlHandler(url);
+                        }
                         continue;
                     }
                     return status >= 400 ? null : _encode.GetString(body);

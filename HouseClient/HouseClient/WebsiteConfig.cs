@@ -20,9 +20,15 @@ namespace HouseClient
                 foreach (string line in File.ReadAllLines(AppDataHelper.GetProgramFile("WebsiteSubs.txt")))
                 {
                     string[] f = line.Split('\t');
-                    if (f.Length < 4 || line.StartsWith("#")) continue;
+                    if (f.Length < 4 || line.StartsWith("#"))
+                    {
+                        continue;
+                    }
                     string key = f[0] + "|" + (int)(HouseDataSubType)Enum.Parse(typeof(HouseDataSubType), f[1]);
-                    if (!subs.ContainsKey(key)) subs[key] = new WebsiteSub();
+                    if (!subs.ContainsKey(key))
+                    {
+                        subs[key] = new WebsiteSub();
+                    }
                     subs[key].SupportCityListDic[f[2]] = f[3];
                 }
                 _subs = subs;

@@ -27,7 +27,10 @@ namespace HouseCommon.Plugin
             foreach (string line in File.ReadAllLines(file))
             {
                 string[] p = line.Split('\t');
-                if (line.StartsWith("#") || p.Length < 7) continue;
+                if (line.StartsWith("#") || p.Length < 7)
+                {
+                    continue;
+                }
                 WebSite site;
                 if (!sites.TryGetValue(p[0], out site))
                 {

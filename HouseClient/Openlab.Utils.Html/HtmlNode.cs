@@ -22,7 +22,10 @@ namespace Openlab.Utils.Html
 
         internal static HtmlNode Wrap(Hap.HtmlNode n)
         {
-            if (n == null) return null;
+            if (n == null)
+            {
+                return null;
+            }
             return _wrappers.GetValue(n, x => x.NodeType == Hap.HtmlNodeType.Element ? new HtmlElement(x) : new HtmlNode(x));
         }
 
@@ -98,7 +101,10 @@ namespace Openlab.Utils.Html
             }
             foreach (Hap.HtmlNode c in n.ChildNodes)
             {
-                if (deep || c.NodeType == Hap.HtmlNodeType.Text) AppendText(c, sb, deep);
+                if (deep || c.NodeType == Hap.HtmlNodeType.Text)
+                {
+                    AppendText(c, sb, deep);
+                }
             }
         }
 

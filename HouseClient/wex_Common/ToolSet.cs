@@ -19,7 +19,10 @@ namespace wex_Common
         /// <summary>href resolved against baseUrl as a browser does; string.Empty for an empty href.</summary>
         public static string GetAbsoluteUrl(string href, string baseUrl)
         {
-            if (string.IsNullOrEmpty(href)) return string.Empty;
+            if (string.IsNullOrEmpty(href))
+            {
+                return string.Empty;
+            }
             href = href.Trim();
             Uri baseUri, result;
             if (Regex.IsMatch(href, "^[a-zA-Z][a-zA-Z0-9+.-]*:") || !Uri.TryCreate(baseUrl, UriKind.Absolute, out baseUri)
@@ -52,7 +55,10 @@ namespace wex_Common
                 LogManager.Error("ToolSet download " + pageUrl, ex);
                 return false;
             }
-            if (string.IsNullOrEmpty(html)) return false;
+            if (string.IsNullOrEmpty(html))
+            {
+                return false;
+            }
             foreach (HtmlElement a in HtmlDocument.Create(html).GetElementsByTagName("a"))
             {
                 string href = a.GetAttributeString("href", string.Empty);
