@@ -59,7 +59,7 @@ namespace HouseClient.WebInfoExtracter.UI.HouseList
 
         public void SetIndex(string name, int index)
         {
-            Row row = (_rows ?? BuildRows()).Find(r => "HouseOf" + r.Name + "Args" == name);
+            Row row = (_rows ?? BuildRows()).Find(delegate(Row r) { return "HouseOf" + r.Name + "Args" == name; });
             if (row == null || index < 0 || index >= row.Items.Count)
             {
                 return;
@@ -80,7 +80,7 @@ namespace HouseClient.WebInfoExtracter.UI.HouseList
 
         public void SetCustomValue(string name, int start, int end)
         {
-            Row row = (_rows ?? BuildRows()).Find(r => "HouseOf" + r.Name + "Args" == name);
+            Row row = (_rows ?? BuildRows()).Find(delegate(Row r) { return "HouseOf" + r.Name + "Args" == name; });
             if (row == null || row.SetRange == null)
             {
                 return;
@@ -141,27 +141,27 @@ namespace HouseClient.WebInfoExtracter.UI.HouseList
             Row price = sale
                 ? RangeRow("SellPrice", "售价", "万", new[] { 0, 50, 80, 100, 150, 200, 300, 0 })
                 : RangeRow("RentPrice", "租金", "元", new[] { 0, 500, 1000, 1500, 2000, 3000, 5000, 0 });
-            price.SetRange = (s, e) => { MinPrice = s; MaxPrice = e; };
+            price.SetRange = delegate(float s, float e) { MinPrice = s; MaxPrice = e; };
             rows.Add(price);
             Row area = RangeRow("Area", "面积", "㎡", new[] { 0, 50, 70, 90, 110, 130, 150, 200, 0 });
-            area.SetRange = (s, e) => { MinArea = s; MaxArea = e; };
+            area.SetRange = delegate(float s, float e) { MinArea = s; MaxArea = e; };
             rows.Add(area);
 
-            Row type = NewRow("Type", "户型", () => RoomCount = 0);
+            Row type = NewRow("Type", "户型", delegate { RoomCount = 0; });
             foreach (string n in new[] { "一", "二", "三", "四", "五" })
             {
                 int rooms = type.Items.Count;
-                type.Items.Add(new KeyValuePair<string, Action>(n + "室", () => RoomCount = rooms));
+                type.Items.Add(new KeyValuePair<string, Action>(n + "室", delegate { RoomCount = rooms; }));
             }
             rows.Add(type);
 
-            Row status = NewRow("Status", "状态", () => IsRead = null);
-            status.Items.Add(new KeyValuePair<string, Action>("未读", () => IsRead = false));
-            status.Items.Add(new KeyValuePair<string, Action>("已读", () => IsRead = true));
+            Row status = NewRow("Status", "状态", delegate { IsRead = null; });
+            status.Items.Add(new KeyValuePair<string, Action>("未读", delegate { IsRead = false; }));
+            status.Items.Add(new KeyValuePair<string, Action>("已读", delegate { IsRead = true; }));
             rows.Add(status);
 
-            Row subType = NewRow("SubType", "类型", () => SubType = null);
-            Row website = NewRow("Website", "来源", () => WebsiteKey = null);
+            Row subType = NewRow("SubType", "类型", delegate { SubType = null; });
+            Row website = NewRow("Website", "来源", delegate { WebsiteKey = null; });
             var subTypes = new List<HouseDataSubType>();
             foreach (SpiderWebsite site in SpiderWebsite.All)
             {
@@ -181,34 +181,34 @@ namespace HouseClient.WebInfoExtracter.UI.HouseList
                 string key = site.WebsiteKey;
                 if (crawls)
                 {
-                    website.Items.Add(new KeyValuePair<string, Action>(site.WebsiteName, () => WebsiteKey = key));
+                    website.Items.Add(new KeyValuePair<string, Action>(site.WebsiteName, delegate { WebsiteKey = key; }));
                 }
             }
             subTypes.Sort();
             foreach (HouseDataSubType t in subTypes)
-                subType.Items.Add(new KeyValuePair<string, Action>(SubTypeNames[(int)t], () => SubType = t));
+                subType.Items.Add(new KeyValuePair<string, Action>(SubTypeNames[(int)t], delegate { SubType = t; }));
             rows.Add(subType);
 
-            Row wymc = NewRow("Wymc", "区域", () => Wymc = null);
+            Row wymc = NewRow("Wymc", "区域", delegate { Wymc = null; });
             foreach (string w in DataAccess.GetValues("Wymc", SpiderType, null))
-                wymc.Items.Add(new KeyValuePair<string, Action>(w, () => Wymc = w));
+                wymc.Items.Add(new KeyValuePair<string, Action>(w, delegate { Wymc = w; }));
             rows.Add(wymc);
             if (!string.IsNullOrEmpty(Wymc))
             {
-                Row common = NewRow("Common", "小区", () => Common = null);
+                Row common = NewRow("Common", "小区", delegate { Common = null; });
                 foreach (string c in DataAccess.GetValues("Common", SpiderType, Wymc))
-                    common.Items.Add(new KeyValuePair<string, Action>(c, () => Common = c));
+                    common.Items.Add(new KeyValuePair<string, Action>(c, delegate { Common = c; }));
                 rows.Add(common);
             }
 
-            Row floor = NewRow("Floor", "楼层", () => { MinFloor = 0; MaxFloor = 0; });
+            Row floor = NewRow("Floor", "楼层", delegate { MinFloor = 0; MaxFloor = 0; });
             floor.Custom = true;
             floor.Unit = "层";
-            floor.SetRange = (s, e) => { MinFloor = (int)s; MaxFloor = (int)e; };
-            floor.Items.Add(new KeyValuePair<string, Action>("1层", () => { MinFloor = 1; MaxFloor = 1; }));
+            floor.SetRange = delegate(float s, float e) { MinFloor = (int)s; MaxFloor = (int)e; };
+            floor.Items.Add(new KeyValuePair<string, Action>("1层", delegate { MinFloor = 1; MaxFloor = 1; }));
             foreach (int[] r in new[] { new[] { 2, 6 }, new[] { 7, 12 }, new[] { 13, 20 } })
-                floor.Items.Add(new KeyValuePair<string, Action>(r[0] + "-" + r[1] + "层", () => { MinFloor = r[0]; MaxFloor = r[1]; }));
-            floor.Items.Add(new KeyValuePair<string, Action>("20层以上", () => { MinFloor = 21; MaxFloor = 0; }));
+                floor.Items.Add(new KeyValuePair<string, Action>(r[0] + "-" + r[1] + "层", delegate { MinFloor = r[0]; MaxFloor = r[1]; }));
+            floor.Items.Add(new KeyValuePair<string, Action>("20层以上", delegate { MinFloor = 21; MaxFloor = 0; }));
             rows.Add(floor);
             rows.Add(website);
             return rows;
@@ -225,15 +225,15 @@ namespace HouseClient.WebInfoExtracter.UI.HouseList
         private Row RangeRow(string name, string title, string unit, int[] bounds)
         {
             var row = new Row { Name = name, Title = title, Unit = unit, Custom = true };
-            row.Items.Add(new KeyValuePair<string, Action>("不限", () => row.SetRange(0, 0)));
+            row.Items.Add(new KeyValuePair<string, Action>("不限", delegate { row.SetRange(0, 0); }));
             for (int i = 1; i < bounds.Length - 1; i++)
             {
                 int s = bounds[i - 1], e = bounds[i];
                 string text = s == 0 ? e + unit + "以下" : s + "-" + e + unit;
-                row.Items.Add(new KeyValuePair<string, Action>(text, () => row.SetRange(s, e)));
+                row.Items.Add(new KeyValuePair<string, Action>(text, delegate { row.SetRange(s, e); }));
             }
             int last = bounds[bounds.Length - 2];
-            row.Items.Add(new KeyValuePair<string, Action>(last + unit + "以上", () => row.SetRange(last, 0)));
+            row.Items.Add(new KeyValuePair<string, Action>(last + unit + "以上", delegate { row.SetRange(last, 0); }));
             return row;
         }
     }

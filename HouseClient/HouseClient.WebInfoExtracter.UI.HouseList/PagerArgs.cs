@@ -20,7 +20,7 @@ namespace HouseClient.WebInfoExtracter.UI.HouseList
         {
             int count = PageCount, index = Math.Min(Math.Max(1, PageIndex), count);
             var sb = new StringBuilder("共" + RecordCount + "条 第" + index + "/" + count + "页 ");
-            Func<int, string, string> link = (page, text) => "<a name=\"Pager\" pageindex=\"" + page + "\">" + text + "</a> ";
+            Func<int, string, string> link = delegate(int page, string text) { return "<a name=\"Pager\" pageindex=\"" + page + "\">" + text + "</a> "; };
             if (index > 1)
             {
                 sb.Append(link(1, "首页")).Append(link(index - 1, "上一页"));

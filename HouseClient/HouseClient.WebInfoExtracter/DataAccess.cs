@@ -31,7 +31,7 @@ namespace HouseClient.WebInfoExtracter
 
         private static string Params(int from, int count)
         {
-            return string.Join(", ", Enumerable.Range(from, count).Select(i => "@p" + i).ToArray());
+            return string.Join(", ", Enumerable.Range(from, count).Select(delegate(int i) { return "@p" + i; }).ToArray());
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace HouseClient.WebInfoExtracter
             DbHelper.EnsureTable(CreateSql);
             var values = new List<object>(DetailValues(d)) { d.HouseId };
             DbHelper.ExecuteNonQuery("UPDATE PersonalHouse SET " +
-                string.Join(", ", DetailColumns.Select((c, i) => c + " = @p" + i).ToArray()) +
+                string.Join(", ", DetailColumns.Select(delegate(string c, int i) { return c + " = @p" + i; }).ToArray()) +
                 ", IsSimple = 0 WHERE HouseId = @p" + DetailColumns.Length, values.ToArray());
         }
 
@@ -82,7 +82,7 @@ namespace HouseClient.WebInfoExtracter
             DbHelper.EnsureTable(CreateSql);
             var where = new StringBuilder("Deleted = 0 AND SpiderType = @p0");
             var values = new List<object> { (int)args.SpiderTypeArgs.SpiderType };
-            Action<bool, string, object> add = (on, condition, value) =>
+            Action<bool, string, object> add = delegate(bool on, string condition, object value)
             {
                 if (!on)
                 {

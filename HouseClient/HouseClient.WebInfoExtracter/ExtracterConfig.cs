@@ -63,8 +63,8 @@ namespace HouseClient.WebInfoExtracter
             _isAutRefForGetNewHouse = s.IsAutRefForGetNewHouse;
             City = s.City;
             Websites = s.Websites ?? new List<string>();
-            SubTypes = Or(s.SubTypes, "House").Select(t => (HouseDataSubType)Enum.Parse(typeof(HouseDataSubType), t)).ToList();
-            SpiderTypes = Or(s.SpiderTypes, "Rent", "Sell").Select(t => (SpiderType)Enum.Parse(typeof(SpiderType), t)).ToList();
+            SubTypes = Or(s.SubTypes, "House").Select(delegate(string t) { return (HouseDataSubType)Enum.Parse(typeof(HouseDataSubType), t); }).ToList();
+            SpiderTypes = Or(s.SpiderTypes, "Rent", "Sell").Select(delegate(string t) { return (SpiderType)Enum.Parse(typeof(SpiderType), t); }).ToList();
         }
 
         private static List<string> Or(List<string> chosen, params string[] usual)
@@ -81,8 +81,8 @@ namespace HouseClient.WebInfoExtracter
                 IsAutRefForGetNewHouse = _isAutRefForGetNewHouse,
                 City = City,
                 Websites = Websites,
-                SubTypes = SubTypes.Select(t => t.ToString()).ToList(),
-                SpiderTypes = SpiderTypes.Select(t => t.ToString()).ToList()
+                SubTypes = SubTypes.Select(delegate(HouseDataSubType t) { return t.ToString(); }).ToList(),
+                SpiderTypes = SpiderTypes.Select(delegate(SpiderType t) { return t.ToString(); }).ToList()
             });
         }
     }

@@ -17,7 +17,7 @@ namespace HouseClient.WebInfoExtracter
         {
             lock (_queue)
             {
-                int i = _queue.FindIndex(d => d.ListpagerKey == key);
+                int i = _queue.FindIndex(delegate(RemindHouseInfo w) { return w.ListpagerKey == key; });
                 if (i < 0)
                 {
                     return null;
@@ -31,7 +31,7 @@ namespace HouseClient.WebInfoExtracter
         /// <summary>The user deleted the listing: its detail page is not read.</summary>
         public static void Remove(RemindHouseInfo d)
         {
-            lock (_queue) _queue.RemoveAll(w => w.HouseId == d.HouseId);
+            lock (_queue) _queue.RemoveAll(delegate(RemindHouseInfo w) { return w.HouseId == d.HouseId; });
         }
 
         /// <summary>The user read the listing: it stays read when its details arrive.</summary>

@@ -85,7 +85,7 @@ namespace HouseClient
         /// <summary>The fields to submit, in order: all but unchecked radios and checkboxes.</summary>
         public List<TextField> GetPostFields()
         {
-            return _fields.FindAll(f => f.Checked);
+            return _fields.FindAll(delegate(TextField f) { return f.Checked; });
         }
 
         /// <summary>Sets (and ticks) the field GetFieldByName gives, or adds a hidden field.</summary>
@@ -114,22 +114,22 @@ namespace HouseClient
         public TextField GetFieldByName(string name)
         {
             List<TextField> all = GetFieldsByName(name);
-            return all.Find(f => f.Checked) ?? all.FirstOrDefault();
+            return all.Find(delegate(TextField f) { return f.Checked; }) ?? all.FirstOrDefault();
         }
 
         public List<TextField> GetFieldsByName(string name)
         {
-            return _fields.FindAll(f => f.FieldName == name);
+            return _fields.FindAll(delegate(TextField f) { return f.FieldName == name; });
         }
 
         public TextField GetFieldById(string id)
         {
-            return _fields.Find(f => f.Ele != null && f.Ele.GetAttributeString("id", null) == id);
+            return _fields.Find(delegate(TextField f) { return f.Ele != null && f.Ele.GetAttributeString("id", null) == id; });
         }
 
         public TextField GetFieldByHtmlElement(HtmlElement ele)
         {
-            return ele == null ? null : _fields.Find(f => f.Ele == ele);
+            return ele == null ? null : _fields.Find(delegate(TextField f) { return f.Ele == ele; });
         }
 
         public void AddField(TextField f)
@@ -139,7 +139,7 @@ namespace HouseClient
 
         public void Remove(string name)
         {
-            _fields.RemoveAll(f => f.FieldName == name);
+            _fields.RemoveAll(delegate(TextField f) { return f.FieldName == name; });
         }
 
         public void SetSelectByText(HtmlElement sel, string text)
@@ -149,7 +149,7 @@ namespace HouseClient
 
         public void SetSelectByText(HtmlElement sel, string text, int n)
         {
-            Select(sel, o => o.Text, text, true, n);
+            Select(sel, delegate(HtmlElement o) { return o.Text; }, text, true, n);
         }
 
         public void SetSelectByValue(HtmlElement sel, string value)
@@ -205,7 +205,7 @@ namespace HouseClient
             }
             else
             {
-                Pick(ele, x => x.FieldValue, value, false, n);
+                Pick(ele, delegate(TextField x) { return x.FieldValue; }, value, false, n);
             }
         }
 
@@ -238,7 +238,7 @@ namespace HouseClient
 
         public void SelectedCheckboxByValues(HtmlElement cb, List<string> values, bool single)
         {
-            Tick(cb, f => f.FieldValue, values, false, single);
+            Tick(cb, delegate(TextField f) { return f.FieldValue; }, values, false, single);
         }
 
         private void Select(HtmlElement sel, Func<HtmlElement, string> key, string text, bool loose, int n)
@@ -264,7 +264,7 @@ namespace HouseClient
             {
                 return;
             }
-            group.ForEach(g => g.Checked = false);
+            group.ForEach(delegate(TextField g) { g.Checked = false; });
             group[i].Checked = true;
         }
 
@@ -277,7 +277,7 @@ namespace HouseClient
             }
             if (single)
             {
-                group.ForEach(g => g.Checked = false);
+                group.ForEach(delegate(TextField g) { g.Checked = false; });
             }
             foreach (string t in texts)
             {
@@ -297,7 +297,7 @@ namespace HouseClient
         private List<TextField> Group(HtmlElement ele)
         {
             TextField f = GetFieldByHtmlElement(ele);
-            return f == null ? new List<TextField>() : _fields.FindAll(x => x.FieldName == f.FieldName && x.InputType == f.InputType);
+            return f == null ? new List<TextField>() : _fields.FindAll(delegate(TextField x) { return x.FieldName == f.FieldName && x.InputType == f.InputType; });
         }
 
         private static int Choose<T>(List<T> items, Func<T, string> key, string text, bool loose, int n)
@@ -306,11 +306,11 @@ namespace HouseClient
             int i = -1;
             if (!loose || want.Length > 0)
             {
-                i = items.FindLastIndex(x => string.Equals((key(x) ?? string.Empty).Trim(), (text ?? string.Empty).Trim(), StringComparison.OrdinalIgnoreCase));
+                i = items.FindLastIndex(delegate(T x) { return string.Equals((key(x) ?? string.Empty).Trim(), (text ?? string.Empty).Trim(), StringComparison.OrdinalIgnoreCase); });
             }
             if (i < 0 && loose && want.Length > 0)
             {
-                i = items.FindLastIndex(x => Clear(key(x)).IndexOf(want, StringComparison.OrdinalIgnoreCase) >= 0);
+                i = items.FindLastIndex(delegate(T x) { return Clear(key(x)).IndexOf(want, StringComparison.OrdinalIgnoreCase) >= 0; });
             }
             if (i < 0)
             {
@@ -321,7 +321,7 @@ namespace HouseClient
 
         private static string Clear(string s)
         {
-            return s == null ? string.Empty : new string(s.Where(c => !char.IsWhiteSpace(c)).ToArray());
+            return s == null ? string.Empty : new string(s.Where(delegate(char c) { return !char.IsWhiteSpace(c); }).ToArray());
         }
 
         private static string OptionValue(HtmlElement option)
@@ -333,7 +333,7 @@ namespace HouseClient
         private static string SelectedValue(HtmlElement sel)
         {
             List<HtmlElement> options = sel.GetElementsByTagName("option");
-            HtmlElement o = options.LastOrDefault(x => x.Node.Attributes["selected"] != null) ?? options.FirstOrDefault();
+            HtmlElement o = options.LastOrDefault(delegate(HtmlElement x) { return x.Node.Attributes["selected"] != null; }) ?? options.FirstOrDefault();
             return o == null ? string.Empty : OptionValue(o);
         }
 

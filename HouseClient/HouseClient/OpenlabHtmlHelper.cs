@@ -13,7 +13,7 @@ namespace HouseClient
             {
                 return false;
             }
-            HtmlElement e = parent.Collect(tag).Find(x => Matches(x, mode, value));
+            HtmlElement e = parent.Collect(tag).Find(delegate(HtmlElement x) { return Matches(x, mode, value); });
             if (e == null)
             {
                 return false;

@@ -26,7 +26,7 @@ namespace Openlab.Utils.Html
             {
                 return null;
             }
-            return _wrappers.GetValue(n, x => x.NodeType == Hap.HtmlNodeType.Element ? new HtmlElement(x) : new HtmlNode(x));
+            return _wrappers.GetValue(n, delegate(Hap.HtmlNode x) { return x.NodeType == Hap.HtmlNodeType.Element ? new HtmlElement(x) : new HtmlNode(x); });
         }
 
         internal static void Register(HtmlNode wrapper)

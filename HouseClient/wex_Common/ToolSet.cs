@@ -35,7 +35,7 @@ namespace wex_Common
 
         public static bool TryGetGoalAnchorUrl(string pageUrl, Encoding enc, string anchorText, out string absUrl)
         {
-            return TryGetGoalAnchorUrl(pageUrl, enc, a => CrawlHelper.EqualsString(a.Text, anchorText), out absUrl);
+            return TryGetGoalAnchorUrl(pageUrl, enc, delegate(HtmlElement a) { return CrawlHelper.EqualsString(a.Text, anchorText); }, out absUrl);
         }
 
         /// <summary>Downloads pageUrl and gives the absolute href of the first &lt;a href&gt; that match accepts.</summary>
