@@ -17,8 +17,11 @@ namespace HouseClient.WebInfoExtracter
         {
             lock (_queue)
             {
-                int i = _queue.FindIndex(d => d.ListpagerKey == key);
-                if (i < 0) return null;
+                int i = _queue.FindIndex(delegate(RemindHouseInfo w) { return w.ListpagerKey == key; });
+                if (i < 0)
+                {
+                    return null;
+                }
                 RemindHouseInfo d = _queue[i];
                 _queue.RemoveAt(i);
                 return d;
@@ -28,7 +31,7 @@ namespace HouseClient.WebInfoExtracter
         /// <summary>The user deleted the listing: its detail page is not read.</summary>
         public static void Remove(RemindHouseInfo d)
         {
-            lock (_queue) _queue.RemoveAll(w => w.HouseId == d.HouseId);
+            lock (_queue) _queue.RemoveAll(delegate(RemindHouseInfo w) { return w.HouseId == d.HouseId; });
         }
 
         /// <summary>The user read the listing: it stays read when its details arrive.</summary>
@@ -37,7 +40,10 @@ namespace HouseClient.WebInfoExtracter
             lock (_queue)
             {
                 foreach (RemindHouseInfo w in _queue)
-                    if (w.HouseId == d.HouseId) w.IsRead = true;
+                    if (w.HouseId == d.HouseId)
+                    {
+                        w.IsRead = true;
+                    }
             }
         }
     }

@@ -122,7 +122,10 @@ namespace HouseClient
                 string s = FitmentType ?? string.Empty;
                 foreach (string level in new[] { "豪", "精", "中", "简", "毛" })
                 {
-                    if (s.Contains(level)) return level;
+                    if (s.Contains(level))
+                    {
+                        return level;
+                    }
                 }
                 return s;
             }
@@ -136,7 +139,10 @@ namespace HouseClient
                 List<HouseImage> all = new List<HouseImage>();
                 foreach (List<HouseImage> list in new[] { Images, HouseTypeImages, AreaImages })
                 {
-                    if (list != null) all.AddRange(list);
+                    if (list != null)
+                    {
+                        all.AddRange(list);
+                    }
                 }
                 return all;
             }
@@ -170,7 +176,10 @@ namespace HouseClient
         /// <summary>The value of a "label：value" text, trimmed; the whole text when there is no "：".</summary>
         public static string GetInfo(string text)
         {
-            if (text == null) return string.Empty;
+            if (text == null)
+            {
+                return string.Empty;
+            }
             int i = text.IndexOf('：');
             return text.Substring(i + 1).Trim();
         }
@@ -203,10 +212,16 @@ namespace HouseClient
         /// <summary>Adds a collected picture to the list its ImageType names; pictures without an address and repeats are skipped.</summary>
         public void AddPictureByHouseImage(HouseImage image)
         {
-            if (image == null || (string.IsNullOrEmpty(image.Image) && string.IsNullOrEmpty(image.LocalImage))) return;
+            if (image == null || (string.IsNullOrEmpty(image.Image) && string.IsNullOrEmpty(image.LocalImage)))
+            {
+                return;
+            }
             foreach (HouseImage old in AllImages)
             {
-                if (old.Image == image.Image && old.LocalImage == image.LocalImage) return;
+                if (old.Image == image.Image && old.LocalImage == image.LocalImage)
+                {
+                    return;
+                }
             }
             List<HouseImage> list = image.ImageType == HouseImageEnum.Main ? HouseTypeImages
                 : image.ImageType == HouseImageEnum.Area ? AreaImages : Images;
@@ -216,7 +231,10 @@ namespace HouseClient
         /// <summary>Adds the pictures of a browser element (an img, or an a/dd/div holding img elements).</summary>
         public void AddPicture(System.Windows.Forms.HtmlElement e)
         {
-            if (e == null) return;
+            if (e == null)
+            {
+                return;
+            }
             List<System.Windows.Forms.HtmlElement> imgs = new List<System.Windows.Forms.HtmlElement>();
             if (string.Equals(e.TagName, "img", StringComparison.OrdinalIgnoreCase))
             {

@@ -28,21 +28,36 @@ namespace HouseClient
         public HousePostWebPage(HtmlElement form)
         {
             Form = form;
-            if (form == null) return;
+            if (form == null)
+            {
+                return;
+            }
             foreach (Hap.HtmlNode n in form.Node.Descendants())
             {
-                if (n.NodeType != Hap.HtmlNodeType.Element || !Controls.Contains(n.Name)) continue;
+                if (n.NodeType != Hap.HtmlNodeType.Element || !Controls.Contains(n.Name))
+                {
+                    continue;
+                }
                 string name = n.GetAttributeValue("name", string.Empty);
-                if (name.Length == 0) continue;
+                if (name.Length == 0)
+                {
+                    continue;
+                }
                 HtmlElement e = (HtmlElement)HtmlNode.Wrap(n);
                 string type = n.Name == "input" ? n.GetAttributeValue("type", "text").ToLowerInvariant() : n.Name;
-                if (type == "button" || type == "reset" || type == "image") continue;
+                if (type == "button" || type == "reset" || type == "image")
+                {
+                    continue;
+                }
                 bool box = type == "radio" || type == "checkbox";
                 string value = type == "textarea" ? e.Text
                     : type == "select" ? SelectedValue(e)
                     : Hap.HtmlEntity.DeEntitize(n.GetAttributeValue("value", box ? "on" : string.Empty));
                 TextField f = new TextField(name, value, e, type);
-                if (box) f.Checked = n.Attributes["checked"] != null;
+                if (box)
+                {
+                    f.Checked = n.Attributes["checked"] != null;
+                }
                 _fields.Add(f);
             }
         }
@@ -70,7 +85,7 @@ namespace HouseClient
         /// <summary>The fields to submit, in order: all but unchecked radios and checkboxes.</summary>
         public List<TextField> GetPostFields()
         {
-            return _fields.FindAll(f => f.Checked);
+            return _fields.FindAll(delegate(TextField f) { return f.Checked; });
         }
 
         /// <summary>Sets (and ticks) the field GetFieldByName gives, or adds a hidden field.</summary>
@@ -89,29 +104,32 @@ namespace HouseClient
         public void SetFieldValue(HtmlElement ele, string value)
         {
             TextField f = GetFieldByHtmlElement(ele);
-            if (f != null) f.FieldValue = value;
+            if (f != null)
+            {
+                f.FieldValue = value;
+            }
         }
 
         /// <summary>First field of that name; for a radio or checkbox group the first ticked one if any.</summary>
         public TextField GetFieldByName(string name)
         {
             List<TextField> all = GetFieldsByName(name);
-            return all.Find(f => f.Checked) ?? all.FirstOrDefault();
+            return all.Find(delegate(TextField f) { return f.Checked; }) ?? all.FirstOrDefault();
         }
 
         public List<TextField> GetFieldsByName(string name)
         {
-            return _fields.FindAll(f => f.FieldName == name);
+            return _fields.FindAll(delegate(TextField f) { return f.FieldName == name; });
         }
 
         public TextField GetFieldById(string id)
         {
-            return _fields.Find(f => f.Ele != null && f.Ele.GetAttributeString("id", null) == id);
+            return _fields.Find(delegate(TextField f) { return f.Ele != null && f.Ele.GetAttributeString("id", null) == id; });
         }
 
         public TextField GetFieldByHtmlElement(HtmlElement ele)
         {
-            return ele == null ? null : _fields.Find(f => f.Ele == ele);
+            return ele == null ? null : _fields.Find(delegate(TextField f) { return f.Ele == ele; });
         }
 
         public void AddField(TextField f)
@@ -121,7 +139,7 @@ namespace HouseClient
 
         public void Remove(string name)
         {
-            _fields.RemoveAll(f => f.FieldName == name);
+            _fields.RemoveAll(delegate(TextField f) { return f.FieldName == name; });
         }
 
         public void SetSelectByText(HtmlElement sel, string text)
@@ -131,7 +149,7 @@ namespace HouseClient
 
         public void SetSelectByText(HtmlElement sel, string text, int n)
         {
-            Select(sel, o => o.Text, text, true, n);
+            Select(sel, delegate(HtmlElement o) { return o.Text; }, text, true, n);
         }
 
         public void SetSelectByValue(HtmlElement sel, string value)
@@ -173,10 +191,22 @@ namespace HouseClient
         public void SelectedRadioByValue(HtmlElement ele, string value, int n)
         {
             TextField f = GetFieldByHtmlElement(ele);
-            if (f == null) return;
-            if (f.InputType == "select") SetSelectByValue(ele, value, n);
-            else if (!f.IsBox) f.FieldValue = value;
-            else Pick(ele, x => x.FieldValue, value, false, n);
+            if (f == null)
+            {
+                return;
+            }
+            if (f.InputType == "select")
+            {
+                SetSelectByValue(ele, value, n);
+            }
+            else if (!f.IsBox)
+            {
+                f.FieldValue = value;
+            }
+            else
+            {
+                Pick(ele, delegate(TextField x) { return x.FieldValue; }, value, false, n);
+            }
         }
 
         public void SelectedCheckboxByNextText(HtmlElement cb, List<string> texts)
@@ -208,45 +238,66 @@ namespace HouseClient
 
         public void SelectedCheckboxByValues(HtmlElement cb, List<string> values, bool single)
         {
-            Tick(cb, f => f.FieldValue, values, false, single);
+            Tick(cb, delegate(TextField f) { return f.FieldValue; }, values, false, single);
         }
 
         private void Select(HtmlElement sel, Func<HtmlElement, string> key, string text, bool loose, int n)
         {
             TextField f = GetFieldByHtmlElement(sel);
-            if (f == null) return;
+            if (f == null)
+            {
+                return;
+            }
             List<HtmlElement> options = sel.GetElementsByTagName("option");
             int i = Choose(options, key, text, loose, n);
-            if (i >= 0) f.FieldValue = OptionValue(options[i]);
+            if (i >= 0)
+            {
+                f.FieldValue = OptionValue(options[i]);
+            }
         }
 
         private void Pick(HtmlElement radio, Func<TextField, string> key, string text, bool loose, int n)
         {
             List<TextField> group = Group(radio);
             int i = Choose(group, key, text, loose, n);
-            if (i < 0) return;
-            group.ForEach(g => g.Checked = false);
+            if (i < 0)
+            {
+                return;
+            }
+            group.ForEach(delegate(TextField g) { g.Checked = false; });
             group[i].Checked = true;
         }
 
         private void Tick(HtmlElement cb, Func<TextField, string> key, List<string> texts, bool loose, bool single)
         {
             List<TextField> group = Group(cb);
-            if (texts == null) return;
-            if (single) group.ForEach(g => g.Checked = false);
+            if (texts == null)
+            {
+                return;
+            }
+            if (single)
+            {
+                group.ForEach(delegate(TextField g) { g.Checked = false; });
+            }
             foreach (string t in texts)
             {
                 int i = Choose(group, key, t, loose, NoDefault);
-                if (i < 0) continue;
+                if (i < 0)
+                {
+                    continue;
+                }
                 group[i].Checked = true;
-                if (single) return;
+                if (single)
+                {
+                    return;
+                }
             }
         }
 
         private List<TextField> Group(HtmlElement ele)
         {
             TextField f = GetFieldByHtmlElement(ele);
-            return f == null ? new List<TextField>() : _fields.FindAll(x => x.FieldName == f.FieldName && x.InputType == f.InputType);
+            return f == null ? new List<TextField>() : _fields.FindAll(delegate(TextField x) { return x.FieldName == f.FieldName && x.InputType == f.InputType; });
         }
 
         private static int Choose<T>(List<T> items, Func<T, string> key, string text, bool loose, int n)
@@ -255,19 +306,22 @@ namespace HouseClient
             int i = -1;
             if (!loose || want.Length > 0)
             {
-                i = items.FindLastIndex(x => string.Equals((key(x) ?? string.Empty).Trim(), (text ?? string.Empty).Trim(), StringComparison.OrdinalIgnoreCase));
+                i = items.FindLastIndex(delegate(T x) { return string.Equals((key(x) ?? string.Empty).Trim(), (text ?? string.Empty).Trim(), StringComparison.OrdinalIgnoreCase); });
             }
             if (i < 0 && loose && want.Length > 0)
             {
-                i = items.FindLastIndex(x => Clear(key(x)).IndexOf(want, StringComparison.OrdinalIgnoreCase) >= 0);
+                i = items.FindLastIndex(delegate(T x) { return Clear(key(x)).IndexOf(want, StringComparison.OrdinalIgnoreCase) >= 0; });
             }
-            if (i < 0) i = n == -1 ? items.Count - 1 : n;
+            if (i < 0)
+            {
+                i = n == -1 ? items.Count - 1 : n;
+            }
             return i < items.Count ? i : -1;
         }
 
         private static string Clear(string s)
         {
-            return s == null ? string.Empty : new string(s.Where(c => !char.IsWhiteSpace(c)).ToArray());
+            return s == null ? string.Empty : new string(s.Where(delegate(char c) { return !char.IsWhiteSpace(c); }).ToArray());
         }
 
         private static string OptionValue(HtmlElement option)
@@ -279,7 +333,7 @@ namespace HouseClient
         private static string SelectedValue(HtmlElement sel)
         {
             List<HtmlElement> options = sel.GetElementsByTagName("option");
-            HtmlElement o = options.LastOrDefault(x => x.Node.Attributes["selected"] != null) ?? options.FirstOrDefault();
+            HtmlElement o = options.LastOrDefault(delegate(HtmlElement x) { return x.Node.Attributes["selected"] != null; }) ?? options.FirstOrDefault();
             return o == null ? string.Empty : OptionValue(o);
         }
 
@@ -306,13 +360,22 @@ namespace HouseClient
                     while (cur.NextSibling == null)
                     {
                         cur = cur.ParentNode;
-                        if (cur == null || Blocks.Contains(cur.Name)) return sb.ToString();
+                        if (cur == null || Blocks.Contains(cur.Name))
+                        {
+                            return sb.ToString();
+                        }
                     }
                     cur = cur.NextSibling;
                 }
                 descend = true;
-                if (cur.NodeType == Hap.HtmlNodeType.Element && Controls.Contains(cur.Name)) break;
-                if (cur.NodeType == Hap.HtmlNodeType.Text) sb.Append(HtmlNode.Decode(cur));
+                if (cur.NodeType == Hap.HtmlNodeType.Element && Controls.Contains(cur.Name))
+                {
+                    break;
+                }
+                if (cur.NodeType == Hap.HtmlNodeType.Text)
+                {
+                    sb.Append(HtmlNode.Decode(cur));
+                }
             }
             return sb.ToString();
         }

@@ -19,7 +19,10 @@ namespace wex_Common
         /// <summary>href resolved against baseUrl as a browser does; string.Empty for an empty href.</summary>
         public static string GetAbsoluteUrl(string href, string baseUrl)
         {
-            if (string.IsNullOrEmpty(href)) return string.Empty;
+            if (string.IsNullOrEmpty(href))
+            {
+                return string.Empty;
+            }
             href = href.Trim();
             Uri baseUri, result;
             if (Regex.IsMatch(href, "^[a-zA-Z][a-zA-Z0-9+.-]*:") || !Uri.TryCreate(baseUrl, UriKind.Absolute, out baseUri)
@@ -32,7 +35,7 @@ namespace wex_Common
 
         public static bool TryGetGoalAnchorUrl(string pageUrl, Encoding enc, string anchorText, out string absUrl)
         {
-            return TryGetGoalAnchorUrl(pageUrl, enc, a => CrawlHelper.EqualsString(a.Text, anchorText), out absUrl);
+            return TryGetGoalAnchorUrl(pageUrl, enc, delegate(HtmlElement a) { return CrawlHelper.EqualsString(a.Text, anchorText); }, out absUrl);
         }
 
         /// <summary>Downloads pageUrl and gives the absolute href of the first &lt;a href&gt; that match accepts.</summary>
@@ -52,7 +55,10 @@ namespace wex_Common
                 LogManager.Error("ToolSet download " + pageUrl, ex);
                 return false;
             }
-            if (string.IsNullOrEmpty(html)) return false;
+            if (string.IsNullOrEmpty(html))
+            {
+                return false;
+            }
             foreach (HtmlElement a in HtmlDocument.Create(html).GetElementsByTagName("a"))
             {
                 string href = a.GetAttributeString("href", string.Empty);
