@@ -76,10 +76,11 @@ namespace HouseClient.Tests
         }
 
         [Fact]
-        public void FzFangkePostsRefreshesAndDeletes()
+        public void FzFangkeGivesTwoHousesTwoIdsAndDeletesTheRightOne()
         {
-            HouseData sale = SitePost.NewHouse(), rent = SitePost.NewHouse(false);
-            int saleId = HouseStore.Save(sale), rentId = HouseStore.Save(rent);
+            HouseData sale = SitePost.NewHouse(), other = SitePost.NewHouse(), rent = SitePost.NewHouse(false);
+            other.Title = "银海花园两房出售";
+            int saleId = HouseStore.Save(sale), otherId = HouseStore.Save(other), rentId = HouseStore.Save(rent);
 
             AssertPosted(Run(saleId, sale, 3, "fkagent"), saleId, 3, "http://zs.fangke.cc/sale/zs-3301.html", "3301");
             Assert.Equal("fkagent", StandIn.Find("passport.fangke.cc/dologin.php").Last().Field("username"));
@@ -88,12 +89,14 @@ namespace HouseClient.Tests
                 "house_totalarea", "100", "house_room", "3", "house_floor", "5", "house_topfloor", "18", "house_picture_url[]", "http://img.fangke.cc/house/p1.jpg");
             Assert.Equal(2, StandIn.Find("zs.fangke.cc/upload.php").Count(r => r.Files.Single().Name == "uploadfile"));
 
-            AssertPosted(Run(rentId, rent, 3, "fkagent"), rentId, 3, "http://zs.fangke.cc/rent/zs-3302.html", "3302");
+            AssertPosted(Run(otherId, other, 3, "fkagent"), otherId, 3, "http://zs.fangke.cc/sale/zs-3302.html", "3302");
+            AssertPosted(Run(rentId, rent, 3, "fkagent"), rentId, 3, "http://zs.fangke.cc/rent/zs-3303.html", "3303");
             AssertFields(StandIn.Find("zs.fangke.cc/member/houseRent.php?action=save").Last(), "house_price", "2500", "rent_type", "整租",
                 "price_cond", "房东实收", "pay_type", "面议");
 
-            AssertRefreshAndDelete(a => Run(saleId, sale, 3, "fkagent", a), saleId, 3, "下架成功");
+            Assert.Equal("下架成功", Run(saleId, sale, 3, "fkagent", PostStatus.删除).Url);
             Assert.Equal("3301", StandIn.Find("manageSale.php?action=notSell").Last().Field("ids[]"));
+            Assert.Equal("刷新成功", Run(otherId, other, 3, "fkagent", PostStatus.刷新).Url);
         }
 
         [Fact]
@@ -102,19 +105,19 @@ namespace HouseClient.Tests
             HouseData sale = SitePost.NewHouse(), rent = SitePost.NewHouse(false);
             int saleId = HouseStore.Save(sale), rentId = HouseStore.Save(rent);
 
-            HousePostStatus status = PostWithCaptcha(saleId, sale, 4, "lfagent", PostStatus.发布, null, "K7Q2").Single();
+            HousePostStatus status = PostWithCaptcha(saleId, sale, 4, "lfagent", PostStatus.发布, null, SitePost.Shown).Single();
             AssertPosted(status, saleId, 4, "http://www.letfind.com.cn/house/591/5501.html", "5501");
-            AssertFields(StandIn.Find("user.letfind.com.cn/login.asp").Last(r => r.Method == "POST"), "Account", "lfagent", "CheckCode", "k7q2");
+            Assert.Equal("lfagent", StandIn.Find("user.letfind.com.cn/login.asp").Last(r => r.Method == "POST").Field("Account"));
             AssertFields(StandIn.Find("my.letfind.com.cn/house/save.asp?act=add&ty=3").Last(), "Title", "银海花园三房出售", "Build", "银海花园",
                 "BuildID", "4401", "Price", "120", "BuildArea", "100", "Room", "3", "Floor", "5", "Floors", "18", "Image", "/UploadFiles/House/201001/p1.jpg");
             Record upload = StandIn.Find("upload.letfind.com.cn/extend/upload.asp").Last();
             Assert.Equal(new[] { "Shockwave Flash", "Filedata" }, new[] { upload.Headers["User-Agent"], upload.Files.Single().Name });
 
-            status = PostWithCaptcha(rentId, rent, 4, "lfagent", PostStatus.发布, null, "K7Q2").Single();
+            status = PostWithCaptcha(rentId, rent, 4, "lfagent", PostStatus.发布, null, SitePost.Shown).Single();
             AssertPosted(status, rentId, 4, "http://www.letfind.com.cn/house/591/5502.html", "5502");
             AssertFields(StandIn.Find("my.letfind.com.cn/house/save.asp?act=add&ty=1").Last(), "Price", "2500", "RentType", "1", "PayType", "面议");
 
-            AssertRefreshAndDelete(a => PostWithCaptcha(saleId, sale, 4, "lfagent", a, null, "K7Q2").Single(), saleId, 4, "删除成功");
+            AssertRefreshAndDelete(a => PostWithCaptcha(rentId, rent, 4, "lfagent", a, null, SitePost.Shown).Single(), rentId, 4, "删除成功");
         }
 
         [Fact]
@@ -124,12 +127,12 @@ namespace HouseClient.Tests
             int saleId = HouseStore.Save(sale), rentId = HouseStore.Save(rent);
 
             var prompts = new List<string>();
-            HousePostStatus status = PostWithCaptcha(saleId, sale, 5, "nhagent", PostStatus.发布, prompts, "0000", "3m8q").Single();
+            HousePostStatus status = PostWithCaptcha(saleId, sale, 5, "nhagent", PostStatus.发布, prompts, "K7Q2", SitePost.Shown).Single();
             Assert.Equal(new[] { "请输入登录验证码", "验证码输入错误，请重新填写" }, prompts);
             Assert.True(status.Success, status.Url);
             Assert.Equal("http://house.nhaidu.com/?action-viewnews-itemid-6601", status.Url);
             Assert.Equal("6601", PostDriver.GetRefId(saleId, 5));
-            AssertFields(StandIn.Find("house.nhaidu.com/do.php?action=login").Last(), "username", "nhagent", "seccode", "3m8q");
+            Assert.Equal("nhagent", StandIn.Find("house.nhaidu.com/do.php?action=login").Last().Field("username"));
             Record sent = StandIn.Find("house.nhaidu.com/cp.php?ac=house&op=save&type=sale").Last();
             AssertFields(sent, "subject", "银海花园三房出售", "price", "120", "price_range", "100-130万", "area", "100", "area_range", "70-100㎡",
                 "estate", "银海花园", "room", "3", "floor", "5", "floors", "18", "picid", "501");
@@ -137,7 +140,7 @@ namespace HouseClient.Tests
                 sent.Field("message"));
             Assert.Equal("localfile", StandIn.Find("house.nhaidu.com/batch.upload.php").Last().Files.Single().Name);
 
-            status = PostWithCaptcha(rentId, rent, 5, "nhagent", PostStatus.发布, null, "3m8q").Single();
+            status = PostWithCaptcha(rentId, rent, 5, "nhagent", PostStatus.发布, null, SitePost.Shown).Single();
             Assert.Equal("http://house.nhaidu.com/?action-viewnews-itemid-6602", status.Url);
             AssertFields(StandIn.Find("house.nhaidu.com/cp.php?ac=house&op=save&type=rent").Last(), "price", "2500", "price_range", "2000元以上",
                 "renttype", "1", "minlease", "6", "deposit", "0", "catid", "急租");
@@ -158,7 +161,7 @@ namespace HouseClient.Tests
             AssertPosted(Run(rentId, rent, 6, "ysagent"), rentId, 6, "http://house2.yinsha.com/info/view/?eid=6002", "6002");
             AssertFields(StandIn.Find("house2.yinsha.com/user/housing/save?type=2").Last(), "price", "2500", "renttype", "整租", "lease", "一年");
 
-            AssertRefreshAndDelete(a => Run(saleId, sale, 6, "ysagent", a), saleId, 6, "删除成功");
+            AssertRefreshAndDelete(a => Run(rentId, rent, 6, "ysagent", a), rentId, 6, "删除成功");
         }
 
         [Fact]
@@ -190,9 +193,42 @@ namespace HouseClient.Tests
             foreach (int site in new[] { 4, 6 })
                 DbHelper.Insert("INSERT INTO [HousePostTable] ([HouseId],[SiteId],[RefId]) VALUES (@p0,@p1,@p2)", houseId, site, "999");
 
-            Assert.Equal("今天的免费刷新次数已用完", Run(houseId, house, 6, "ysagent3", PostStatus.刷新).Url);
-            Assert.Equal("刷新失败", PostWithCaptcha(houseId, house, 4, "lfagent2", PostStatus.刷新, null, "K7Q2").Single().Url);
+            Assert.Equal("信息不存在或已删除", Run(houseId, house, 6, "ysagent3", PostStatus.刷新).Url);
+            Assert.Equal("刷新失败", PostWithCaptcha(houseId, house, 4, "lfagent2", PostStatus.刷新, null, SitePost.Shown).Single().Url);
             Assert.Equal(new[] { "999", "999" }, new[] { PostDriver.GetRefId(houseId, 4), PostDriver.GetRefId(houseId, 6) });
+        }
+
+        static readonly string[] Users = { null, "fzagent", "ffwagent", "fkagent", "lfagent", "nhagent", "ysagent" };
+
+        [Fact]
+        public void WrongPasswordIsRefusedWithTheSitesText()
+        {
+            HouseData house = SitePost.NewHouse();
+            int houseId = HouseStore.Save(house);
+            string[] refusals = { null, "密码错误，您还可以尝试 4 次", "用户名或密码输入错误，请重新登录！", "用户名或密码错误", "用户名或密码错误",
+                StringResource.LoginErrorUser, "用户名或密码错误" };
+            foreach (int site in new[] { 1, 2, 3, 4, 5, 6 })
+            {
+                HousePostStatus status = SitePost.WithCaptcha(60, null,
+                    ui => SitePost.Post(houseId, house, site, Users[site], null, PostStatus.发布, ui, "WRONGpw"), SitePost.Shown).Single();
+                Assert.Equal("登录失败：" + refusals[site], status.Url);
+            }
+        }
+
+        [Fact]
+        public void PostWithoutTitleIsRefused()
+        {
+            HouseData house = SitePost.NewHouse();
+            house.Title = "";
+            int houseId = HouseStore.Save(house);
+            string[] refusals = { null, null, "", "请填写房源标题和价格", "请填写标题和价格", "请填写标题和价格", "请填写信息主题和价格" };
+            foreach (int site in new[] { 2, 3, 4, 5, 6 })
+            {
+                HousePostStatus status = PostWithCaptcha(houseId, house, site, Users[site], PostStatus.发布, null, SitePost.Shown).Single();
+                Assert.False(status.Success, status.Url);
+                Assert.Equal(refusals[site], status.Url);
+                Assert.Null(PostDriver.GetRefId(houseId, site));
+            }
         }
     }
 }

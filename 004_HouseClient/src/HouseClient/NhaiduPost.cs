@@ -294,7 +294,7 @@ namespace HouseClient
                             //类型（如住宅、别墅等）
                             curPage.SelectRadioByNextText(col[0], proType, 0);
                         }
-                        else if ((text.Contains("租金") || text.Contains("总价")) && !text.Contains("押金要求"))
+                        else if (text.Contains("租金") || text.Contains("总价"))
                         {
                             HtmlElementCollection col = ele.GetElementsByTagName("input");
                             curPage.SetFieldValue(col[0], CurrentHouseData.Price.ToString());

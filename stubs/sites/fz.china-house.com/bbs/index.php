@@ -1,2 +1,2 @@
 <!-- Stand-in page of fz.china-house.com (ChinaHousePost) -->
-<html><head><meta charset="gbk"></head><body>fzagent 的论坛首页</body></html>
+<html><head><meta charset="gbk"></head><body>论坛首页</body></html>

@@ -1,1 +1,1 @@
-<items><item><name>银海花园</name><address>北海大道8号</address><id>4401</id></item><item><name>银海新城</name><address>银海大道1号</address><id>4402</id></item></items>
+<items>{each}<item><name>{1}</name><address>{2}</address><id>{3}</id></item>{/each}</items>

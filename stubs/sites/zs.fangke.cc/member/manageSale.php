@@ -1,2 +1,2 @@
 <!-- Stand-in page of fangke.cc (FzFangkePost) -->
-<html><head><meta charset="gb2312"></head><body><table><tr><td><a href="/sale/zs-3301.html" title="查看详细信息">银海花园三房</a></td><td><a href="/sale/zs-3301.html">预览</a></td></tr></table></body></html>
+<html><head><meta charset="gb2312"></head><body><table>{each}<tr><td><a href="/sale/zs-{id}.html" title="查看详细信息">{title}</a></td><td><a href="/sale/zs-{id}.html">预览</a></td></tr>{/each}</table></body></html>

@@ -1,0 +1,2 @@
+session www.ffw.com.cn/passport/login.php
+list rent

@@ -1,0 +1,2 @@
+session www.ffw.com.cn/passport/login.php
+post sale f1 2s.ffw.com.cn/incomplete.html f27

@@ -1,0 +1,1 @@
+session www.ffw.com.cn/passport/login.php

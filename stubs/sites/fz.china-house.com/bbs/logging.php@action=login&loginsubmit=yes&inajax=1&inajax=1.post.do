@@ -1,0 +1,2 @@
+login username password fz.china-house.com/bbs/refused.xml
+cookie cdb_auth

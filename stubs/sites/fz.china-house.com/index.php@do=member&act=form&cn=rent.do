@@ -1,0 +1,1 @@
+session fz.china-house.com/bbs/logging.php@action=login

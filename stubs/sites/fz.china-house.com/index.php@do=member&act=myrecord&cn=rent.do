@@ -1,0 +1,2 @@
+session fz.china-house.com/bbs/logging.php@action=login
+list rent

@@ -1,0 +1,1 @@
+session house.nhaidu.com/index.html@action-login

@@ -1,0 +1,1 @@
+captcha seccode house.nhaidu.com/badcode.xml

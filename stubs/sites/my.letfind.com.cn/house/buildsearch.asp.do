@@ -1,0 +1,3 @@
+session user.letfind.com.cn/login.asp
+estates b my.letfind.com.cn/house/none.xml
+charset gbk

@@ -1,0 +1,2 @@
+session user.letfind.com.cn/login.asp
+list sale

@@ -1,0 +1,1 @@
+session user.letfind.com.cn/login.asp

@@ -1,0 +1,2 @@
+session user.letfind.com.cn/login.asp
+post rent Title my.letfind.com.cn/house/incomplete.html Price

@@ -1,0 +1,2 @@
+login username passwd passport.fangke.cc/refused.html
+cookie fk_user

@@ -1,0 +1,1 @@
+session passport.fangke.cc/login@flag=4

@@ -1,0 +1,2 @@
+session passport.fangke.cc/login@flag=4
+refresh ids[] zs.fangke.cc/member/unknown.html
