@@ -32,6 +32,12 @@ namespace HouseClient
             return payment;
         }
 
+        /// <summary>The terms as the sites' forms word them (ChinaHousePost): as To58String.</summary>
+        public override string ToString()
+        {
+            return To58String();
+        }
+
         /// <summary>58's wording: "押一付三", "押一付半年", "年付不押"; "面议" when the terms are not known.</summary>
         public string To58String()
         {
