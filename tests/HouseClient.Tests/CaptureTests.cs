@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using HouseClient.WebInfoExtracter;
 using HouseClient.WebInfoExtracter.UI;
 using HouseClient.WebInfoExtracter.Website;
 using HouseCommon.Plugin;
@@ -50,7 +52,6 @@ namespace HouseClient.Tests
 
         [Theory]
         [InlineData("ganji", "cz.ganji.com/fang5/11.htm", "True: 售|普通住宅|湖塘花园三室两厅 南北通透|95|118|3-2|5/6|湖塘花园|花园街18号|王先生|13912345678|2")]
-        [InlineData("ganji", "cz.ganji.com/fang1/12.htm", "True: 租|普通住宅|文化宫两室一厅整租|1800|75|2-1|3/6|文化宫小区|延陵西路8号|李女士|13912345678|1")]
         [InlineData("ganji", "cz.ganji.com/fang8/13.htm", "False: 租|写字楼|万达广场甲级写字楼出租|12000|200|0-0|0/0|万达广场|通江中路88号|赵先生|13700001112|0")]
         [InlineData("tc58", "cz.58.com/zufang/11.shtml", "True: 租|普通住宅|新北万达广场两室一厅|1500|75|2-1|5/18|万达广场|通江中路88号|王先生|0519-86681234|2")]
         [InlineData("tc58", "cz.58.com/hezu/12.shtml", "True: 租|普通住宅|红梅新村主卧出租|800|18|3-2|3/6|红梅新村|红梅路12号|孙女士|0519-86681234|2")]
@@ -61,10 +62,8 @@ namespace HouseClient.Tests
         [InlineData("cqqq", "esf.cq.qq.com/view.php?type=zu&id=11", "租|普通住宅|渝北新牌坊两室出租|2200|80|2-2|12/32|龙湖花园|新牌坊三路8号|钱先生|13883001234|2")]
         [InlineData("house365", "cz.house365.com/rent/11.html", "租|普通住宅|钟楼文化宫两室出租|1500|75|2-1|3/6|文化宫小区|延陵西路8号|吴先生|13912340001|2")]
         [InlineData("house365", "cz.house365.com/sell/13.html", "售|普通住宅|武进湖塘三室两厅|95|118|3-2|5/6|湖塘花园||郑女士|13912340002|2")]
-        [InlineData("fccs", "cz.fccs.com/second/11.html", "售|普通住宅|新北万达三室两厅|180|130|3-2|12/18|万达广场|通江中路88号|钱女士|13700002222|0")]
         [InlineData("soufun", "zu.cz.soufun.com/chuzu/3_11.htm", "租|普通住宅|文化宫小区两室精装出租|1800|75|2-1|3/6|文化宫小区|延陵西路8号|李先生|13812340001|2")]
         [InlineData("soufun", "esf.cz.soufun.com/chushou/3_12.htm", "售|普通住宅|湖塘花园三室两厅满五唯一|95|118|3-2|5/6|湖塘花园||王先生|13812340002|1")]
-        [InlineData("soufun", "office.cz.soufun.com/chuzu/3_13.htm", "租|写字楼|万达广场甲级写字楼整层出租|12000|200|0-0|12/28|万达广场||赵先生|13700001112|1")]
         [InlineData("soufun", "shop.cz.soufun.com/chuzu/3_15.htm", "租|商铺|湖塘商业街临街旺铺出租|5000|60|0-0|1/3|湖塘商业街||周先生|13700001114|2")]
         public void Extractor_ReadsItsPage_AndRefusesWhatItDoesNotHandle(string site, string url, string expected)
         {
@@ -93,7 +92,7 @@ namespace HouseClient.Tests
                 var context = new CollectContext((WebBrowser)null, enc) { PageUrl = url, Html = html, HtmlDocument = Openlab.Utils.Html.HtmlDocument.Create(html) };
                 var d = new HouseData();
                 (site == "sinaleju" ? SinalejuSpiderForBrowser.GetData : site == "cqqq" ? CqqqSpiderForBrowser.GetData
-                    : site == "house365" ? House365SpiderForBrowser.GetData : (Action<CollectContext, HouseData>)FccsSpiderForBrowser.GetData)(context, d);
+                    : (Action<CollectContext, HouseData>)House365SpiderForBrowser.GetData)(context, d);
                 Assert.False(string.IsNullOrEmpty(d.Content));
                 got = Show(d);
             }
@@ -102,8 +101,6 @@ namespace HouseClient.Tests
 
         // The page shown in HouseViewForm, read by the site's extractor over the browser engine; pictures saved locally.
         [Theory]
-        [InlineData("baixing", WebSiteType.Sell, "changzhou.baixing.com/ershoufang/a11.html", "售|普通住宅|湖塘花园三室两厅出售|95|118|3-2|5/0|湖塘花园||百姓网用户|13812345678|2")]
-        [InlineData("baixing", WebSiteType.Rent, "changzhou.baixing.com/zhengzu/a12.html", "租|普通住宅|文化宫两室一厅整租|1800|75|2-1|3/0|文化宫小区||百姓网用户|13987654321|1")]
         [InlineData("soufun", WebSiteType.Sell, "shop.cz.soufun.com/chushou/3_16.htm", "售|商铺|湖塘商业街商铺出售|120|80|0-0|1/3|湖塘商业街|花园街1号|吴先生|13700001115|1")]
         [InlineData("sinaleju", WebSiteType.Rent, "cz.esf.sina.com.cn/zufang/detail/13", "租|普通住宅|红梅新村两室整租|1600|70|2-1|4/6|红梅新村|红梅路12号|周女士|13512345678|2")]
         public void Capture_ReadsTheShownListingWithItsSitesExtractor(string site, WebSiteType type, string url, string expected)
@@ -115,6 +112,38 @@ namespace HouseClient.Tests
             form.Dispose();
             Assert.Equal(expected, Show(d));
             Assert.All(d.AllImages, i => Assert.True(File.Exists(i.LocalImage)));
+        }
+
+        // A rent listing the site's crawler stored, opened from the personal listings screen and captured there.
+        [Theory]
+        [InlineData("ganji", "http://cz.ganji.com/fang1/1.htm", "租|普通住宅|武进湖塘两室一厅|1800|65|2-1|5/6|花园新村||李女士|13912345678|0")]
+        [InlineData("baixing", "http://changzhou.baixing.com/zhengzu/a1.html", "租|普通住宅|湖塘花园新村三室出租|2500|89|3-2|0/0|花园街||百姓网用户|13912345678|1")]
+        [InlineData("tc58", "http://cz.58.com/zufang/1.shtml", "租|普通住宅|新北万达两室|1500|65|2-1|0/0||通江路8号|王先生|0519-86681234|0")]
+        [InlineData("fccs", "http://cz.fccs.com/rent/1.html", "租|普通住宅|武进湖塘三室两厅|2200|90|3-2|5/18|花园新村|花园街8号|赵先生|13700001111|0")]
+        public void CollectedListing_OpenedFromPersonalListings_CapturesWithItsValuesAndType(string site, string url, string expected)
+        {
+            StandIn.Start();
+            DataAccess.ReCreateDB();
+            ExtracterConfig.City = "常州";
+            ExtracterConfig.Websites = new List<string> { site };
+            ExtracterConfig.SubTypes = new List<HouseDataSubType> { HouseDataSubType.House };
+            ExtracterConfig.SpiderTypes = new List<SpiderType> { SpiderType.Rent };
+            SpiderManager.Instance.RunOnce();
+
+            using (var list = new PersonalHouseListForm())
+            {
+                list.Show();
+                Func<HtmlElement> title = () => ((WebBrowser)list.MainPanel.Controls[0]).Document?.GetElementsByTagName("span").Cast<HtmlElement>()
+                    .FirstOrDefault(e => e.GetAttribute("name") == "Title" && e.GetAttribute("href") == url);
+                Pump(() => title() != null);
+                title().InvokeMember("click");
+            }
+            HouseViewForm view = Application.OpenForms.OfType<HouseViewForm>().Last();
+            HouseData d = Capture(view, url);
+            view.Dispose();
+            Assert.Equal(expected, Show(d));
+            Assert.All(d.AllImages, i => Assert.True(File.Exists(i.LocalImage)));
+            Assert.True(string.IsNullOrEmpty(d.CustomerData.CustomerTelImgUrl) || File.Exists(d.CustomerData.CustomerTelImgUrl));
         }
 
         // Waits for the window to show url and captures it.
@@ -130,24 +159,27 @@ namespace HouseClient.Tests
             StandIn.Start();
             string city = HouseGlobal.CurrentUser.City;
             HouseGlobal.CurrentUser.City = "常州";
+            WebSiteUrl list;
             using (var select = new SelectHouseList { SubType = HouseDataSubType.Office })
             {
                 select.Show();
                 var sites = select.Controls.Find("scrollPanel", true)[0].Controls.Cast<RadioButton>().Select(r => r.Text);
                 Assert.Equal(new[] { "百姓网", "赶集网", "58同城", "搜房网" }, sites);
+                // The office rent list of a site: its own list page, which links the site's office listings.
+                select.SetRent();
+                select.Controls.Find("scrollPanel", true)[0].Controls.Cast<RadioButton>().Single(r => r.Text == "搜房网").PerformClick();
+                list = select.CurrentItem;
             }
-            WebSiteUrl list = HouseViewForm.GetSiteUrl("ganji", WebSiteType.Rent);
             HouseListForm listForm = MainForm.OpenSiteList(list);
             HouseGlobal.CurrentUser.City = city;
-            Assert.Equal("http://cz.ganji.com/fang1/", listForm.CurUrl);
+            Assert.Equal("http://office.cz.soufun.com/zu/house/", listForm.CurUrl);
             Pump(() => listForm.Browser.Document != null && listForm.Browser.Document.GetElementsByTagName("a").Count > 0);
             listForm.Browser.Document.GetElementsByTagName("a")[0].InvokeMember("click");
 
             HouseViewForm view = Application.OpenForms.OfType<HouseViewForm>().Last();
-            HouseData d = Capture(view, "http://cz.ganji.com/fang1/12.htm");
-            // Ganji shows the phone as a picture: it is kept beside the captured listing.
-            Assert.True(File.Exists(d.CustomerData.CustomerTelImgUrl));
-            Assert.Equal("文化宫两室一厅整租", HouseStore.Load(HouseStore.Save(d)).Title);
+            HouseData d = Capture(view, "http://office.cz.soufun.com/chuzu/3_13.htm");
+            Assert.Equal("租|写字楼|万达广场甲级写字楼整层出租|12000|200|0-0|12/28|万达广场||赵先生|13700001112|1", Show(d));
+            Assert.Equal("万达广场甲级写字楼整层出租", HouseStore.Load(HouseStore.Save(d)).Title);
 
             // A window that has left the listing has nothing to capture.
             view.Browser.Navigate(listForm.CurUrl);
