@@ -118,7 +118,7 @@ namespace HouseClient.Tests
         [Theory]
         [InlineData("ganji", "http://cz.ganji.com/fang1/1.htm", "租|普通住宅|武进湖塘两室一厅|1800|65|2-1|5/6|花园新村||李女士|13912345678|0")]
         [InlineData("baixing", "http://changzhou.baixing.com/zhengzu/a1.html", "租|普通住宅|湖塘花园新村三室出租|2500|89|3-2|0/0|花园街||百姓网用户|13912345678|1")]
-        [InlineData("tc58", "http://cz.58.com/zufang/1.shtml", "租|普通住宅|新北万达两室|1500|65|2-1|0/0||通江路8号|王先生|0519-86681234|0")]
+        [InlineData("tc58", "http://cz.58.com/zufang/1.shtml", "租|普通住宅|新北万达两室|1500|65|2-1|0/0|万达广场|通江路8号|王先生|0519-86681234|0")]
         [InlineData("fccs", "http://cz.fccs.com/rent/1.html", "租|普通住宅|武进湖塘三室两厅|2200|90|3-2|5/18|花园新村|花园街8号|赵先生|13700001111|0")]
         public void CollectedListing_OpenedFromPersonalListings_CapturesWithItsValuesAndType(string site, string url, string expected)
         {
