@@ -9,8 +9,8 @@ namespace HouseClient
 {
     /// <summary>
     /// Runs one house through a list of posting sites on a worker thread: for each site it takes the site class that
-    /// logged in before with the account (or a new one), gives it the account and the user's contact data, logs in
-    /// when the site's CheckLogin says the session has ended, then posts, deletes or refreshes the house. Captcha
+    /// logged in before with the account while the site's CheckLogin says its session goes on (else a new one that logs
+    /// in), gives it the account and the user's contact data, then posts, deletes or refreshes the house. Captcha
     /// requests open an InputImageCodeForm on the UI thread. Each result is reported through ItemFinished and each
     /// success recorded in HousePostTable.
     /// </summary>
@@ -119,7 +119,8 @@ namespace HouseClient
             {
                 kept = Sessions.TryGetValue(key, out post);
             }
-            if (!kept)
+            bool loggedIn = kept && post.CheckLogin();
+            if (!loggedIn)
             {
                 post = site.CreatePost();
             }
@@ -146,7 +147,6 @@ namespace HouseClient
             post.DisplayName = HouseGlobal.CurrentUser.DisplayName;
             post.UserInputImageCode = delegate(InputImageCodeArgs args) { ShowCaptcha(args); };
 
-            bool loggedIn = kept && post.CheckLogin();
             string message = null;
             if (!loggedIn)
             {

@@ -128,7 +128,7 @@ namespace HouseClient.Tests
             ExtracterConfig.Websites = new List<string> { site };
             ExtracterConfig.SubTypes = new List<HouseDataSubType> { HouseDataSubType.House };
             ExtracterConfig.SpiderTypes = new List<SpiderType> { SpiderType.Rent };
-            SpiderManager.Instance.RunOnce();
+            CrawlTests.CrawlAtStart(site);
 
             using (var list = new PersonalHouseListForm())
             {

@@ -46,7 +46,7 @@ namespace HouseClient.Tests
 
         // Opens the main window, which starts SpiderManager when collecting is on, and waits until the crawler has
         // asked the site's pages and finished its round.
-        private static void CrawlAtStart(string site)
+        internal static void CrawlAtStart(string site)
         {
             string domain = site == "tc58" ? "58.com" : site;
             int before = StandIn.Records().Count;
