@@ -15,10 +15,9 @@ namespace HouseClient
     /// </summary>
     public partial class MainForm
     {
-        partial void InitCaptureCommands()
+        private void btnCollect_Click(object sender, EventArgs e)
         {
-            HouseViewForm.GetHouseInfoFromBrowserHandler = CaptureHouse;
-            AddCommand("采集房源", delegate { CollectHouse(); });
+            CollectHouse();
         }
 
         private void CollectHouse()

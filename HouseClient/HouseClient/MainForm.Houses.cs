@@ -6,14 +6,29 @@ namespace HouseClient
     /// <summary>The house commands of the main window: new sale, new rent, edit and delete, and the list of saved houses.</summary>
     public partial class MainForm
     {
-        partial void InitHouseCommands()
+        private void btnNewSell_Click(object sender, EventArgs e)
         {
-            AddCommand("新增出售", delegate { EditHouse(HouseDataType.Sell, null); });
-            AddCommand("新增出租", delegate { EditHouse(HouseDataType.Rent, null); });
-            AddCommand("编辑", delegate { EditChosenHouse(); });
-            AddCommand("删除", delegate { DeleteChosenHouse(); });
-            lvHouses.DoubleClick += delegate { EditChosenHouse(); };
-            LoadHouses();
+            EditHouse(HouseDataType.Sell, null);
+        }
+
+        private void btnNewRent_Click(object sender, EventArgs e)
+        {
+            EditHouse(HouseDataType.Rent, null);
+        }
+
+        private void btnEdit_Click(object sender, EventArgs e)
+        {
+            EditChosenHouse();
+        }
+
+        private void btnDelete_Click(object sender, EventArgs e)
+        {
+            DeleteChosenHouse();
+        }
+
+        private void lvHouses_DoubleClick(object sender, EventArgs e)
+        {
+            EditChosenHouse();
         }
 
         /// <summary>Fills the list with the saved houses; each item's Tag is its HouseItem.</summary>

@@ -1,5 +1,5 @@
+using System;
 using System.Windows.Forms;
-using HouseClient.WebInfoExtracter;
 using HouseClient.WebInfoExtracter.UI;
 
 namespace HouseClient
@@ -9,10 +9,9 @@ namespace HouseClient
         /// <summary>One screen for the program's life: it subscribes to SpiderManager's hooks when made, so closing only hides it.</summary>
         private PersonalHouseListForm _personalHouseForm;
 
-        partial void InitPersonalHouseCommands()
+        private void btnPersonalHouse_Click(object sender, EventArgs e)
         {
-            AddCommand("个人房源", delegate { ShowPersonalHouses(); });
-            SpiderManager.Instance.Start();
+            ShowPersonalHouses();
         }
 
         private PersonalHouseListForm ShowPersonalHouses()

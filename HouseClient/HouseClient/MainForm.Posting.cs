@@ -9,19 +9,32 @@ namespace HouseClient
     /// <summary>Posting commands: post the selected house to chosen sites, delete or refresh it there, its history, site accounts.</summary>
     public partial class MainForm
     {
-        partial void InitPostingCommands()
+        private void btnPost_Click(object sender, EventArgs e)
         {
-            AddCommand("发布房源", delegate { RunPosting(PostStatus.发布); });
-            AddCommand("删除房源", delegate { RunPosting(PostStatus.删除); });
-            AddCommand("刷新房源", delegate { RunPosting(PostStatus.刷新); });
-            AddCommand("发布记录", delegate { ShowPostHistory(); });
-            AddCommand("网站账号", delegate
+            RunPosting(PostStatus.发布);
+        }
+
+        private void btnPostDelete_Click(object sender, EventArgs e)
+        {
+            RunPosting(PostStatus.删除);
+        }
+
+        private void btnPostRefresh_Click(object sender, EventArgs e)
+        {
+            RunPosting(PostStatus.刷新);
+        }
+
+        private void btnPostHistory_Click(object sender, EventArgs e)
+        {
+            ShowPostHistory();
+        }
+
+        private void btnSiteAccount_Click(object sender, EventArgs e)
+        {
+            using (SiteAccountForm form = new SiteAccountForm())
             {
-                using (SiteAccountForm form = new SiteAccountForm())
-                {
-                    form.ShowDialog(this);
-                }
-            });
+                form.ShowDialog(this);
+            }
         }
 
         private HouseItem SelectedHouse()

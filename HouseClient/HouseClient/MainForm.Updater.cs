@@ -5,22 +5,20 @@ namespace HouseClient
 {
     public partial class MainForm
     {
-        partial void InitUpdaterCommands()
+        private void btnUserInfo_Click(object sender, EventArgs e)
         {
-            AddCommand("用户信息", delegate
+            using (UserInfoForm form = new UserInfoForm())
             {
-                using (UserInfoForm form = new UserInfoForm())
-                {
-                    form.ShowDialog(this);
-                }
-            });
-            AddCommand("检查更新", delegate
+                form.ShowDialog(this);
+            }
+        }
+
+        private void btnCheckUpdate_Click(object sender, EventArgs e)
+        {
+            using (CheckUpdaterForm form = new CheckUpdaterForm())
             {
-                using (CheckUpdaterForm form = new CheckUpdaterForm())
-                {
-                    form.ShowDialog(this);
-                }
-            });
+                form.ShowDialog(this);
+            }
         }
     }
 }

@@ -1,12 +1,13 @@
 using System;
 using System.Windows.Forms;
+using HouseClient.WebInfoExtracter;
 using HouseClient.WebInfoExtracter.UI;
 
 namespace HouseClient
 {
     /// <summary>
-    /// The main window: the user's houses, and the commands that open the other screens. Each group of commands is
-    /// added by its own part of this class (MainForm.*.cs).
+    /// The main window: the user's houses, and the commands that open the other screens. The handlers of each group of
+    /// commands are in their own part of this class (MainForm.*.cs).
     /// </summary>
     public partial class MainForm : Form
     {
@@ -21,26 +22,9 @@ namespace HouseClient
                 ListViewColumnSorter.ColumnType.Integer, ListViewColumnSorter.ColumnType.Integer,
                 ListViewColumnSorter.ColumnType.String);
 
-            InitHouseCommands();
-            InitPostingCommands();
-            InitCaptureCommands();
-            InitPersonalHouseCommands();
-            InitUpdaterCommands();
-        }
-
-        partial void InitHouseCommands();
-        partial void InitPostingCommands();
-        partial void InitCaptureCommands();
-        partial void InitPersonalHouseCommands();
-        partial void InitUpdaterCommands();
-
-        /// <summary>Adds a command button to the tool strip.</summary>
-        public ToolStripButton AddCommand(string text, EventHandler onClick)
-        {
-            ToolStripButton button = new ToolStripButton(text);
-            button.Click += onClick;
-            toolStrip.Items.Add(button);
-            return button;
+            LoadHouses();
+            HouseViewForm.GetHouseInfoFromBrowserHandler = CaptureHouse;
+            SpiderManager.Instance.Start();
         }
     }
 }
