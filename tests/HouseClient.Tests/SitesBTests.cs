@@ -196,11 +196,11 @@ namespace HouseClient.Tests
                     .Concat(SitePost.Post(rentId, rent, 12, "lou19agent", null, PostStatus.发布, ui)).ToList(), "abcd", SitePost.Shown);
             HouseGlobal.CurrentUser.City = city;
 
-            // Each login asked for the captcha, with its image, and sent the code typed in.
-            Assert.Equal(new[] { "请输入登录验证码", "验证码输入错误", "请输入登录验证码" }, prompts);
-            Assert.Equal(captures + 2, StandIn.Find("www.19lou.com/util/capture?").Count);
+            // The login asked for the captcha again after a wrong code; the rent post used its session and asked none.
+            Assert.Equal(new[] { "请输入登录验证码", "验证码输入错误" }, prompts);
+            Assert.Equal(captures + 1, StandIn.Find("www.19lou.com/util/capture?").Count);
             List<Record> logins = StandIn.Find("www.19lou.com/login").FindAll(r => r.Method == "POST");
-            Assert.Equal("abcd", logins[logins.Count - 3].Field("captcha"));
+            Assert.Equal("abcd", logins[logins.Count - 2].Field("captcha"));
             Fields(logins.Last(), "", "userName", "lou19agent", "captcha", StandIn.Start().Rules.LastCaptcha, "cityInfo", "");
             Posted(results[0], saleId, 12, "http://www.19lou.com/forum-1638-thread-{0}-1-1.html");
             List<Record> published = StandIn.Find("www.19lou.com/thread/category/structure/publish").FindAll(r => r.Method == "POST");

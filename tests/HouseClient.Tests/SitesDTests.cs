@@ -178,14 +178,14 @@ namespace HouseClient.Tests
             }, "0000", SitePost.Shown);
 
             Assert.True(results.All(r => r.Success), string.Join(" | ", results.Select(r => r.Url)));
-            // A wrong code gets the site's refusal and the dialog asks again.
-            Assert.Equal(new[] { "请输入登录验证码", "[\"验证码错误" }, prompts.Take(2));
+            // A wrong code gets the site's refusal and the dialog asks again; the delete and the second post use that session.
+            Assert.Equal(new[] { "请输入登录验证码", "[\"验证码错误" }, prompts);
             string saleRef = StandIn.Find("user.fangtoo.com/user/tradehouse/Del.htm?cityDomain=beihai").Last().Field("ids");
             Assert.Equal("http://beihai.fangtoo.com/es/" + saleRef + "/", results[0].Url);
             string rentRef = PostDriver.GetRefId(rentId, 23);
             Assert.Equal("http://beihai.fangtoo.com/cz/" + rentRef, results[1].Url);
             Assert.NotEqual(saleRef, rentRef);
-            Assert.Equal(4, StandIn.Find("user.fangtoo.com/Account/LogOn").Skip(logons).Count(r => r.Field("UserName") == "ftagent"));
+            Assert.Equal(2, StandIn.Find("user.fangtoo.com/Account/LogOn").Skip(logons).Count(r => r.Field("UserName") == "ftagent"));
             AssertFields(StandIn.Find("user.fangtoo.com/user/trade_1/save").Last(), "BuildingId", "7701", "Building.BuildingName", "银海花园",
                 "Title", sale.Title, "Price", "120", "BuildArea", "100", "BuildYear", "2008", "Room", "3", "Hall", "2", "Floor", "5",
                 "TotalFloor", "18", "Decoration", "3", "Toward", "5", "InnerResIds", "581,581", "Pics", "/upload/201103/581.jpg", "innerPicCount", "2");
