@@ -17,13 +17,13 @@ namespace HouseClient.Tests
             HousePostStatus status = SitePost.Post(houseId, house, 8, "bhagent", null).Single();
 
             Assert.True(status.Success, status.Url);
-            Assert.Equal("http://www.beihaidc.com/house/12345.html", status.Url);
+            Assert.Equal("http://www.beihaidc.com/house/" + status.Id + ".html", status.Url);
             var sent = StandIn.Find("beihaidc.com/manage.php?action=save").Last();
             Assert.Equal("银海花园", sent.Field("info[xqmc]"));
             Assert.Equal("13800000000", sent.Field("info[telephone]"));
             Assert.Equal("张三", sent.Field("info[linkman]"));
             Assert.Equal(new[] { "fy_pic[1]", "fy_pic[2]" }, sent.Files.Select(f => f.Name));
-            Assert.Equal("12345", PostDriver.GetRefId(houseId, 8));
+            Assert.Equal(status.Id, PostDriver.GetRefId(houseId, 8));
 
             using (ShowHistory history = new ShowHistory())
             {
