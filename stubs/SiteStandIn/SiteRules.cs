@@ -6,7 +6,8 @@
 //   state STATE FILE             (with login) an account in STATE is answered FILE and gets no session
 //   cookie NAME[;domain=.d]      sets the cookie NAME to the session's token
 //   image                        the answer is a captcha image with a new code, kept for the client
-//   captcha FIELD FILE           FIELD must equal the client's captcha code (any case); else FILE
+//   captcha FIELD FILE           FIELD (or /regex/ over the URL) must equal the client's captcha code (any case);
+//                                else FILE
 //   kind FIELD VALUE KIND        the next post is of KIND when FIELD is VALUE
 //   post KIND TITLE FILE [F...]  a new listing of KIND titled by the field TITLE; FILE when TITLE or a field F is empty
 //   list KIND                    {each}…{/each} repeats for the account's listings of KIND (or all), newest first
@@ -17,7 +18,7 @@
 // FILE is a path under the pages folder. A site is a registrable domain (yinsha.com, letfind.com.cn); its folder
 // <pages>/<domain>/site.txt holds "account USER PASS [STATE]", "estate FIELD|FIELD|…" and "ids FIRST" lines.
 // The answer and its .headers are templates: {user} {session} {id} {title} {time} {f:FIELD} and, in {each} blocks of
-// estates, {1} {2} … for the estate's fields.
+// estates, {1} {2} … for the estate's fields. An answer is in the charset of its .headers Content-Type, else as guessed.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -131,7 +132,7 @@ namespace SiteStandIn
                             break;
                         case "captcha":
                             string code = call.Cookies.TryGetValue("captcha_client", out string cc) && captchas.TryGetValue(cc, out string k) ? k : null;
-                            if (code == null || !string.Equals(code, Field(call, a[1]).Trim(), StringComparison.OrdinalIgnoreCase))
+                            if (code == null || !string.Equals(code, Value(call, a[1]).Trim(), StringComparison.OrdinalIgnoreCase))
                                 fail = a[2];
                             break;
                         case "kind":
@@ -153,7 +154,7 @@ namespace SiteStandIn
                             break;
                         case "delete":
                         case "refresh":
-                            string id = a[1].StartsWith("/") ? Regex.Match(call.Url.PathAndQuery, a[1].Trim('/')).Groups[1].Value : Field(call, a[1]);
+                            string id = Value(call, a[1]);
                             Listing found = List(site).FirstOrDefault(l => l.Id == id && l.User == session?.User);
                             if (found == null)
                                 fail = a[2];
@@ -189,9 +190,10 @@ namespace SiteStandIn
         }
 
         // The page as a template: {each}…{/each} once per item, then the call's values.
-        public static byte[] Render(byte[] page, Call call)
+        public static byte[] Render(byte[] page, Call call, Encoding enc = null)
         {
-            Encoding enc = Record.Guess(new[] { page });
+            Match charset = Regex.Match(System.IO.File.Exists(call.File + ".headers") ? System.IO.File.ReadAllText(call.File + ".headers") : "", @"charset=([\w-]+)");
+            enc = enc ?? (charset.Success ? Encoding.GetEncoding(charset.Groups[1].Value) : Record.Guess(new[] { page }));
             string text = enc.GetString(page);
             text = Regex.Replace(text, @"\{each\}(.*?)\{/each\}", m => string.Concat((call.Items ?? new List<Dictionary<string, string>>()).Select(item => Fill(m.Groups[1].Value, item))), RegexOptions.Singleline);
             return enc.GetBytes(Fill(text, call.Vars));
@@ -213,6 +215,10 @@ namespace SiteStandIn
             call.Cookies.Values.Contains(token) || call.Fields.Values.Contains(token) || call.Headers.Any(h => h.Value == token);
 
         static string Field(Call call, string name) => call.Fields.TryGetValue(name, out string v) ? v : "";
+
+        // The field NAME, or for /regex/ its first group over the URL's path and query.
+        static string Value(Call call, string spec) =>
+            spec.StartsWith("/") ? Regex.Match(call.Url.PathAndQuery, spec.Trim('/')).Groups[1].Value : Field(call, spec);
 
         List<Listing> List(string site)
         {

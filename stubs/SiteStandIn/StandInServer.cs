@@ -141,7 +141,7 @@ namespace SiteStandIn
                 if (File.Exists(file + ".headers"))
                     foreach (string line in File.ReadAllLines(file + ".headers").Select(l => l.Trim()))
                     {
-                        string h = call == null ? line : Encoding.UTF8.GetString(SiteRules.Render(Encoding.UTF8.GetBytes(line), call));
+                        string h = call == null ? line : Encoding.UTF8.GetString(SiteRules.Render(Encoding.UTF8.GetBytes(line), call, Encoding.UTF8));
                         if (h.StartsWith("HTTP/"))
                             status = h;
                         else if (h.Contains(":"))
