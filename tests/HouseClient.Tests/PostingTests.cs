@@ -36,29 +36,16 @@ namespace HouseClient.Tests
         }
 
         [Fact]
-        public void RejectedLoginGivesSiteMessageAndRecordsNothing()
-        {
-            HouseData house = SitePost.NewHouse();
-            int houseId = HouseStore.Save(house);
-            HousePostStatus status = SitePost.Post(houseId, house, 15, "nobody", "reject").Single();
-
-            Assert.False(status.Success);
-            Assert.Equal("登录失败：用户名或密码错误", status.Url);
-            Assert.Equal("nobody", StandIn.Find("reject.yes515.com/login.html").Last(r => r.Method == "POST").Field("userName"));
-            Assert.Null(PostDriver.GetRefId(houseId, 15));
-        }
-
-        [Fact]
         public void CaptchaIsAnsweredThroughTheDialog()
         {
             HouseData house = SitePost.NewHouse();
             var prompts = new List<string>();
             List<HousePostStatus> results = SitePost.WithCaptcha(60, prompts,
-                ui => SitePost.Post(9001, house, 17, "fcagent", null, PostStatus.发布, ui), "7g4k");
+                ui => SitePost.Post(9001, house, 17, "fcagent", null, PostStatus.发布, ui), SitePost.Shown);
 
             Assert.NotEmpty(prompts);
             Assert.NotEmpty(StandIn.Find("0916fc.com/zujian/code.aspx"));
-            Assert.Equal("7g4k", StandIn.Find("0916fc.com/user/login.aspx").Last(r => r.Method == "POST").Field("TextBox3"));
+            Assert.Equal(StandIn.Start().Rules.LastCaptcha, StandIn.Find("0916fc.com/user/login.aspx").Last(r => r.Method == "POST").Field("TextBox3"));
             // Logged in: the item ran and ended with the site class's own message.
             Assert.Equal("此功能还未完成", results.Single().Url);
         }

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace HouseClient.Tests
 {
-    /// <summary>LFangPost, TibooPost, Yes115Post, SinaSylerioFreePost, LongCityPost (and Fc0916Post's refusal) through the driver.</summary>
+    /// <summary>LFangPost, TibooPost, Yes115Post, SinaSylerioFreePost, LongCityPost (and Fc0916Post's refusals) through the driver.</summary>
     public class SitesCTests
     {
         static void AssertPosted(HousePostStatus status, string url, string id, int houseId, int siteId)
@@ -31,7 +31,7 @@ namespace HouseClient.Tests
                 Fields(StandIn.Find("esf.manage.lfang.com/interface.php").Last(), "esfHouseTitle", "esfPrice", "esfBuildArea", "esfCellName",
                     "esfRoom", "esfFloor", "esfTotalFloor", "snImgListStr"));
 
-            Assert.True(SitePost.Post(rentId, rent, 13, "lfagent", null).Single().Success);
+            AssertPosted(SitePost.Post(rentId, rent, 13, "lfagent", null).Single(), "http://esf.lfang.com/sale/30002.html", "30002", rentId, 13);
             Assert.Equal(new[] { "2500", "100", "0", null }, Fields(StandIn.Find("esf.manage.lfang.com/interface.php").Last(),
                 "esfHirePrice", "esfHireArea", "esfShareHire", "esfPrice"));
         }
@@ -56,8 +56,9 @@ namespace HouseClient.Tests
         [Fact]
         public void Yes115PostsRefreshesAndDeletes()
         {
-            HouseData sale = SitePost.NewHouse(), rent = SitePost.NewHouse(false);
-            int saleId = HouseStore.Save(sale), rentId = HouseStore.Save(rent);
+            HouseData sale = SitePost.NewHouse(), other = SitePost.NewHouse(), rent = SitePost.NewHouse(false);
+            other.Title = "银海花园两房出售";
+            int saleId = HouseStore.Save(sale), otherId = HouseStore.Save(other), rentId = HouseStore.Save(rent);
             AssertPosted(SitePost.Post(saleId, sale, 15, "bhagent", "bh").Single(), "http://bh.yes515.com/esf/esf_60001.html", "60001", saleId, 15);
 
             SiteStandIn.Record upload = StandIn.Find("bh.yes515.com/duoupimg.html").Last();
@@ -66,15 +67,18 @@ namespace HouseClient.Tests
                 Fields(StandIn.Find("bh.yes515.com/member/brokermember/saveesf.html").Last(), "esf.title", "esf.areaId", "esf.xqName",
                     "esf.floor", "esf.totalFloor", "esf.area", "esf.price", "esf.room", "imgs"));
 
-            AssertPosted(SitePost.Post(rentId, rent, 15, "bhagent", "bh").Single(), "http://bh.yes515.com/zf/zf_60002.html", "60002", rentId, 15);
+            AssertPosted(SitePost.Post(otherId, other, 15, "bhagent", "bh").Single(), "http://bh.yes515.com/esf/esf_60002.html", "60002", otherId, 15);
+            AssertPosted(SitePost.Post(rentId, rent, 15, "bhagent", "bh").Single(), "http://bh.yes515.com/zf/zf_60003.html", "60003", rentId, 15);
             Assert.Equal(new[] { "2500", "1" }, Fields(StandIn.Find("bh.yes515.com/member/brokermember/savezf.html").Last(), "zf.price", "zf.rentType"));
 
-            HousePostStatus refreshed = SitePost.Post(saleId, sale, 15, "bhagent", "bh", PostStatus.刷新).Single();
-            Assert.True(refreshed.Success && refreshed.Url == "刷新成功", refreshed.Url);
+            Assert.Equal("刷新成功", SitePost.Post(rentId, rent, 15, "bhagent", "bh", PostStatus.刷新).Single().Url);
             HousePostStatus deleted = SitePost.Post(saleId, sale, 15, "bhagent", "bh", PostStatus.删除).Single();
             Assert.True(deleted.Success && deleted.Url == "删除成功", deleted.Url);
             Assert.Equal(sale.Title, StandIn.Find("mamagersale?rsType=1&sortType=esf&ifGrounding=&del=60001").Single().Field("searchContent"));
             Assert.Null(PostDriver.GetRefId(saleId, 15));
+            // The other sale stays in the list: its refresh finds it there.
+            Assert.Equal("刷新成功", SitePost.Post(otherId, other, 15, "bhagent", "bh", PostStatus.刷新).Single().Url);
+            Assert.NotEmpty(StandIn.Find("managerent?rsType=2&sortType=esf&ifGrounding=&pt=60003"));
         }
 
         [Fact]
@@ -88,11 +92,11 @@ namespace HouseClient.Tests
                 SitePost.Post(rentId, rent, 16, "sinaagent", null, PostStatus.发布, ui).Single(),
                 SitePost.Post(saleId, sale, 16, "sinaagent", null, PostStatus.删除, ui).Single(),
                 SitePost.Post(saleId, sale, 16, "sinaagent", null, PostStatus.刷新, ui).Single(),
-            }.ToList(), "7g4k");
+            }.ToList(), SitePost.Shown);
 
             AssertPosted(results[0], "http://bh.eju.com/view/778899", "778899", saleId, 16);
-            Assert.True(results[1].Success, results[1].Url);
-            Assert.Equal("7g4k", StandIn.Find("j.esf.sina.com.cn/login/dologin").Last().Field("authcode"));
+            AssertPosted(results[1], "http://bh.eju.com/view/778900", "778900", rentId, 16);
+            Assert.Equal(StandIn.Start().Rules.LastCaptcha, StandIn.Find("j.esf.sina.com.cn/login/dologin").Last().Field("authcode"));
             List<SiteStandIn.Record> saves = StandIn.Find("j.esf.sina.com.cn/housereal/save?pro=1");
             Assert.Equal(new[] { "1", "银海花园三房出售", "银海花园小区", "3301", "3", "100", "5", "18", "120" },
                 Fields(saves[0], "tradetype", "title", "communityname", "communityid", "room", "buildarea", "floor", "totalfloor", "price"));
@@ -114,40 +118,66 @@ namespace HouseClient.Tests
             {
                 SitePost.Post(saleId, sale, 18, "lcagent", null, PostStatus.发布, ui).Single(),
                 SitePost.Post(rentId, rent, 18, "lcagent", null, PostStatus.发布, ui).Single(),
-            }, "bad", "7g4k");
+            }, "bad", SitePost.Shown);
 
             AssertPosted(results[0], "http://fdc.longcity.net/sale/5501.html", "5501", saleId, 18);
             AssertPosted(results[1], "http://fdc.longcity.net/rent/5502.html", "5502", rentId, 18);
             // The wrong code is refused by the site's check and never posted.
             Assert.NotEmpty(StandIn.Find("fdc.longcity.net/verifycheck/?bad"));
-            Assert.All(StandIn.Find("fdc.longcity.net/dologin"), r => Assert.Equal(("lcagent", "7g4k"), (r.Field("username"), r.Field("verify"))));
-            SiteStandIn.Record sent = StandIn.Find("fdc.longcity.net/account/broker/fyadd/esf/save/").Single();
-            Assert.Equal(new[] { "银海花园三房出售", "银海花园", "三室二厅", "100", "5", "18", "高档装修", "120", "7g4k" },
-                Fields(sent, "fy_title", "fy_xq", "fy_hx", "fy_mj", "fy_lc", "fy_zlc", "fy_zx", "fy_jg", "verify"));
+            Assert.All(StandIn.Find("fdc.longcity.net/dologin"), r => Assert.Equal("lcagent", r.Field("username")));
+            SiteStandIn.Record sent = StandIn.Find("fdc.longcity.net/account/broker/fyadd/esf/save/").Last();
+            Assert.Equal(new[] { "银海花园三房出售", "银海花园", "北海大道8号", "三室二厅", "100", "5", "18", "高档装修", "120" },
+                Fields(sent, "fy_title", "fy_xq", "fy_dz", "fy_hx", "fy_mj", "fy_lc", "fy_zlc", "fy_zx", "fy_jg"));
             Assert.Equal(2, sent.Form.Count(f => f.Name == "fy_pic" && f.Value == "/upfile/2013/lc01.jpg"));
             Assert.Equal("file", StandIn.Find("fdc.longcity.net/account/broker/upfile/?type=esf").Last().Files.Single().Name);
-            Assert.Equal("2500", StandIn.Find("fdc.longcity.net/account/broker/fyadd/zf/save/").Single().Field("fy_jg"));
+            SiteStandIn.Record rentSent = StandIn.Find("fdc.longcity.net/account/broker/fyadd/zf/save/").Last();
+            Assert.Equal(("2500", StandIn.Start().Rules.LastCaptcha), (rentSent.Field("fy_jg"), rentSent.Field("verify")));
         }
 
         [Fact]
         public void RefusedPostGivesSiteMessage()
         {
-            HouseData shop = SitePost.NewHouse(), rent = SitePost.NewHouse(false);
+            HouseData shop = SitePost.NewHouse(), rent = SitePost.NewHouse(false), untitled = SitePost.NewHouse();
             shop.SubType = HouseDataSubType.Shop;
+            untitled.Title = "";
             int houseId = HouseStore.Save(shop);
-            var cases = new (int site, HouseData house, string city, string message)[]
+            var cases = new (int site, string user, HouseData house, string city, string message)[]
             {
-                (13, shop, null, "您的账号没有发布商铺的权限"),
-                (14, shop, null, "您的会员级别不能发布商铺信息"),
-                (15, shop, "bh", "您的商铺房源发布数量已满，请升级会员"),
-                (16, shop, null, "抱歉！您目前所在城市尚未开通，二手房相关功能暂时不能使用!"),
-                (17, rent, null, "请登录[0916fc.com] 请完善您的个人信息"),
+                (13, "lfagent", shop, null, "您的账号没有发布商铺的权限"),
+                (13, "lfagent", untitled, null, "请填写房源标题"),
+                (14, "tbagent", shop, null, "您的会员级别不能发布商铺信息"),
+                (15, "bhagent", shop, "bh", "您的商铺房源发布数量已满，请升级会员"),
+                (15, "bhagent", untitled, "bh", "添加失败"),
+                (16, "sinaagent", shop, null, "抱歉！您目前所在城市尚未开通，二手房相关功能暂时不能使用!"),
+                (17, "fcagent", rent, null, "请登录[0916fc.com] 请完善您的个人信息"),
+                (18, "lcagent", untitled, null, "请填写房源标题和价格"),
             };
             List<HousePostStatus> results = SitePost.WithCaptcha(300, null, ui =>
-                cases.Select(c => SitePost.Post(houseId, c.house, c.site, "refused", c.city, PostStatus.发布, ui).Single()).ToList(), "7g4k");
+                cases.Select(c => SitePost.Post(houseId, c.house, c.site, c.user, c.city, PostStatus.发布, ui).Single()).ToList(), SitePost.Shown);
 
             Assert.Equal(cases.Select(c => c.message), results.Select(r => r.Url));
             Assert.All(results, r => Assert.False(r.Success));
+            Assert.All(cases, c => Assert.Null(PostDriver.GetRefId(houseId, c.site)));
+        }
+
+        [Fact]
+        public void WrongPasswordIsRefusedWithTheSitesText()
+        {
+            HouseData house = SitePost.NewHouse();
+            int houseId = HouseStore.Save(house);
+            var cases = new (int site, string user, string city, string message)[]
+            {
+                (13, "lfagent", null, "用户名或密码错误"),
+                (14, "tbagent", null, "用户名或密码错误，您还可以尝试4次"),
+                (15, "bhagent", "bh", "用户名或密码错误"),
+                (16, "sinaagent", null, "用户名或密码错误"),
+                (17, "fcagent", null, "用户名或密码错误"),
+                (18, "lcagent", null, "用户名或密码错误"),
+            };
+            List<HousePostStatus> results = SitePost.WithCaptcha(120, null, ui =>
+                cases.Select(c => SitePost.Post(houseId, house, c.site, c.user, c.city, PostStatus.发布, ui, "WRONGpw").Single()).ToList(), SitePost.Shown);
+
+            Assert.Equal(cases.Select(c => "登录失败：" + c.message), results.Select(r => r.Url));
             Assert.All(cases, c => Assert.Null(PostDriver.GetRefId(houseId, c.site)));
         }
     }

@@ -1,1 +1,1 @@
-jsonp1369136362506({"ctBusData":[{"busLineId":"12","stationId":"34"}],"ctData":[{"villName":"银海花园小区","villLPAddr":"北海大道8号","villArea":"银海区","villBuildYear":"2008","villOther":"","villSchool":"北海一中","villNursery":"","villFinance":"","villDrugstore":"","villLiveDevice":""}]})
+jsonp1369136362506({"ctBusData":[{each}{"busLineId":"{6}","stationId":"{7}"},{/each}],"ctData":[{each}{"villName":"{1}","villLPAddr":"{2}","villArea":"{3}","villBuildYear":"{4}","villOther":"","villSchool":"{5}","villNursery":"","villFinance":"","villDrugstore":"","villLiveDevice":""},{/each}]})

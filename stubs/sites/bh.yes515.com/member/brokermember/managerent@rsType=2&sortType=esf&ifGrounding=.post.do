@@ -1,0 +1,2 @@
+session bh.yes515.com/login.html
+list rent

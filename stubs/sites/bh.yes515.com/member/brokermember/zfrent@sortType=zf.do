@@ -1,0 +1,1 @@
+session bh.yes515.com/login.html

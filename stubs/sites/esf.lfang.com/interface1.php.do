@@ -1,0 +1,1 @@
+estates key esf.lfang.com/nomatch.js

@@ -1,0 +1,1 @@
+jsonp1369136362506({"ctBusData":[],"ctData":[]})

@@ -1,0 +1,1 @@
+session esf.manage.lfang.com/index.php

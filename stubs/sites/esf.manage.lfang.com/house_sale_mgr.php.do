@@ -1,0 +1,2 @@
+session esf.manage.lfang.com/index.php
+list all

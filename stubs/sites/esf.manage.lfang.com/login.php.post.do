@@ -1,0 +1,2 @@
+login userName passWord esf.manage.lfang.com/refused.html
+cookie lfsid

@@ -1,0 +1,2 @@
+session fdc.longcity.net/login
+list rent

@@ -1,0 +1,1 @@
+session fdc.longcity.net/login

@@ -1,0 +1,1 @@
+estates text fdc.longcity.net/get/xq/none.html

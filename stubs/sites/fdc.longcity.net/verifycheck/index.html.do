@@ -1,0 +1,1 @@
+captcha /\?(.*)/ fdc.longcity.net/verifycheck/wrong

@@ -1,0 +1,1 @@
+session j.esf.sina.com.cn/login/index.html

@@ -1,0 +1,1 @@
+captcha code j.esf.sina.com.cn/login/wrongcode

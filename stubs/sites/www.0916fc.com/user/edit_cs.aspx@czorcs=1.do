@@ -1,0 +1,1 @@
+session www.0916fc.com/user/login.aspx

@@ -1,0 +1,2 @@
+login pwuser pwpwd www.tiboo.cn/refused.xml
+cookie tb_auth

@@ -1,0 +1,1 @@
+session www.tiboo.cn/login.php
