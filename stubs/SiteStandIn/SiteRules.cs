@@ -8,6 +8,7 @@
 //   image                        the answer is a captcha image with a new code, kept for the client
 //   captcha FIELD FILE           FIELD (or /regex/ over the URL) must equal the client's captcha code (any case);
 //                                else FILE
+//   when FIELD VALUE FILE        the answer is FILE when FIELD is VALUE (an ASP.NET postback re-renders its form)
 //   kind FIELD VALUE KIND        the next post is of KIND when FIELD is VALUE
 //   post KIND TITLE FILE [F...]  a new listing of KIND titled by the field TITLE; FILE when TITLE or a field F is empty
 //   list KIND                    {each}…{/each} repeats for the account's listings of KIND (or all), newest first
@@ -138,6 +139,10 @@ namespace SiteStandIn
                             string code = call.Cookies.TryGetValue("captcha_client", out string cc) && captchas.TryGetValue(cc, out string k) ? k : null;
                             if (code == null || !string.Equals(code, Value(call, a[1]).Trim(), StringComparison.OrdinalIgnoreCase))
                                 fail = a[2];
+                            break;
+                        case "when":
+                            if (Field(call, a[1]) == a[2])
+                                fail = a[3];
                             break;
                         case "kind":
                             if (Field(call, a[1]) == a[2])

@@ -151,6 +151,13 @@ namespace HouseClient.Tests
             Assert.Equal(2, StandIn.Find("zp365.com/newesf/servers/rentup_pic.ashx").Count);
             sent = StandIn.Find("zp365.com/newesf/RentHouse.aspx").Last(r => r.Method == "POST");
             Fields(sent, "ctl00$ContentPage$", "Rent", "2500", "PayType", "付3押1");
+
+            // A villa first posts the form back with its house type, then posts the filled form.
+            HouseData villa = SitePost.NewHouse();
+            villa.SubType = HouseDataSubType.Villa;
+            Assert.True(Post(villa, 10, "zpagent", null, out houseId).Success);
+            List<Record> posts = StandIn.Find("zp365.com/newesf/SellHouse.aspx").FindAll(r => r.Method == "POST");
+            Assert.Equal("ctl00$ContentPage$HouseType", posts[posts.Count - 2].Field("__EVENTTARGET"));
         }
 
         // Two 30 s pauses per listing (the site class's own).
