@@ -41,13 +41,54 @@ namespace HouseClient.Tests
             HouseData house = SitePost.NewHouse();
             var prompts = new List<string>();
             List<HousePostStatus> results = SitePost.WithCaptcha(60, prompts,
-                ui => SitePost.Post(9001, house, 17, "fcagent", null, PostStatus.发布, ui), SitePost.Shown);
+                ui => SitePost.Post(9001, house, 17, "fcagent2", null, PostStatus.发布, ui), SitePost.Shown);
 
             Assert.NotEmpty(prompts);
             Assert.NotEmpty(StandIn.Find("0916fc.com/zujian/code.aspx"));
             Assert.Equal(StandIn.Start().Rules.LastCaptcha, StandIn.Find("0916fc.com/user/login.aspx").Last(r => r.Method == "POST").Field("TextBox3"));
             // Logged in: the item ran and ended with the site class's own message.
             Assert.Equal("此功能还未完成", results.Single().Url);
+        }
+
+        // Two untitled houses without photos posted to a site in one run: before the second the driver asks the site class's
+        // CheckLogin, which finds its page in the first post's session, so the site sees one login (a captcha site asks one
+        // code) and answers both alike: with its refusal or (refusal null) a listing. So the posts take no ids and add no
+        // uploads that the site tests count. 19lou and fangtoo show the kept session in their own tests; china-house (takes
+        // an untitled post; its test expects its first ids) and longcity (its test expects only its own logins) are left out.
+        [Theory]
+        [InlineData(3, null, "请填写房源标题和价格")]
+        [InlineData(4, null, "请填写标题和价格")]
+        [InlineData(5, null, "请填写标题和价格")]
+        [InlineData(6, null, "请填写信息主题和价格")]
+        [InlineData(7, null, null)]
+        [InlineData(8, null, null)]
+        [InlineData(9, null, "请填写标题和价格")]
+        [InlineData(10, null, "alert('请填写房源标题和价格！');")]
+        [InlineData(11, "wz", "")]
+        [InlineData(14, null, "请填写标题和价格")]
+        [InlineData(15, "bh", "添加失败")]
+        [InlineData(16, null, "请填写房源标题和价格")]
+        [InlineData(17, null, "此功能还未完成")]
+        [InlineData(20, "beihai", "")]
+        [InlineData(21, null, null)]
+        [InlineData(22, null, "请填写标题和价格")]
+        public void SecondPostOfARunKeepsTheSitesSession(int siteId, string cityId, string refusal)
+        {
+            HouseData house = SitePost.NewHouse();
+            house.Title = "";
+            house.Images.Clear();
+            int first = HouseStore.Save(house), second = HouseStore.Save(house), before = StandIn.Records().Count;
+            List<HousePostStatus> results = SitePost.WithCaptcha(300, null, ui =>
+                SitePost.Post(first, house, siteId, "agentsession", cityId, PostStatus.发布, ui)
+                    .Concat(SitePost.Post(second, house, siteId, "agentsession", cityId, PostStatus.发布, ui)).ToList(), SitePost.Shown);
+
+            Assert.Equal(2, results.Count);
+            Assert.All(results, r => Assert.True(refusal == null ? r.Success : r.Url == refusal, r.Url));
+            // One login: each of the site's login requests (beihaidc's goes to two pages) was sent once.
+            List<string> logins = StandIn.Records().Skip(before).Where(r => r.Method == "POST" && r.Form != null
+                && r.Form.Any(f => f.Value == "agentsession") && r.Form.Any(f => f.Value == "pw")).Select(r => r.Url).ToList();
+            Assert.NotEmpty(logins);
+            Assert.Equal(logins.Distinct(), logins);
         }
 
         [Fact]

@@ -1,2 +1,2 @@
 <!-- Stand-in page of 0916fc.com (Fc0916Post) -->
-<html><body><form><table><tr><td>标题：</td><td><input name="title"></td></tr></table></form></body></html>
+<html><body><form><table><tr><td>标题：</td><td><input name="title"></td></tr><tr><td>小区名称：</td><td><input name="xqmc"></td></tr></table></form></body></html>
