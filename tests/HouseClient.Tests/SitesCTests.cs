@@ -88,10 +88,10 @@ namespace HouseClient.Tests
             int saleId = HouseStore.Save(sale), rentId = HouseStore.Save(rent);
             List<HousePostStatus> results = SitePost.WithCaptcha(300, null, ui => new[]
             {
-                SitePost.Post(saleId, sale, 16, "sinaagent", null, PostStatus.发布, ui).Single(),
-                SitePost.Post(rentId, rent, 16, "sinaagent", null, PostStatus.发布, ui).Single(),
-                SitePost.Post(saleId, sale, 16, "sinaagent", null, PostStatus.删除, ui).Single(),
-                SitePost.Post(saleId, sale, 16, "sinaagent", null, PostStatus.刷新, ui).Single(),
+                SitePost.Post(saleId, sale, 16, "sinaagent2", null, PostStatus.发布, ui).Single(),
+                SitePost.Post(rentId, rent, 16, "sinaagent2", null, PostStatus.发布, ui).Single(),
+                SitePost.Post(saleId, sale, 16, "sinaagent2", null, PostStatus.删除, ui).Single(),
+                SitePost.Post(saleId, sale, 16, "sinaagent2", null, PostStatus.刷新, ui).Single(),
             }.ToList(), SitePost.Shown);
 
             AssertPosted(results[0], "http://bh.eju.com/view/778899", "778899", saleId, 16);

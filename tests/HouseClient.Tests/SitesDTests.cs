@@ -128,7 +128,7 @@ namespace HouseClient.Tests
             int saleId = HouseStore.Save(sale), sale2Id = HouseStore.Save(sale2), rentId = HouseStore.Save(rent);
             string first = AssertPosted(Run(saleId, sale, 22, "sfagent", null), saleId, 22, "http://cz.sofang.com/house/sale-{0}.htm");
 
-            AssertFields(StandIn.Find("www.sofang.com/login.php?action=login").Last(), "pwuser", "sfagent", "pwpwd", "pw");
+            AssertFields(StandIn.Find("www.sofang.com/login.php?action=login").Last(r => r.Field("pwuser") == "sfagent"), "pwpwd", "pw");
             Record sent = StandIn.Find("cz.sofang.com/index.php?m=house&q=manage&a=savesale").Last();
             AssertFields(sent, "info[title]", sale.Title, "info[community]", "银海花园", "info[district]", "301", "info[plate]", "3012",
                 "info[price]", "120", "info[area]", "100", "info[year]", "2008", "info[bedroom]", "3", "info[hall]", "2", "info[floor]", "5",
