@@ -112,7 +112,7 @@ namespace HouseClient
         private HousePostStatus RunSite(int houseId, HouseData house, PostWebSite site, PostStatus action)
         {
             SiteUser user = PostEnableSiteManage.Instance.GetSiteUser(site.SiteId);
-            string key = site.SiteId + "\n" + user.UserName + "\n" + user.Password;
+            string key = site.SiteId + "\n" + user.UserName + "\n" + user.Password + "\n" + user.CityId;
             HousePostBase post;
             bool kept;
             lock (Sessions)
@@ -142,7 +142,10 @@ namespace HouseClient
                 }
             }
             post.CurrentSiteUser = user;
-            post.CityId = user.CityId;
+            if (!loggedIn)
+            {
+                post.CityId = user.CityId;
+            }
             post.MobileNo = HouseGlobal.CurrentUser.MobileNO;
             post.DisplayName = HouseGlobal.CurrentUser.DisplayName;
             post.UserInputImageCode = delegate(InputImageCodeArgs args) { ShowCaptcha(args); };

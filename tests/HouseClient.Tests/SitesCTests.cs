@@ -85,7 +85,7 @@ namespace HouseClient.Tests
         public void SinaPostsAfterCaptchaAndItsDeleteAndRefreshEnd()
         {
             HouseData sale = SitePost.NewHouse(), rent = SitePost.NewHouse(false);
-            int saleId = HouseStore.Save(sale), rentId = HouseStore.Save(rent);
+            int saleId = HouseStore.Save(sale), rentId = HouseStore.Save(rent), before = StandIn.Records().Count;
             List<HousePostStatus> results = SitePost.WithCaptcha(300, null, ui => new[]
             {
                 SitePost.Post(saleId, sale, 16, "sinaagent2", null, PostStatus.发布, ui).Single(),
@@ -97,13 +97,13 @@ namespace HouseClient.Tests
             AssertPosted(results[0], "http://bh.eju.com/view/778899", "778899", saleId, 16);
             AssertPosted(results[1], "http://bh.eju.com/view/778900", "778900", rentId, 16);
             Assert.Equal(StandIn.Start().Rules.LastCaptcha, StandIn.Find("j.esf.sina.com.cn/login/dologin").Last().Field("authcode"));
-            List<SiteStandIn.Record> saves = StandIn.Find("j.esf.sina.com.cn/housereal/save?pro=1");
+            List<SiteStandIn.Record> saves = StandIn.Records().Skip(before).Where(r => r.Url.Contains("j.esf.sina.com.cn/housereal/save?pro=1")).ToList();
             Assert.Equal(new[] { "1", "银海花园三房出售", "银海花园小区", "3301", "3", "100", "5", "18", "120" },
                 Fields(saves[0], "tradetype", "title", "communityname", "communityid", "room", "buildarea", "floor", "totalfloor", "price"));
             Assert.Equal(new[] { "2", "1", "2500" }, Fields(saves[1], "tradetype", "renttype", "price"));
             SiteStandIn.Record photo = StandIn.Find("housereal/uploadimg?client_citycode=bh&pictype=sn").Last();
             Assert.Equal(("Filedata", "5566", "bh"), (photo.Files.Single().Name, photo.Field("uid"), photo.Field("fromtype")));
-            Assert.Equal(new[] { "0|sn", "9001", "e1f2" }, Fields(StandIn.Find("housereal/savepic").First(), "pixcover", "pixdata_sn[picid][]", "pixdata_sn[picmd5][]"));
+            Assert.Equal(new[] { "0|sn", "9001", "e1f2" }, Fields(StandIn.Records().Skip(before).First(r => r.Url.Contains("housereal/savepic")), "pixcover", "pixdata_sn[picid][]", "pixdata_sn[picmd5][]"));
             // The site's delete always fails and its refresh never ends the item: the driver still finishes both.
             Assert.Equal(new[] { "请确认网络连接是否正确，并且检查服务是否打开", "网站没有返回结果" }, results.Skip(2).Select(r => r.Url));
             Assert.Equal("778899", PostDriver.GetRefId(saleId, 16));

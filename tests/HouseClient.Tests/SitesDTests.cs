@@ -126,25 +126,25 @@ namespace HouseClient.Tests
             HouseData sale = SitePost.NewHouse(), sale2 = SitePost.NewHouse(), rent = SitePost.NewHouse(false);
             sale2.Title = "海景新城两房出售";
             int saleId = HouseStore.Save(sale), sale2Id = HouseStore.Save(sale2), rentId = HouseStore.Save(rent);
-            string first = AssertPosted(Run(saleId, sale, 22, "sfagent", null), saleId, 22, "http://cz.sofang.com/house/sale-{0}.htm");
+            string first = AssertPosted(Run(saleId, sale, 22, "sfagent2", null), saleId, 22, "http://cz.sofang.com/house/sale-{0}.htm");
 
-            AssertFields(StandIn.Find("www.sofang.com/login.php?action=login").Last(r => r.Field("pwuser") == "sfagent"), "pwpwd", "pw");
+            AssertFields(StandIn.Find("www.sofang.com/login.php?action=login").Last(), "pwuser", "sfagent2", "pwpwd", "pw");
             Record sent = StandIn.Find("cz.sofang.com/index.php?m=house&q=manage&a=savesale").Last();
             AssertFields(sent, "info[title]", sale.Title, "info[community]", "银海花园", "info[district]", "301", "info[plate]", "3012",
                 "info[price]", "120", "info[area]", "100", "info[year]", "2008", "info[bedroom]", "3", "info[hall]", "2", "info[floor]", "5",
                 "info[totalfloor]", "18", "info[decoration]", "3", "info[item]", "on", "info[mobile]", "13800000000", "atc_desc_2", "客厅");
             Assert.Equal(new[] { "attachment_2", "attachment_3" }, sent.Files.Select(f => f.Name));
 
-            string second = AssertPosted(Run(sale2Id, sale2, 22, "sfagent", null), sale2Id, 22, "http://cz.sofang.com/house/sale-{0}.htm");
+            string second = AssertPosted(Run(sale2Id, sale2, 22, "sfagent2", null), sale2Id, 22, "http://cz.sofang.com/house/sale-{0}.htm");
             Assert.NotEqual(first, second);
-            AssertPosted(Run(rentId, rent, 22, "sfagent", null), rentId, 22, "http://cz.sofang.com/house/hire-{0}.htm");
+            AssertPosted(Run(rentId, rent, 22, "sfagent2", null), rentId, 22, "http://cz.sofang.com/house/hire-{0}.htm");
             AssertFields(StandIn.Find("a=savehire").Last(), "info[price]", "2500", "info[area]", "100", "info[renttype]", "1");
 
-            Assert.True(Run(saleId, sale, 22, "sfagent", null, PostStatus.删除).Success);
+            Assert.True(Run(saleId, sale, 22, "sfagent2", null, PostStatus.删除).Success);
             Assert.Contains("cz.sofang.com/index.php?m=house&q=manage&link=sale&a=delete&houses=" + first + "&", StandIn.Find("a=delete").Last().Url);
             Assert.EndsWith("&verify=v7e2c9", StandIn.Find("a=delete").Last().Url);
             Assert.Null(PostDriver.GetRefId(saleId, 22));
-            string list = SofangSaleList("sfagent");
+            string list = SofangSaleList("sfagent2");
             Assert.Contains("sale-" + second + ".htm\">" + sale2.Title, list);
             Assert.DoesNotContain("sale-" + first + ".htm", list);
         }
