@@ -17,7 +17,6 @@
 //                                FILE when the account has no such listing
 //   estates FIELD FILE           {each}…{/each} repeats for the estates of the site that contain FIELD's text; else FILE.
 //                                FIELD may be /regex/ over the URL path+query and the body (a DWR call's lines), unescaped
-//   charset NAME                 the answer is in the charset NAME (for a template with no text of its own to tell)
 // FILE is a path under the pages folder. A site is a registrable domain (yinsha.com, letfind.com.cn); its folder
 // <pages>/<domain>/site.txt holds "account USER PASS [STATE]", "estate FIELD|FIELD|…" and "ids FIRST" lines.
 // The answer and its .headers are templates: {user} {session} {id} {title} {time} {f:FIELD} and, in {each} blocks of
@@ -78,7 +77,6 @@ namespace SiteStandIn
             public Dictionary<string, string> Vars = new Dictionary<string, string>();
             public List<Dictionary<string, string>> Items;
             public byte[] Image;
-            public Encoding Charset;
         }
 
         public static string Domain(string host)
@@ -180,9 +178,6 @@ namespace SiteStandIn
                             if (call.Items.Count == 0)
                                 fail = a[2];
                             break;
-                        case "charset":
-                            call.Charset = Encoding.GetEncoding(a[1]);
-                            break;
                     }
                     if (fail != null)
                     {
@@ -205,7 +200,7 @@ namespace SiteStandIn
         public static byte[] Render(byte[] page, Call call, Encoding enc = null)
         {
             Match charset = Regex.Match(System.IO.File.Exists(call.File + ".headers") ? System.IO.File.ReadAllText(call.File + ".headers") : "", @"charset=([\w-]+)");
-            enc = enc ?? call.Charset ?? (charset.Success ? Encoding.GetEncoding(charset.Groups[1].Value) : Record.Guess(new[] { page }));
+            enc = enc ?? (charset.Success ? Encoding.GetEncoding(charset.Groups[1].Value) : Record.Guess(new[] { page }));
             string text = enc.GetString(page);
             text = Regex.Replace(text, @"\{each\}(.*?)\{/each\}", m => string.Concat((call.Items ?? new List<Dictionary<string, string>>()).Select(item => Fill(m.Groups[1].Value, item))), RegexOptions.Singleline);
             return enc.GetBytes(Fill(text, call.Vars));

@@ -1,3 +1,2 @@
 session user.letfind.com.cn/login.asp
 estates b my.letfind.com.cn/house/none.xml
-charset gbk
