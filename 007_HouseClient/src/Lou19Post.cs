@@ -689,12 +689,9 @@ namespace HouseClient
             return PostHelper.GetImage(url, CurUrl, null);
         }
 
-        /// <summary>
-        /// This overload calls the base class implementation, not the override above.
-        /// </summary>
         public override void ReGetImageCode(Action<Image> callback)
         {
-            callback(base.ReGetImageCode());
+            callback(ReGetImageCode());
         }
 
         /// <summary>

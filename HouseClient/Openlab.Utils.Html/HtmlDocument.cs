@@ -14,6 +14,7 @@ namespace Openlab.Utils.Html
         public static HtmlDocument Create(string html)
         {
             Hap.HtmlDocument doc = new Hap.HtmlDocument();
+            doc.OptionOutputOriginalCase = true;
             doc.LoadHtml(html ?? string.Empty);
             HtmlDocument d = new HtmlDocument(doc);
             Register(d);

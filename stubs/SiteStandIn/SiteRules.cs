@@ -11,6 +11,7 @@
 //   when FIELD VALUE FILE        the answer is FILE when FIELD is VALUE (an ASP.NET postback re-renders its form)
 //   kind FIELD VALUE KIND        the next post is of KIND when FIELD is VALUE
 //   post KIND TITLE FILE [F...]  a new listing of KIND titled by the field TITLE; FILE when TITLE or a field F is empty
+//                                (F as K:FIELD counts only for a listing of kind K)
 //   list KIND                    {each}…{/each} repeats for the account's listings of KIND (or all), newest first
 //   delete ID FILE / refresh ID FILE
 //                                act on the account's listing whose id is the field ID (or /regex/ over the URL);
@@ -147,12 +148,14 @@ namespace SiteStandIn
                                 kind = a[3];
                             break;
                         case "post":
-                            if (new[] { a[2] }.Concat(a.Skip(4)).Any(f => Field(call, f).Trim().Length == 0))
+                            kind = kind ?? a[1];
+                            if (new[] { a[2] }.Concat(a.Skip(4)).Where(f => !f.Contains(":") || f.StartsWith(kind + ":"))
+                                .Any(f => Field(call, f.Substring(f.IndexOf(':') + 1)).Trim().Length == 0))
                             {
                                 fail = a[3];
                                 break;
                             }
-                            created = new Listing { Id = NextId(site).ToString(), Site = site, User = session?.User, Kind = kind ?? a[1], Title = Field(call, a[2]), Time = DateTime.Now, Fields = call.Fields };
+                            created = new Listing { Id = NextId(site).ToString(), Site = site, User = session?.User, Kind = kind, Title = Field(call, a[2]), Time = DateTime.Now, Fields = call.Fields };
                             List(site).Add(created);
                             break;
                         case "list":

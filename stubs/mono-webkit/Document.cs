@@ -30,7 +30,7 @@ namespace Mono.WebKit
 
         private static HtmlNode Parse(string html)
         {
-            var d = new HtmlAgilityPack.HtmlDocument();
+            var d = new HtmlAgilityPack.HtmlDocument { OptionOutputOriginalCase = true };
             d.LoadHtml(html ?? "");
             HtmlNode h = d.DocumentNode.Element("html") ?? Enclose(d.DocumentNode, "html", n => n.NodeType != HtmlNodeType.Comment);
             if (h.Element("head") == null)

@@ -101,6 +101,7 @@ namespace HouseClient.Tests
 
         // The page shown in HouseViewForm, read by the site's extractor over the browser engine; pictures saved locally.
         [Theory]
+        [InlineData("soufun", WebSiteType.Rent, "zu.cz.soufun.com/chuzu/1.htm", "租|普通住宅|湖塘花园新村整租|2000|89|3-2|5/6|花园新村|花园街8号|钱先生|13512345678|0")]
         [InlineData("soufun", WebSiteType.Sell, "shop.cz.soufun.com/chushou/3_16.htm", "售|商铺|湖塘商业街商铺出售|120|80|0-0|1/3|湖塘商业街|花园街1号|吴先生|13700001115|1")]
         [InlineData("sinaleju", WebSiteType.Rent, "cz.esf.sina.com.cn/zufang/detail/13", "租|普通住宅|红梅新村两室整租|1600|70|2-1|4/6|红梅新村|红梅路12号|周女士|13512345678|2")]
         public void Capture_ReadsTheShownListingWithItsSitesExtractor(string site, WebSiteType type, string url, string expected)

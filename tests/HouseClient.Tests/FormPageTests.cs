@@ -70,7 +70,7 @@ namespace HouseClient.Tests
         {
             HtmlDocument doc = HtmlDocument.Create("<DIV id='d' class='c'><A HREF='x?a=1&amp;b=2'>甲&nbsp;乙</A><script>var s='&lt;';</script></DIV>");
             HtmlElement a = doc.GetElementsByTagName("a")[0];
-            Assert.StartsWith("<a href='x?a=1&amp;b=2'>", a.HTML);
+            Assert.StartsWith("<A HREF='x?a=1&amp;b=2'>", a.HTML);
             Assert.Equal("x?a=1&amp;b=2", a.GetAttributeString("href", ""));
             Assert.Same(a, doc.GetElementById("d").GetElementsByTagName("A")[0]);
             Assert.Equal("甲\u00a0乙var s='<';", doc.GetElementById("d").Text);

@@ -84,6 +84,9 @@ namespace HouseClient.Tests
         /// <summary>A captcha answer: the code that the stand-in drew, as a user reads it off the image.</summary>
         public const string Shown = null;
 
+        /// <summary>A captcha answer: click 换一张; the prompts get 换一张 when a new image is shown, else 同一张.</summary>
+        public const string Another = "换一张";
+
         /// <summary>
         /// Runs work (given the window to hand to the driver) on a worker thread under a window that answers each captcha
         /// dialog it owns with the next code (the last one repeats; Shown types the code drawn); prompts, when given, gets each answered dialog's
@@ -93,6 +96,7 @@ namespace HouseClient.Tests
         {
             T result = default(T);
             int next = 0;
+            Image before = null;
             Thread ui = new Thread(() =>
             {
                 Form host = new Form { ShowInTaskbar = false };
@@ -100,8 +104,22 @@ namespace HouseClient.Tests
                 timer.Tick += (s, e) =>
                 {
                     foreach (InputImageCodeForm dialog in host.OwnedForms.OfType<InputImageCodeForm>())
-                        if (dialog.txtCode.Text.Length == 0 && dialog.btnOk.Enabled)
+                        if (dialog.txtCode.Text.Length == 0 && dialog.btnOk.Enabled && dialog.Controls.OfType<Button>().All(b => b.Enabled))
                         {
+                            PictureBox picture = dialog.Controls.OfType<PictureBox>().First();
+                            if (codes[Math.Min(next, codes.Length - 1)] == Another)
+                            {
+                                if (before == null)
+                                {
+                                    before = picture.Image;
+                                    dialog.Controls.OfType<Button>().First(b => b.Text == Another).PerformClick();
+                                    continue;
+                                }
+                                prompts?.Add(picture.Image != before ? Another : "同一张");
+                                before = null;
+                                next++;
+                                continue;
+                            }
                             prompts?.Add(dialog.Controls.OfType<Label>().First().Text);
                             dialog.txtCode.Text = codes[Math.Min(next++, codes.Length - 1)] ?? StandIn.Start().Rules.LastCaptcha;
                             dialog.btnOk.PerformClick();

@@ -187,7 +187,7 @@ namespace HouseClient.Tests
             Assert.Equal(id, StandIn.Find("wz.fccs.com/userAgency/leasePicSave.do").Last().Field("leaseID"));
         }
 
-        // The first code typed is wrong: the dialog asks again with the site's text.
+        // The first code typed is wrong: the dialog asks again with the site's text; 换一张 there shows a new code, which is typed.
         [Fact]
         public void Lou19LogsInWithTheCaptchaAndPostsSaleAndRent()
         {
@@ -200,12 +200,12 @@ namespace HouseClient.Tests
             int captures = StandIn.Find("www.19lou.com/util/capture?").Count;
             List<HousePostStatus> results = SitePost.WithCaptcha(60, prompts, ui =>
                 SitePost.Post(saleId, sale, 12, "lou19agent", null, PostStatus.发布, ui)
-                    .Concat(SitePost.Post(rentId, rent, 12, "lou19agent", null, PostStatus.发布, ui)).ToList(), "abcd", SitePost.Shown);
+                    .Concat(SitePost.Post(rentId, rent, 12, "lou19agent", null, PostStatus.发布, ui)).ToList(), "abcd", SitePost.Another, SitePost.Shown);
             HouseGlobal.CurrentUser.City = city;
 
             // The login asked for the captcha again after a wrong code; the rent post used its session and asked none.
-            Assert.Equal(new[] { "请输入登录验证码", "验证码输入错误" }, prompts);
-            Assert.Equal(captures + 1, StandIn.Find("www.19lou.com/util/capture?").Count);
+            Assert.Equal(new[] { "请输入登录验证码", SitePost.Another, "验证码输入错误" }, prompts);
+            Assert.Equal(captures + 2, StandIn.Find("www.19lou.com/util/capture?").Count);
             List<Record> logins = StandIn.Find("www.19lou.com/login").FindAll(r => r.Method == "POST");
             Assert.Equal("abcd", logins[logins.Count - 2].Field("captcha"));
             Fields(logins.Last(), "", "userName", "lou19agent", "captcha", StandIn.Start().Rules.LastCaptcha, "cityInfo", "");

@@ -57,8 +57,9 @@ namespace HouseClient.Tests
             List<Record> uploads = StandIn.Find("img.baixing.net/upload");
             Assert.Equal(2, uploads.Count(r => r.Field("token") == "up9d2e" && r.Files.Single().Name == "file"));
 
-            // A rent ad gets its own id and a link of its category.
+            // A rent ad gets its own id and a link of its category, and sends the price under its category's name.
             Assert.NotEqual(adId, AssertPosted(Run(rentId, rent, 19, "bxagent", "beihai"), rentId, 19, "http://beihai.baixing.com/zhengzu/a{0}.html"));
+            Assert.Equal("2500", (string)JObject.Parse(StandIn.Find("/v1/?api=Ad.insert").Last().Body)["租金"]);
         }
 
         [Fact]
