@@ -104,18 +104,18 @@ namespace HouseClient.Tests
                 timer.Tick += (s, e) =>
                 {
                     foreach (InputImageCodeForm dialog in host.OwnedForms.OfType<InputImageCodeForm>())
-                        if (dialog.txtCode.Text.Length == 0 && dialog.btnOk.Enabled && dialog.Controls.OfType<Button>().All(b => b.Enabled))
+                        if (dialog.txtCode.Text.Length == 0 && dialog.Controls.OfType<Button>().All(b => b.Enabled))
                         {
-                            PictureBox picture = dialog.Controls.OfType<PictureBox>().First();
                             if (codes[Math.Min(next, codes.Length - 1)] == Another)
                             {
+                                Image picture = dialog.Controls.OfType<PictureBox>().First().Image;
                                 if (before == null)
                                 {
-                                    before = picture.Image;
+                                    before = picture;
                                     dialog.Controls.OfType<Button>().First(b => b.Text == Another).PerformClick();
                                     continue;
                                 }
-                                prompts?.Add(picture.Image != before ? Another : "同一张");
+                                prompts?.Add(picture != before ? Another : "同一张");
                                 before = null;
                                 next++;
                                 continue;
