@@ -166,6 +166,7 @@ namespace SiteStandIn
 
             headers.Add("Content-Length: " + body.Length);
             headers.Add("Connection: close");
+            headers.Add("Proxy-Connection: close");
             Write(s, Encoding.UTF8.GetBytes(status + "\r\n" + string.Join("\r\n", headers) + "\r\n\r\n"));
             if (req.Method != "HEAD")
                 Write(s, body);
