@@ -106,7 +106,8 @@ namespace HouseClient.Tests
                     foreach (InputImageCodeForm dialog in host.OwnedForms.OfType<InputImageCodeForm>())
                         if (dialog.txtCode.Text.Length == 0 && dialog.Controls.OfType<Button>().All(b => b.Enabled))
                         {
-                            if (codes[Math.Min(next, codes.Length - 1)] == Another)
+                            string code = codes[Math.Min(next, codes.Length - 1)];
+                            if (code == Another)
                             {
                                 Image picture = dialog.Controls.OfType<PictureBox>().First().Image;
                                 if (before == null)
@@ -121,7 +122,8 @@ namespace HouseClient.Tests
                                 continue;
                             }
                             prompts?.Add(dialog.Controls.OfType<Label>().First().Text);
-                            dialog.txtCode.Text = codes[Math.Min(next++, codes.Length - 1)] ?? StandIn.Start().Rules.LastCaptcha;
+                            dialog.txtCode.Text = code ?? StandIn.Start().Rules.LastCaptcha;
+                            next++;
                             dialog.btnOk.PerformClick();
                         }
                 };
