@@ -55,8 +55,8 @@ namespace HouseClient.Tests
             {
                 using (new MainForm())
                 {
-                    for (int i = 0; i < 3000 && !(SpiderManager.Instance.Current == null
-                        && StandIn.Records().Skip(before).Any(r => new Uri(r.Url).Host.Contains(domain))); i++)
+                    for (int i = 0; i < 3000 && !(StandIn.Records().Skip(before).Any(r => new Uri(r.Url).Host.Contains(domain))
+                        && SpiderManager.Instance.Current == null); i++)
                     {
                         Application.DoEvents();
                         Thread.Sleep(10);
