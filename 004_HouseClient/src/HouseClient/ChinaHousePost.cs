@@ -391,7 +391,7 @@ namespace HouseClient
                     continue;
                 }
 
-                if (rowText.Contains("租期："))
+                if (rowText.Contains("租期：") && !rowText.Contains("最短租期："))
                 {
                     List<HtmlElement> inputs = tr.GetElementsByTagName("input");
                     curPage.SelectRadioByNextText(inputs[0], "长期",1);
