@@ -124,6 +124,7 @@ namespace HouseClient.Tests
         public void NhaiduAsksAgainOnAWrongCaptchaThenPosts()
         {
             HouseData sale = SitePost.NewHouse(), rent = SitePost.NewHouse(false);
+            rent.RentData.Payment.DepositNum = 1;
             int saleId = HouseStore.Save(sale), rentId = HouseStore.Save(rent);
 
             var prompts = new List<string>();
@@ -143,7 +144,7 @@ namespace HouseClient.Tests
             status = PostWithCaptcha(rentId, rent, 5, "nhagent", PostStatus.发布, null, SitePost.Shown).Single();
             Assert.Equal("http://house.nhaidu.com/?action-viewnews-itemid-6602", status.Url);
             AssertFields(StandIn.Find("house.nhaidu.com/cp.php?ac=house&op=save&type=rent").Last(), "price", "2500", "price_range", "2000元以上",
-                "renttype", "1", "minlease", "6", "deposit", "0", "catid", "急租");
+                "renttype", "1", "minlease", "6", "deposit", "1", "catid", "急租");
         }
 
         [Fact]

@@ -72,7 +72,7 @@ namespace HouseClient
             PostHelper.DownloadString(checkUrl, loginUrl, addReq,ref status,ref error);
             // The check response must contain "succeed". Otherwise the site's message between
             // "CDATA[" and "]" is passed back as the error, and the login form is not submitted.
-            if (status.Contains("succeed"))
+            if (!string.IsNullOrEmpty(status) && status.Contains("succeed"))
             {
                 callback(true, string.Empty);
             }
@@ -294,7 +294,7 @@ namespace HouseClient
                             //类型（如住宅、别墅等）
                             curPage.SelectRadioByNextText(col[0], proType, 0);
                         }
-                        else if (text.Contains("租金") || text.Contains("总价"))
+                        else if ((text.Contains("租金") || text.Contains("总价")) && !text.Contains("押金要求"))
                         {
                             HtmlElementCollection col = ele.GetElementsByTagName("input");
                             curPage.SetFieldValue(col[0], CurrentHouseData.Price.ToString());
