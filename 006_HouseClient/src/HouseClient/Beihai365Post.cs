@@ -91,7 +91,7 @@ namespace HouseClient
         public override bool CheckLogin()
         {
             // 登录时判断网站信息
-            return CheckLogin(sellUrl, "发表帖子");
+            return CheckLogin(string.Format(sellUrl, "711"), "发表帖子");
         }
 
         /// <summary>
