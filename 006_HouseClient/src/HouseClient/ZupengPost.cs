@@ -594,7 +594,7 @@ namespace HouseClient
                     {
                         var inputs = ele.GetElementsByTagName("input");
 
-                        curPage.SelectRadioByNextText(inputs[0], CurrentHouseData.DataType == HouseDataType.Sell ? "整租" : "合租", 1);
+                        curPage.SelectRadioByNextText(inputs[0], CurrentHouseData.RentData.RentTypeString, 1);
                     }
                     else if (html.Contains("税费："))
                     {
