@@ -68,6 +68,11 @@ namespace HouseClient.Tests
                 F<ComboBox>(form, "cbofitmentType").SelectedIndex = 3;
                 F<ComboBox>(form, "cbHouseType").SelectedIndex = 0;
                 F<TabPage>(form, "tabPage7").Controls.OfType<TextBox>().First().Text = "学区房";
+                // Three ticked tags fill the other boxes; unticking the one in the last box takes it out.
+                foreach (string tag in new[] { "checkBox12", "checkBox13", "checkBox14", "checkBox14" })
+                {
+                    typeof(CheckBox).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(F<CheckBox>(form, tag), new object[] { EventArgs.Empty });
+                }
                 F<TabControl>(form, "tabControl1").SelectedIndex = 1;
                 if (rent)
                 {
@@ -98,7 +103,7 @@ namespace HouseClient.Tests
                 Assert.Equal(18, d.HouseFloor.FloorNum);
                 Assert.Equal("南北", d.HouseOri);
                 Assert.Equal("精装", d.ShortFitmentType);
-                Assert.Equal("学区房", d.Traffic);
+                Assert.Equal("学区房,地铁房,满五年", d.Traffic);
                 if (rent)
                 {
                     Assert.Equal(RentType.Single, d.RentData.RentType);

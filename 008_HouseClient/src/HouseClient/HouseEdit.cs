@@ -191,6 +191,7 @@ namespace HouseClient
                         lbTags[index].Text = lbTags[index + 1].Text;
                         lbTags[index + 1].Text = string.Empty;
                     }
+                    lbTags[index].Text = string.Empty;
                 }
             }
             //2、添加第一个空的文本框中
