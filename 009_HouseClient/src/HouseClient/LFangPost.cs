@@ -380,7 +380,7 @@ namespace HouseClient
                         else
                         {
                             Hashtable ht = JSON.JsonDecode(result) as Hashtable;
-                            PostNext(ht["msg"].ToString());
+                            PostNext(ht != null ? ht["msg"].ToString() : GetErrorMessage(result, "PostHouseData:"));
                         }
                     }
                     else
