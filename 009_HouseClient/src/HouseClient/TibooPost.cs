@@ -159,6 +159,11 @@ namespace HouseClient
 
             html = PostHelper.DownloadString(pageUrl);
             CurUrl = pageUrl;
+            if (string.IsNullOrEmpty(html))
+            {
+                PostNext("请确认网络连接是否正确，并且检查服务是否打开");
+                return;
+            }
             curPage = HousePostWebPage.Create(html);
             curBody = html;
 
