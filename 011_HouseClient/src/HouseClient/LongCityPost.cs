@@ -611,7 +611,7 @@ namespace HouseClient
         {
             if (!string.IsNullOrEmpty(imgCode))
             {
-                this.curPage.SetValue("verify", imgCode);
+                this.curPage.SetValue(this.yzmName, imgCode);
             }
             // The form's action is resolved against the current form URL, and that resolved
             // address is also the base for the follow-up links below.
