@@ -91,7 +91,7 @@ namespace HouseClient
                         Dictionary<string,string> retDict = CrawlHelper.ConvertToKeyValue2(retStr);
                         if (retDict != null)
                         {
-                            ResultXiaoquName = CrawlHelper.ConvertUnionToGB2312(retDict["areaName"]);
+                            ResultXiaoquName = CrawlHelper.ConvertUnionToGB2312(retDict["estateName"]);
                             ResultAddress = CrawlHelper.ConvertUnionToGB2312(retDict["estateAddress"]);
                             //回传参数
                             float strataFee = 0.0f;
