@@ -16,17 +16,16 @@ namespace baixing.api
         public static string GetUUID()
         {
             var builder = new StringBuilder();
-            int time = DateTime.Now.Millisecond;
-            time += DateTime.Now.Minute * 1000;
-            time += DateTime.Now.Hour * 10000;
-            Random rand = new Random(Convert.ToInt32(time));
+            RNGCryptoServiceProvider rand = new RNGCryptoServiceProvider();
+            byte[] one = new byte[1];
             int[] nLen = { 8, 4, 4, 4, 12 };
             for (int i = 0; i < 5; i++)
             {
                 var builder_tmp = new StringBuilder();
                 for (int j = 1; j <= nLen[i]; j++)
                 {
-                    builder_tmp.Append(Convert.ToString(rand.Next(0, 15), 16));
+                    rand.GetBytes(one);
+                    builder_tmp.Append(Convert.ToString(one[0] % 16, 16));
                 }
                 if (i > 0)
                 {
@@ -110,7 +109,8 @@ namespace baixing.api
             }
             r.Close();
             fs.Close();
-            return FILE_TYPE_MAP[fileclass];
+            string type;
+            return FILE_TYPE_MAP.TryGetValue(fileclass, out type) ? type : null;
 
 
         }
