@@ -746,8 +746,13 @@ namespace HouseClient
             string strTemp = string.Empty;
 
             PostHelper.PostForm(string.Format(_deleteUrl,cityName), page, ref strTemp);
-            // The delete reply is not checked, so success is always reported once the post
-            // returns.
+            // An empty reply or one with "\"success\":false" is reported as a failed delete.
+            if (string.IsNullOrEmpty(strTemp) || strTemp.Contains("\"success\":false"))
+            {
+                LogManager.Error(this.Tag + "DeleteHouseData:" + strTemp);
+                ItemPostStop(new HousePostStatus(false, "删除失败"));
+                return;
+            }
             ItemPostStop(new HousePostStatus(true, string.Empty));
 
         }

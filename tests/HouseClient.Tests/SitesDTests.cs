@@ -198,6 +198,11 @@ namespace HouseClient.Tests
             AssertFields(StandIn.Find("user.fangtoo.com/user/lease_1/save").Last(), "Price", "2500", "RentType", "1");
             AssertFields(StandIn.Find("user.fangtoo.com/user/tradehouse/Del.htm?cityDomain=beihai").Last(), "TargetCustId", "60231");
             Assert.Null(PostDriver.GetRefId(saleId, 23));
+
+            // A listing the site no longer holds is not deleted, and its record stays.
+            DbHelper.Insert("INSERT INTO [HousePostTable] ([HouseId],[SiteId],[RefId]) VALUES (@p0,@p1,@p2)", saleId, 23, saleRef);
+            Assert.Equal("删除失败", Run(saleId, sale, 23, "ftagent", null, PostStatus.删除).Url);
+            Assert.Equal(saleRef, PostDriver.GetRefId(saleId, 23));
         }
 
         [Theory]
