@@ -376,14 +376,17 @@ namespace HouseClient.WebInfoExtracter.Website
             // covers the inline script that lists the images.
             if (CrawlHelper.TrySubString1(_htmlDocument.Text, "img_list.push", "<", out s))
             {
-                // Each ";"-separated chunk is searched for its first double-quoted string, and
-                // "tiny" is rewritten to "big" so the full-size image is stored.
+                // Single quotes become double quotes, then each ";"-separated chunk is searched for
+                // its first quoted string that starts with "http", and "tiny" is rewritten to "big"
+                // so the full-size image is stored.
+                s = s.Replace("'", "\"");
                 string[] arr = s.Split(new char[]{';'});
                 foreach (string sm in arr)
                 {
                     string smm = string.Empty;
-                    if (CrawlHelper.TrySubString1(sm, "\"", "\"", out smm))
+                    if (CrawlHelper.TrySubString1(sm, "\"http", "\"", out smm))
                     {
+                        smm = "http" + smm;
                         smm = smm.Replace("tiny", "big");
                         HouseImage image = new HouseImage();
                         image.Image = smm;
