@@ -63,13 +63,13 @@ namespace HouseClient.WebInfoExtracter.Website
             // the last successful step left.
             if (CrawlHelper.TrySubString1(strInput5, "", "㎡", ref strInput6))
             {
-                // Takes the trailing digits before "㎡"; "2室1厅 90㎡" gives 90. Fractional areas lose
-                // their whole part, and an all-digit string loses its first digit.
-                int num1 = 0;
+                // Takes the trailing digits and decimal points before "㎡"; "2室1厅 90㎡" gives 90,
+                // and an all-digit string is kept whole.
+                int num1 = -1;
                 for (int index = strInput6.Length - 1; index >= 0; --index)
                 {
                     int result2 = 0;
-                    if (!int.TryParse(strInput6[index].ToString(), out result2))
+                    if (strInput6[index] != '.' && !int.TryParse(strInput6[index].ToString(), out result2))
                     {
                         num1 = index;
                         break;
