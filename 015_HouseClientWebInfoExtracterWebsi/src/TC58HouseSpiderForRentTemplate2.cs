@@ -39,21 +39,21 @@ namespace HouseClient.WebInfoExtracter.Website
             // on an empty string.
             if (CrawlHelper.TrySubString1(strInput3, "", "㎡", ref strInput4))
             {
-                int num1 = 0;
+                int num1 = -1;
                 // Scans from the end for the last non-digit, so the area is the trailing run of
-                // digits; "3室1厅 85㎡" keeps "85". A decimal point counts as a non-digit, so "85.5"
-                // keeps only "5".
+                // digits; "3室1厅 85㎡" keeps "85". A decimal point counts as part of the number, so
+                // "85.5" keeps "85.5".
                 for (int index = strInput4.Length - 1; index >= 0; --index)
                 {
                     int result2 = 0;
-                    if (!int.TryParse(strInput4[index].ToString(), out result2))
+                    if (strInput4[index] != '.' && !int.TryParse(strInput4[index].ToString(), out result2))
                     {
                         num1 = index;
                         break;
                     }
                 }
-                // If every character is a digit, the cut point stays 0 and the first digit is
-                // dropped.
+                // If every character is a digit, the cut point stays -1 and the whole number is
+                // kept.
                 strInput4 = strInput4.Substring(num1 + 1, strInput4.Length - 1 - num1);
                 float result3 = 0.0f;
                 if (float.TryParse(strInput4, out result3))
