@@ -207,7 +207,8 @@ namespace HouseClient.WebInfoExtracter.Website
                                 if (splitsForHouseName2.Length == 2)
                                 {
                                     _houseData.Wymc = splitsForHouseName2[0].Trim();
-                                    _houseData.CommName = splitsForHouseName2[1].Substring(0, splitsForHouseName2[1].LastIndexOf(')')).Trim();
+                                    int closeIndex = splitsForHouseName2[1].LastIndexOf(')');
+                                    _houseData.CommName = (closeIndex >= 0 ? splitsForHouseName2[1].Substring(0, closeIndex) : splitsForHouseName2[1]).Trim();
                                 }
                             }
                             break;
@@ -518,7 +519,8 @@ namespace HouseClient.WebInfoExtracter.Website
                                 if (splitsForHouseName2.Length == 2)
                                 {
                                     _houseData.Wymc = splitsForHouseName2[0].Trim();
-                                    _houseData.CommName = splitsForHouseName2[1].Substring(0, splitsForHouseName2[1].LastIndexOf(')')).Trim();
+                                    int closeIndex = splitsForHouseName2[1].LastIndexOf(')');
+                                    _houseData.CommName = (closeIndex >= 0 ? splitsForHouseName2[1].Substring(0, closeIndex) : splitsForHouseName2[1]).Trim();
                                 }
                             }
                             break;
