@@ -312,9 +312,10 @@ namespace HouseClient.WebInfoExtracter.Website
                                 {
                                     _houseData.Wymc = s2[0].Trim();
                                     // Expects "AreaName(Wymc CommName)"; the text up to the last
-                                    // ')' becomes CommName. If s2[1] has no ')', LastIndexOf
-                                    // returns -1 and Substring throws.
-                                    _houseData.CommName = s2[1].Substring(0, s2[1].LastIndexOf(')')).Trim();
+                                    // ')' becomes CommName. If s2[1] has no ')', the whole
+                                    // remaining text is used.
+                                    int commEnd = s2[1].LastIndexOf(')');
+                                    _houseData.CommName = (commEnd >= 0 ? s2[1].Substring(0, commEnd) : s2[1]).Trim();
                                 }
                             }
                             break;
