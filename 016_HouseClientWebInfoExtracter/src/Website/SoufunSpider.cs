@@ -923,9 +923,9 @@ namespace HouseClient.WebInfoExtracter.Website
             if (CrawlHelper.TrySubString1(html, @"期望总价：", @"万", ref priceTotal))
             {
                 // The total price sits inside a span. For example, "<span>2300万(…" yields "2300".
-                if (CrawlHelper.TrySubString1(priceTotal, @"span", @"span", ref priceTotal))
+                if (CrawlHelper.TrySubString1(priceTotal, @"span", @"", ref priceTotal))
                 {
-                    if (CrawlHelper.TrySubString1(priceTotal, @">", @"<", ref priceTotal))
+                    if (CrawlHelper.TrySubString1(priceTotal, @">", @"", ref priceTotal))
                     {
                         float price = 0;
                         if (float.TryParse(priceTotal, out price))
@@ -940,11 +940,11 @@ namespace HouseClient.WebInfoExtracter.Website
             if (CrawlHelper.TrySubString1(html, @"期望面积：", @"平米", ref buildArea))
             {
                 //
-                int index = 0;
+                int index = -1;
                 // Scans from the end for the last non-digit and keeps only the digits after it.
                 // For a range like "38-385" the result is the upper bound, 385. A decimal such as
-                // "38.5" keeps only "5". If every character is a digit, index stays 0 and the
-                // first digit is lost, for example "385" becomes "85".
+                // "38.5" keeps only "5". If every character is a digit, index stays -1 and the
+                // whole number is kept, for example "385" stays "385".
                 for (int i = buildArea.Length - 1; i >= 0 ; i--)
                 {
                     int parseIgnore = 0;
@@ -969,7 +969,7 @@ namespace HouseClient.WebInfoExtracter.Website
             if (CrawlHelper.TrySubString1(html, @"期望户型：", @"</dd>", ref expectHuxing))
             {
                 //"3室1厅1卫<font color="#0000ff">(满足尽量多条件)</font></dt>"
-                if (CrawlHelper.TrySubString1(expectHuxing, @">", @"", ref expectHuxing))
+                if (CrawlHelper.TrySubString1(expectHuxing, @"", @"<", ref expectHuxing))
                 {
                     //
                     houseType = new HouseType();
@@ -1087,7 +1087,7 @@ namespace HouseClient.WebInfoExtracter.Website
             if (CrawlHelper.TrySubString1(html, @"期望租金：", @"元", ref nextMoneyHtml))
             {
                 //<span><strong>1500</st
-                if (CrawlHelper.TrySubString1(nextMoneyHtml, @"span", @"span", ref nextMoneyHtml))
+                if (CrawlHelper.TrySubString1(nextMoneyHtml, @"strong", @"strong", ref nextMoneyHtml))
                 {
                     //"<strong>1500</st"
                     if (CrawlHelper.TrySubString1(nextMoneyHtml, @">", @"<", ref nextMoneyHtml))
@@ -1107,7 +1107,8 @@ namespace HouseClient.WebInfoExtracter.Website
             if (CrawlHelper.TrySubString1(currHtml, @"积：", @"平米", ref buildarea))
             {
                 //"38-385</strong>"
-                int index = 0;
+                buildarea = CrawlHelper.ClearHTML(buildarea);
+                int index = -1;
                 // Same trailing-digit scan as the wanted-to-buy detail. A range such as "38-385"
                 // keeps the upper bound, 385.
                 for (int i = buildarea.Length - 1; i >= 0 ; i--)
@@ -1242,11 +1243,12 @@ namespace HouseClient.WebInfoExtracter.Website
             //
             //<dt>面积：<strong>447</strong>平米</dt>
             string buildarea = string.Empty;
-            // The area is parsed from the raw capture between "面积：" and "平". If the number is
-            // still wrapped in strong tags, float.TryParse fails and BuildArea is left unset.
+            // The area is taken from the capture between "面积：" and "平". Any tags around the
+            // number are stripped before it is parsed.
             if (CrawlHelper.TrySubString1(priceHtml, @"面积：", @"平", ref buildarea))
             {
                 //"<strong>447</strong>"
+                buildarea = CrawlHelper.ClearHTML(buildarea);
                 float buildareaNum = 0;
                 if (float.TryParse(buildarea, out buildareaNum))
                 {
@@ -1382,6 +1384,7 @@ namespace HouseClient.WebInfoExtracter.Website
             if (CrawlHelper.TrySubString1(priceHtml, @"面积：", @"平", ref buildarea))
             {
                 //"<strong>447</strong>"
+                buildarea = CrawlHelper.ClearHTML(buildarea);
                 float buildareaNum = 0;
                 if (float.TryParse(buildarea, out buildareaNum))
                 {
@@ -1542,6 +1545,7 @@ namespace HouseClient.WebInfoExtracter.Website
             if (CrawlHelper.TrySubString1(priceHtml, @"面积：", @"平", ref buildarea))
             {
                 //"<strong>447</strong>"
+                buildarea = CrawlHelper.ClearHTML(buildarea);
                 float buildareaNum = 0;
                 if (float.TryParse(buildarea, out buildareaNum))
                 {
@@ -1658,6 +1662,7 @@ namespace HouseClient.WebInfoExtracter.Website
             if (CrawlHelper.TrySubString1(priceHtml, @"面积：", @"平", ref buildarea))
             {
                 //"<strong>447</strong>"
+                buildarea = CrawlHelper.ClearHTML(buildarea);
                 float buildareaNum = 0;
                 if (float.TryParse(buildarea, out buildareaNum))
                 {
