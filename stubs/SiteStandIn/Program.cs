@@ -1,4 +1,4 @@
-// Stand-in for the property websites, the update server and the other web hosts, used by runs and tests (design.md).
+// Stand-in for the property websites, the update server and the other web hosts, used by runs and tests.
 using System;
 using System.Threading;
 

@@ -1,4 +1,4 @@
-// Stand-in for the property websites, the update server and the other web hosts, used by runs and tests (design.md).
+// Stand-in for the property websites, the update server and the other web hosts, used by runs and tests.
 // One line of the stand-in's log: what the program sent in one request.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the property websites, used by runs and tests (design.md): the sites' own work, driven by files.
+// Stand-in for the property websites, used by runs and tests: the sites' own work, driven by files.
 // A page file <f> with a sidecar <f>.do is an action of its site; each line of the sidecar is one rule, run in order:
 //   session FILE                 the request must carry a live session (a cookie, header, query or form value that a
 //                                login of this site issued); else the answer is FILE

@@ -1,4 +1,4 @@
-// Stand-in for the property websites, the update server and the other web hosts, used by runs and tests (design.md).
+// Stand-in for the property websites, the update server and the other web hosts, used by runs and tests.
 // An HTTP proxy on 127.0.0.1 that answers every absolute URL from <pages>/<host>/<path> and logs each request.
 using System;
 using System.Collections.Generic;

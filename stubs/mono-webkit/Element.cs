@@ -1,4 +1,4 @@
-// Stand-in browser engine (see WebBrowser.cs): an element, with the IE behaviour the screens rely on (gaps.md (e)):
+// Stand-in browser engine (see WebBrowser.cs): an element, with the IE behaviour the screens rely on:
 // attribute names ignore case, GetAttribute("checked") gives "True"/"False", a missing attribute gives "", TagName is
 // upper case, InnerText is the shown text (null when there is none), OuterHtml set replaces the element.
 using System;

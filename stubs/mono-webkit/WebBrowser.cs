@@ -1,4 +1,4 @@
-// Stand-in for a browser engine behind Mono's System.Windows.Forms.WebBrowser (design.md, "The browser control").
+// Stand-in for a browser engine behind Mono's System.Windows.Forms.WebBrowser.
 // Mono.WebBrowser.Manager creates this class when MONO_BROWSER_ENGINE=webkit and mono-webkit.dll is beside the exe.
 // Pages are fetched over HTTP (default proxy, so http_proxy reaches the site stand-in) or read from files, parsed
 // with HtmlAgilityPack and never rendered; no script runs. The load events are posted to the control's UI thread.
