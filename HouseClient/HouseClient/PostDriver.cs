@@ -59,8 +59,7 @@ namespace HouseClient
         {
             EnsureTable();
             List<PostWebSite> sites = new List<PostWebSite>();
-            DataSet ds = DbHelper.ExecuteQueryDataSet("SELECT DISTINCT [SiteId] FROM [HousePostTable] WHERE [HouseId]=@p0", houseId);
-            foreach (DataRow dr in ds.Tables[0].Rows)
+            foreach (DataRow dr in DbHelper.ExecuteQueryDataSet("SELECT DISTINCT [SiteId] FROM [HousePostTable] WHERE [HouseId]=@p0", houseId).Tables[0].Rows)
             {
                 PostWebSite site = PostWebSiteManager.Instance.GetPostWebSite(Convert.ToInt32(dr[0]));
                 if (site != null)
