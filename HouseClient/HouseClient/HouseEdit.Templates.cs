@@ -11,8 +11,8 @@ namespace HouseClient
         {
             But_TitleHelper.Click += But_TitleHelper_Click;
             But_ContentHelper.Click += But_ContentHelper_Click;
-            btnHader.Click += btnHader_Click;
-            btnBottom.Click += btnHader_Click;
+            btnHader.Click += btnHeaderFooter_Click;
+            btnBottom.Click += btnHeaderFooter_Click;
             base.OnLoad(e);
         }
 
@@ -49,7 +49,7 @@ namespace HouseClient
             }
         }
 
-        private void btnHader_Click(object sender, EventArgs e)
+        private void btnHeaderFooter_Click(object sender, EventArgs e)
         {
             using (ContentTemplate form = new ContentTemplate())
             {
