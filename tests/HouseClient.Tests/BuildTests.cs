@@ -14,7 +14,7 @@ namespace HouseClient.Tests
             var v = new HouseDataVersion
             {
                 HouseId = 12,
-                Action = (HouseVersionAction)2,
+                Action = HouseVersionAction.Update,
                 CDate = new DateTime(2026, 1, 2, 3, 4, 5),
                 VDate = new DateTime(2026, 2, 3, 4, 5, 6),
             };

@@ -66,7 +66,7 @@ namespace HouseClient.Tests
                 Set(form, "txtFloorNum", "18");
                 F<ComboBox>(form, "cboHouseOri").Text = "南北";
                 F<ComboBox>(form, "cbofitmentType").SelectedIndex = 3;
-                F<ComboBox>(form, "cbHouseType").SelectedIndex = 0;
+                F<ComboBox>(form, "cbHouseType").SelectedIndex = (int)HouseDataSubType.House;
                 F<TabPage>(form, "tabPage7").Controls.OfType<TextBox>().First().Text = "学区房";
                 // Three ticked tags fill the other boxes; unticking the one in the last box takes it out.
                 foreach (string tag in new[] { "checkBox12", "checkBox13", "checkBox14", "checkBox14" })

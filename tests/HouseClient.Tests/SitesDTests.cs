@@ -15,7 +15,7 @@ namespace HouseClient.Tests
     /// <summary>Sites 19–23 (Baixing API, Mysupa, Wangjing, Sofang, Fangtoo) against their stand-in pages.</summary>
     public class SitesDTests
     {
-        // Runs the given posts under a window that answers every captcha dialog with code.
+        // One post, delete or refresh through the driver; gives its single result.
         static HousePostStatus Run(int houseId, HouseData house, int siteId, string user, string cityId,
             PostStatus action = PostStatus.发布, Control ui = null)
         {
