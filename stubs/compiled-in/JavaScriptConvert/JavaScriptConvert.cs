@@ -1,4 +1,4 @@
-// Stand-in for Newtonsoft.Json.JavaScriptConvert, the Json.NET 1.x/2.x API that the Baixing client (012 baixing/api
+// Stand-in for Newtonsoft.Json.JavaScriptConvert, the Json.NET 1.x/2.x API that the Baixing client (baixing.api
 // BxUtil, User) calls and that no current Json.NET package has. It hands both calls to Json.NET's JsonConvert.
 namespace Newtonsoft.Json
 {
