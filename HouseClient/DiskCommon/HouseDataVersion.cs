@@ -5,16 +5,16 @@ namespace DiskCommon
     /// <summary>
     /// ProtoMember numbers fix the binary layout; changing them breaks reading stored records.
     /// </summary>
-    [Google.ProtoBuf.ProtoContract]
+    [ProtoBuf.ProtoContract]
     public class HouseDataVersion
     {
-        [Google.ProtoBuf.ProtoMember(1)]
+        [ProtoBuf.ProtoMember(1)]
         public int HouseId;
-        [Google.ProtoBuf.ProtoMember(2)]
+        [ProtoBuf.ProtoMember(2)]
         public HouseVersionAction Action;
-        [Google.ProtoBuf.ProtoMember(3)]
+        [ProtoBuf.ProtoMember(3)]
         public DateTime CDate;
-        [Google.ProtoBuf.ProtoMember(4)]
+        [ProtoBuf.ProtoMember(4)]
         public DateTime VDate;
         public override string ToString()
         {
