@@ -129,7 +129,7 @@ namespace HouseClient
                 }
                 else if (body.Contains("房源标题："))
                 {
-                    List<HtmlElement> list;
+                    List<HtmlElement> controls;
                     this.curPage = HousePostWebPage.Create(body);
                     // Runs before the row loop, so the estate fields it fills are already set when
                     // the rows are matched by label.
@@ -137,113 +137,113 @@ namespace HouseClient
                     // Each table row is matched by the label text in its first cell. The first
                     // match wins, and continue skips the remaining checks. A row whose label
                     // matches nothing is left at the form's default.
-                    foreach (HtmlElement element3 in this.curPage.Form.GetElementsByTagName("tr"))
+                    foreach (HtmlElement row in this.curPage.Form.GetElementsByTagName("tr"))
                     {
-                        string text = null;
-                        List<HtmlElement> elementsByTagName = element3.GetElementsByTagName("td");
-                        if (elementsByTagName.Count > 0)
+                        string label = null;
+                        List<HtmlElement> cells = row.GetElementsByTagName("td");
+                        if (cells.Count > 0)
                         {
-                            text = elementsByTagName[0].Text;
+                            label = cells[0].Text;
                         }
                         else
                         {
-                            text = element3.Text;
+                            label = row.Text;
                         }
                         // Ordinary, non-breaking and full-width spaces are stripped so that labels
                         // padded for layout still match the literal text.
-                        text = text.Replace(" ", "").Replace("\u00A0", "").Replace("\u3000", "");
-                        if (text.Contains("房源标题："))
+                        label = label.Replace(" ", "").Replace("\u00A0", "").Replace("\u3000", "");
+                        if (label.Contains("房源标题："))
                         {
-                            // These branches index list[0] (and list[1]) without a count check. A
+                            // These branches index controls[0] (and controls[1]) without a count check. A
                             // matched row must contain the expected control, or the index throws.
-                            list = element3.GetElementsByTagName("input");
-                            this.curPage.SetFieldValue(list[0], base.CurrentHouseData.Title);
+                            controls = row.GetElementsByTagName("input");
+                            this.curPage.SetFieldValue(controls[0], base.CurrentHouseData.Title);
                             continue;
                         }
-                        if (text.Contains("区域："))
+                        if (label.Contains("区域："))
                         {
-                            list = element3.GetElementsByTagName("select");
-                            this.curPage.SetFieldValue(list[0], base.CurrentHouseData.Wymc);
+                            controls = row.GetElementsByTagName("select");
+                            this.curPage.SetFieldValue(controls[0], base.CurrentHouseData.Wymc);
                             continue;
                         }
-                        if (text.Contains("类型："))
+                        if (label.Contains("类型："))
                         {
-                            list = element3.GetElementsByTagName("input");
+                            controls = row.GetElementsByTagName("input");
                             // The radio button is chosen by the text next to it, matched against
                             // the sub-type name.
-                            this.curPage.SelectRadioByNextText(list[0], base.CurrentHouseData.SubTypeName, -1);
+                            this.curPage.SelectRadioByNextText(controls[0], base.CurrentHouseData.SubTypeName, -1);
                             continue;
                         }
-                        if (text.Contains("户型："))
+                        if (label.Contains("户型："))
                         {
-                            list = element3.GetElementsByTagName("select");
-                            this.curPage.SetSelectByText(list[0], this.GetHouseType(), -1);
+                            controls = row.GetElementsByTagName("select");
+                            this.curPage.SetSelectByText(controls[0], this.GetHouseType(), -1);
                             continue;
                         }
-                        if (text.Contains("建筑面积："))
+                        if (label.Contains("建筑面积："))
                         {
-                            list = element3.GetElementsByTagName("input");
-                            this.curPage.SetFieldValue(list[0], base.CurrentHouseData.BuildArea.ToString());
+                            controls = row.GetElementsByTagName("input");
+                            this.curPage.SetFieldValue(controls[0], base.CurrentHouseData.BuildArea.ToString());
                             continue;
                         }
-                        if (text.Contains("楼层："))
+                        if (label.Contains("楼层："))
                         {
-                            list = element3.GetElementsByTagName("input");
-                            this.curPage.SetFieldValue(list[0], base.CurrentHouseData.HouseFloor.ProFloor.ToString());
+                            controls = row.GetElementsByTagName("input");
+                            this.curPage.SetFieldValue(controls[0], base.CurrentHouseData.HouseFloor.ProFloor.ToString());
                             // The first input takes the floor the unit is on, the second the
                             // building's total floor count.
-                            this.curPage.SetFieldValue(list[1], base.CurrentHouseData.HouseFloor.FloorNum.ToString());
+                            this.curPage.SetFieldValue(controls[1], base.CurrentHouseData.HouseFloor.FloorNum.ToString());
                             continue;
                         }
-                        if (text.Contains("楼型："))
+                        if (label.Contains("楼型："))
                         {
-                            list = element3.GetElementsByTagName("select");
-                            string text2 = null;
+                            controls = row.GetElementsByTagName("select");
+                            string buildingClass = null;
                             // Building class comes from the total floor count. Above 20 is
                             // high-rise, 8 to 20 is mid-high-rise, and 7 or fewer is multi-storey.
                             // For example, 18 floors gives 小高层.
                             if (base.CurrentHouseData.HouseFloor.FloorNum > 20)
                             {
-                                text2 = "高层";
+                                buildingClass = "高层";
                             }
                             else if (base.CurrentHouseData.HouseFloor.FloorNum > 7)
                             {
-                                text2 = "小高层";
+                                buildingClass = "小高层";
                             }
                             else
                             {
-                                text2 = "多层";
+                                buildingClass = "多层";
                             }
-                            this.curPage.SetFieldValue(list[0], text2);
+                            this.curPage.SetFieldValue(controls[0], buildingClass);
                             continue;
                         }
-                        if (text.Contains("建筑结构："))
+                        if (label.Contains("建筑结构："))
                         {
-                            list = element3.GetElementsByTagName("select");
-                            this.curPage.SetSelectByText(list[0], base.CurrentHouseData.Jzjg, 2);
+                            controls = row.GetElementsByTagName("select");
+                            this.curPage.SetSelectByText(controls[0], base.CurrentHouseData.Jzjg, 2);
                             continue;
                         }
-                        if (text.Contains("物业费："))
+                        if (label.Contains("物业费："))
                         {
-                            list = element3.GetElementsByTagName("input");
-                            this.curPage.SetFieldValue(list[0], base.CurrentHouseData.PropFee.ToString());
+                            controls = row.GetElementsByTagName("input");
+                            this.curPage.SetFieldValue(controls[0], base.CurrentHouseData.PropFee.ToString());
                             continue;
                         }
-                        if (text.Contains("朝向："))
+                        if (label.Contains("朝向："))
                         {
-                            list = element3.GetElementsByTagName("select");
-                            this.curPage.SetSelectByText(list[0], base.CurrentHouseData.HouseOri, 1);
+                            controls = row.GetElementsByTagName("select");
+                            this.curPage.SetSelectByText(controls[0], base.CurrentHouseData.HouseOri, 1);
                             continue;
                         }
-                        if (text.Contains("建成年份："))
+                        if (label.Contains("建成年份："))
                         {
-                            list = element3.GetElementsByTagName("input");
-                            this.curPage.SetFieldValue(list[0], base.CurrentHouseData.HouseAge.ToString());
+                            controls = row.GetElementsByTagName("input");
+                            this.curPage.SetFieldValue(controls[0], base.CurrentHouseData.HouseAge.ToString());
                             continue;
                         }
-                        if (text.Contains("装修情况："))
+                        if (label.Contains("装修情况："))
                         {
-                            list = element3.GetElementsByTagName("select");
+                            controls = row.GetElementsByTagName("select");
                             // Maps the short fitment letters to the site's option prefixes: 毛→无,
                             // 简→一, 精→高, 豪→顶. Any other value, or null, is passed through
                             // unchanged.
@@ -270,58 +270,58 @@ namespace HouseClient
                                     shortGanjiFitmentType = "无";
                                 }
                             }
-                            this.curPage.SetSelectByText(list[0], shortGanjiFitmentType, 2);
+                            this.curPage.SetSelectByText(controls[0], shortGanjiFitmentType, 2);
                             continue;
                         }
-                        if (text.Contains("价格："))
+                        if (label.Contains("价格："))
                         {
-                            list = element3.GetElementsByTagName("input");
-                            this.curPage.SetFieldValue(list[0], base.CurrentHouseData.Price.ToString());
+                            controls = row.GetElementsByTagName("input");
+                            this.curPage.SetFieldValue(controls[0], base.CurrentHouseData.Price.ToString());
                             continue;
                         }
-                        if (text.Contains("配套：") || text.Contains("周边环境："))
+                        if (label.Contains("配套：") || label.Contains("周边环境："))
                         {
-                            list = element3.GetElementsByTagName("input");
+                            controls = row.GetElementsByTagName("input");
                             // Checkboxes are ticked by the text that follows them. The search
                             // starts from the row's second input.
-                            this.curPage.SelectedCheckboxByNextText(list[1], base.CurrentHouseData.RentData.HouseHave);
+                            this.curPage.SelectedCheckboxByNextText(controls[1], base.CurrentHouseData.RentData.HouseHave);
                             if (base.CurrentHouseData.SubType == HouseDataSubType.Office)
                             {
-                                this.curPage.SelectedCheckboxByNextText(list[1], base.CurrentHouseData.OfficeData.BaseService);
+                                this.curPage.SelectedCheckboxByNextText(controls[1], base.CurrentHouseData.OfficeData.BaseService);
                             }
                             else if (base.CurrentHouseData.SubType == HouseDataSubType.Store)
                             {
-                                this.curPage.SelectedCheckboxByNextText(list[1], base.CurrentHouseData.OfficeData.BaseService);
+                                this.curPage.SelectedCheckboxByNextText(controls[1], base.CurrentHouseData.OfficeData.BaseService);
                             }
                             continue;
                         }
-                        if (text.Contains("描述：") || text.Contains("备注："))
+                        if (label.Contains("描述：") || label.Contains("备注："))
                         {
-                            list = element3.GetElementsByTagName("textarea");
-                            this.curPage.SetFieldValue(list[0], base.CurrentHouseData.ContentText);
+                            controls = row.GetElementsByTagName("textarea");
+                            this.curPage.SetFieldValue(controls[0], base.CurrentHouseData.ContentText);
                             continue;
                         }
-                        if (text.Contains("电话："))
+                        if (label.Contains("电话："))
                         {
-                            list = element3.GetElementsByTagName("input");
-                            this.curPage.SetFieldValue(list[0], base.MobileNo);
+                            controls = row.GetElementsByTagName("input");
+                            this.curPage.SetFieldValue(controls[0], base.MobileNo);
                             continue;
                         }
-                        if (text.Contains("联系人：："))
+                        if (label.Contains("联系人：："))
                         {
-                            list = element3.GetElementsByTagName("input");
-                            this.curPage.SetFieldValue(list[0], base.DisplayName);
+                            controls = row.GetElementsByTagName("input");
+                            this.curPage.SetFieldValue(controls[0], base.DisplayName);
                             continue;
                         }
-                        if (text.Contains("验证码："))
+                        if (label.Contains("验证码："))
                         {
-                            list = element3.GetElementsByTagName("input");
-                            TextField fieldByHtmlElement = this.curPage.GetFieldByHtmlElement(list[0]);
+                            controls = row.GetElementsByTagName("input");
+                            TextField codeField = this.curPage.GetFieldByHtmlElement(controls[0]);
                             // Only the field name is kept here. Whether to prompt for a code after
                             // the images upload depends on it.
-                            if (fieldByHtmlElement != null)
+                            if (codeField != null)
                             {
-                                this.yzmName = fieldByHtmlElement.FieldName;
+                                this.yzmName = codeField.FieldName;
                             }
                         }
                     }
@@ -332,23 +332,23 @@ namespace HouseClient
                         allImages = allImages.GetRange(0, 5);
                     }
                     // The upload type must match the form in use: esf for sale, zf for rent.
-                    string str2 = (base.CurrentHouseData.DataType == 0) ? "esf" : "zf";
+                    string uploadType = (base.CurrentHouseData.DataType == 0) ? "esf" : "zf";
                     foreach (HouseImage image in allImages)
                     {
-                        string uploadImageUrl = HousePostBase.GetContextUrl(base.CurUrl, "/account/broker/upfile/?type=" + str2 + "&str=最大上传");
-                        string str4 = base.UploadImage(image, null, null, uploadImageUrl, base.CurUrl, "file", "image/pjpeg");
-                        string url = null;
+                        string uploadImageUrl = HousePostBase.GetContextUrl(base.CurUrl, "/account/broker/upfile/?type=" + uploadType + "&str=最大上传");
+                        string uploadReply = base.UploadImage(image, null, null, uploadImageUrl, base.CurUrl, "file", "image/pjpeg");
+                        string finishCall = null;
                         // The upload reply is a script call. A dummy function name is put in front
                         // so ParseJsParam can split its quoted arguments, and the second argument
                         // is the stored picture path.
-                        if (str4.TrySubString("upfile.finish(", ";}", out url))
+                        if (uploadReply.TrySubString("upfile.finish(", ";}", out finishCall))
                         {
-                            url = "aaa(" + url;
-                            string[] strArray = HouseHelper.Instance.ParseJsParam(url, '\'');
+                            finishCall = "aaa(" + finishCall;
+                            string[] finishArgs = HouseHelper.Instance.ParseJsParam(finishCall, '\'');
                             // Each upload adds another fy_pic field, so the form carries one entry
                             // per successfully uploaded image. Failed uploads are skipped without
                             // error.
-                            this.curPage.AddField(new TextField("fy_pic", strArray[1]));
+                            this.curPage.AddField(new TextField("fy_pic", finishArgs[1]));
                         }
                     }
                     if (string.IsNullOrEmpty(this.yzmName))
@@ -381,18 +381,17 @@ namespace HouseClient
             }
         }
 
-        private string ParseJsValue(string text)
+        private string ParseJsValue(string expression)
         {
-            if (!string.IsNullOrEmpty(text))
+            if (!string.IsNullOrEmpty(expression))
             {
-                string[] strArray = text.Split(new char[] { '+' });
-                int num = 0;
-                foreach (string str in strArray)
+                string[] terms = expression.Split(new char[] { '+' });
+                int sum = 0;
+                foreach (string term in terms)
                 {
-                    string s = str;
-                    num += int.Parse(s.Trim());
+                    sum += int.Parse(term.Trim());
                 }
-                return num.ToString();
+                return sum.ToString();
             }
             return string.Empty;
         }
@@ -418,30 +417,30 @@ namespace HouseClient
         /// </summary>
         private string GetLoginErrorMsg(string body, string tag)
         {
-            string text = null;
+            string message = null;
             // Stops at the first div with this class. Later ones are ignored.
             foreach (HtmlElement element in HtmlDocument.Create(body).GetElementsByTagName("div"))
             {
                 if ((element.CssClass == "broker_info_welcome"))
                 {
-                    text = element.Text.Trim();
+                    message = element.Text.Trim();
                     break;
                 }
             }
-            if (string.IsNullOrEmpty(text))
+            if (string.IsNullOrEmpty(message))
             {
-                List<HtmlElement> elementsByTagName = HtmlDocument.Create(body).GetElementsByTagName("p");
-                if (elementsByTagName.Count > 0)
+                List<HtmlElement> paragraphs = HtmlDocument.Create(body).GetElementsByTagName("p");
+                if (paragraphs.Count > 0)
                 {
-                    text = elementsByTagName[0].Text.Trim();
+                    message = paragraphs[0].Text.Trim();
                 }
             }
-            if (string.IsNullOrEmpty(text))
+            if (string.IsNullOrEmpty(message))
             {
                 LogManager.Error(this.Tag + tag + body);
-                text = StringResource.FormError;
+                message = StringResource.FormError;
             }
-            return text;
+            return message;
         }
 
         private void SubmitLogin(string imgCode)
@@ -454,8 +453,8 @@ namespace HouseClient
             string body = null;
             // The form's action attribute is resolved against the login URL, so a relative action
             // still posts to the right host.
-            string url = HousePostBase.GetContextUrl(this.loginUrl, this.curPage.Form.GetAttributeString("action", string.Empty));
-            base.PostHelper.PostForm(url, this.loginUrl, this.curPage, null, out body);
+            string actionUrl = HousePostBase.GetContextUrl(this.loginUrl, this.curPage.Form.GetAttributeString("action", string.Empty));
+            base.PostHelper.PostForm(actionUrl, this.loginUrl, this.curPage, null, out body);
             if (!string.IsNullOrEmpty(body))
             {
                 // A successful login is recognised either by landing on the broker account path or
@@ -516,7 +515,7 @@ namespace HouseClient
 
         private void GetAreaInfo()
         {
-            bool flag = false;
+            bool found = false;
             // The estate name is sent unencoded in the query string.
             string url = "http://fdc.longcity.net/get/xq/?text=" + base.CurrentHouseData.AreaName;
             string body = base.PostHelper.DownloadString(url);
@@ -525,24 +524,24 @@ namespace HouseClient
             // order.
             foreach (HtmlElement element in HtmlDocument.Create(body).GetElementsByTagName("li"))
             {
-                string attributeString = element.GetAttributeString("onclick", string.Empty);
-                if (!string.IsNullOrEmpty(attributeString))
+                string onclick = element.GetAttributeString("onclick", string.Empty);
+                if (!string.IsNullOrEmpty(onclick))
                 {
                     // Assumes the handler has at least five quoted arguments. Fewer would throw on
                     // indexing.
-                    string[] strArray = HouseHelper.Instance.ParseJsParam(attributeString, '\'');
-                    this.curPage.SetValue("fy_xq", strArray[0]);
-                    this.curPage.SetValue("fy_qy", strArray[1]);
-                    this.curPage.SetValue("fy_dz", strArray[2]);
-                    this.curPage.SetValue("fy_jt", strArray[3]);
-                    this.curPage.SetValue("fy_xxyy", strArray[4]);
-                    flag = true;
+                    string[] areaArgs = HouseHelper.Instance.ParseJsParam(onclick, '\'');
+                    this.curPage.SetValue("fy_xq", areaArgs[0]);
+                    this.curPage.SetValue("fy_qy", areaArgs[1]);
+                    this.curPage.SetValue("fy_dz", areaArgs[2]);
+                    this.curPage.SetValue("fy_jt", areaArgs[3]);
+                    this.curPage.SetValue("fy_xxyy", areaArgs[4]);
+                    found = true;
                     break;
                 }
             }
             // With no suggestion, the listing's own estate name, property name and address are
             // used instead.
-            if (!flag)
+            if (!found)
             {
                 this.curPage.SetValue("fy_xq", base.CurrentHouseData.AreaName);
                 this.curPage.SetValue("fy_qy", base.CurrentHouseData.Wymc);
@@ -615,24 +614,24 @@ namespace HouseClient
             }
             // The form's action is resolved against the current form URL, and that resolved
             // address is also the base for the follow-up links below.
-            string str = this.curPage.Form.GetAttributeString("action", string.Empty);
-            str = HousePostBase.GetContextUrl(base.CurUrl, str);
+            string actionUrl = this.curPage.Form.GetAttributeString("action", string.Empty);
+            actionUrl = HousePostBase.GetContextUrl(base.CurUrl, actionUrl);
             string html = null;
             // The contact name and property-rights fields are overwritten just before posting,
             // after the row loop has run.
             this.curPage.SetValue("fy_name", base.DisplayName);
             this.curPage.SetValue("fy_cq", string.Empty);
             // Posted as multipart, the same way the image fields are sent.
-            base.PostHelper.UploadImages(str, base.CurUrl, this.curPage, null, out html);
+            base.PostHelper.UploadImages(actionUrl, base.CurUrl, this.curPage, null, out html);
             if (!string.IsNullOrEmpty(html))
             {
-                string url = null;
-                html.TrySubString("location.href='", "'", out url);
+                string redirectUrl = null;
+                html.TrySubString("location.href='", "'", out redirectUrl);
                 string errorMessage = null;
                 html.TrySubString("alert('", "'", out errorMessage);
                 // Success is either the explicit success text or a redirect with no alert. An
                 // alert alongside a redirect counts as a failure.
-                if (html.Contains("'发布成功") || (string.IsNullOrEmpty(errorMessage) && !string.IsNullOrEmpty(url)))
+                if (html.Contains("'发布成功") || (string.IsNullOrEmpty(errorMessage) && !string.IsNullOrEmpty(redirectUrl)))
                 {
                     if (this.InputImageCodeCallbackHandler != null)
                     {
@@ -641,7 +640,7 @@ namespace HouseClient
                     }
                     // Follows the redirect to the account listing page. The second form on that
                     // page holds the links to the new listing.
-                    html = base.PostHelper.DownloadString(HousePostBase.GetContextUrl(str, url));
+                    html = base.PostHelper.DownloadString(HousePostBase.GetContextUrl(actionUrl, redirectUrl));
                     string postUrl = null;
                     string tgzOutId = null;
                     string changeForm = HousePostWebPage.GetFormHtmlByIndex(html, 1);
@@ -656,8 +655,8 @@ namespace HouseClient
                         {
                             string inputHref = element.GetAttributeString("href", string.Empty);
                             tgzOutId = HouseHelper.Instance.GetUrlParamByName(inputHref, "id");
-                            string str13 = (base.CurrentHouseData.DataType == 0) ? "sale" : "rent";
-                            postUrl = HousePostBase.GetContextUrl(str, "/" + str13 + "/" + tgzOutId + ".html");
+                            string listingKind = (base.CurrentHouseData.DataType == 0) ? "sale" : "rent";
+                            postUrl = HousePostBase.GetContextUrl(actionUrl, "/" + listingKind + "/" + tgzOutId + ".html");
                             break;
                         }
                     }
