@@ -115,8 +115,8 @@ namespace HouseClient
             // Reset for each listing, so a code field found on an earlier form cannot force a code
             // prompt for this one.
             this.yzmName = null;
-            // DataType 0 selects the sale form. Any other value uses the rent form.
-            base.CurUrl = (base.CurrentHouseData.DataType == 0) ? this.sellUrl : this.rentUrl;
+            // A sale selects the sale form. Any other value uses the rent form.
+            base.CurUrl = (base.CurrentHouseData.DataType == HouseDataType.Sell) ? this.sellUrl : this.rentUrl;
             string body = base.PostHelper.DownloadString(base.CurUrl);
             if (!string.IsNullOrEmpty(body))
             {
@@ -332,7 +332,7 @@ namespace HouseClient
                         allImages = allImages.GetRange(0, 5);
                     }
                     // The upload type must match the form in use: esf for sale, zf for rent.
-                    string uploadType = (base.CurrentHouseData.DataType == 0) ? "esf" : "zf";
+                    string uploadType = (base.CurrentHouseData.DataType == HouseDataType.Sell) ? "esf" : "zf";
                     foreach (HouseImage image in allImages)
                     {
                         string uploadImageUrl = HousePostBase.GetContextUrl(base.CurUrl, "/account/broker/upfile/?type=" + uploadType + "&str=最大上传");
@@ -655,7 +655,7 @@ namespace HouseClient
                         {
                             string inputHref = element.GetAttributeString("href", string.Empty);
                             tgzOutId = HouseHelper.Instance.GetUrlParamByName(inputHref, "id");
-                            string listingKind = (base.CurrentHouseData.DataType == 0) ? "sale" : "rent";
+                            string listingKind = (base.CurrentHouseData.DataType == HouseDataType.Sell) ? "sale" : "rent";
                             postUrl = HousePostBase.GetContextUrl(actionUrl, "/" + listingKind + "/" + tgzOutId + ".html");
                             break;
                         }

@@ -127,10 +127,10 @@ namespace HouseClient
                 return;
             }
 
-            // SubType values below 2 use the plain sale or rent link, chosen by DataType. Other
-            // subtypes look for a link matching SubTypeName.
+            // Sub-types before 商铺 (普通住宅, 别墅) use the plain sale or rent link, chosen by DataType.
+            // Other subtypes look for a link matching SubTypeName.
             string tt = null;
-            if ((int)CurrentHouseData.SubType < 2)
+            if (CurrentHouseData.SubType < HouseDataSubType.Shop)
             {
                 tt = CurrentHouseData.DataType == HouseDataType.Sale ? "二手房" : "租房";
             }
