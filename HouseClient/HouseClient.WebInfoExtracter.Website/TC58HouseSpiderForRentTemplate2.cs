@@ -62,8 +62,7 @@ namespace HouseClient.WebInfoExtracter.Website
             string text = string.Empty;
             if (CrawlHelper.TrySubString1(infoList, "域：", "</li>", ref text))
             {
-                string district = CrawlHelper.ClearHTML(text);
-                data.Address = district;
+                data.Address = CrawlHelper.ClearHTML(text);
             }
             // The address and community parts are only appended when non-empty, so a missing part
             // adds no stray "-".
