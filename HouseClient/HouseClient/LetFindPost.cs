@@ -615,9 +615,9 @@ namespace HouseClient
         {
             string url = string.Empty;
             if (CurrentHouseData.DataType == HouseDataType.Selling)
-                url = "http://my.letfind.com.cn/house/refresh.asp?id=" + CurDataRefId + "&type=1&pa=0";
-            else
                 url = "http://my.letfind.com.cn/house/refresh.asp?id=" + CurDataRefId + "&type=3&pa=0";
+            else
+                url = "http://my.letfind.com.cn/house/refresh.asp?id=" + CurDataRefId + "&type=1&pa=0";
 
 
             string html = string.Empty;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Web;
 
 
 using Openlab.Utils.Html;
@@ -78,7 +79,7 @@ namespace HouseClient
                     string mainloginUrk = PostHelper.BrowseModel.Response.ResponseUri.AbsoluteUri;
                     string p = HouseHelper.Instance.GetUrlParamByName(body, "password");
                     PostHelper.BrowseModel.Redirect = true;
-                    body = PostHelper.DownloadString("http://bbs.mysupa.com/member.php?mod=logging&action=login&loginsubmit=yes&answer=&fastloginfield=mysupausername&handlekey=ls&password=" + CurrentSiteUser.Password + "&questionid=0&quickforward=false&username=" + CurrentSiteUser.UserName + "&injs=true", PostHelper.Url);
+                    body = PostHelper.DownloadString("http://bbs.mysupa.com/member.php?mod=logging&action=login&loginsubmit=yes&answer=&fastloginfield=mysupausername&handlekey=ls&password=" + HttpUtility.UrlEncode(CurrentSiteUser.Password) + "&questionid=0&quickforward=false&username=" + HttpUtility.UrlEncode(CurrentSiteUser.UserName) + "&injs=true", PostHelper.Url);
 
                     body = PostHelper.DownloadString("http://u.mysupa.com/login/login_redirect.jsp?p=" + p, mainloginUrk);
                     

@@ -429,9 +429,8 @@ namespace HouseClient
                         // listing number.
                         if (flag == "1" || (html.Contains("浏览量") && html.Contains("房源编号")))
                         {
-                            // This throws if the success page lacks "checkSucc", because IndexOf
-                            // then returns -1.
-                            string content = html.Substring(html.IndexOf("checkSucc"));
+                            // The text from "checkSucc" on, or the whole page when it has none.
+                            string content = html.Substring(Math.Max(0, html.IndexOf("checkSucc")));
                             string itemUrl = null;
                             string itemId = null;
 
@@ -693,14 +692,15 @@ namespace HouseClient
             {
                 string keyString = string.Empty;
                 // Saves the tips-lease2 text shown before the refresh. If the same text is still
-                // there afterwards, the refresh is taken as refused by the time limit.
+                // there afterwards, the refresh is taken as refused by the time limit; without
+                // that text the refresh is taken as done.
                 CrawlHelper.TrySubString(html, "<li class=\"tips-lease2\">", "</li>", out keyString);
 
                 url = GetContextUrl(url, "&pt=" + CurDataRefId + "&currentPage=1");
                 PostHelper.PostForm(url, manageUrl, curPage, null, out html);
                 if (!string.IsNullOrEmpty(html))
                 {
-                    if (!html.Contains(keyString))
+                    if (string.IsNullOrEmpty(keyString) || !html.Contains(keyString))
                         //操作成功！
                         ItemPostStop(HousePostStatus.Create(true, "刷新成功", string.Empty));
                     else

@@ -9,13 +9,13 @@
 //   captcha FIELD FILE           FIELD (or /regex/ over the URL) must equal the client's captcha code (any case);
 //                                else FILE
 //   when FIELD VALUE FILE        the answer is FILE when FIELD is VALUE (an ASP.NET postback re-renders its form)
-//   kind FIELD VALUE KIND        the next post is of KIND when FIELD is VALUE
+//   kind FIELD VALUE KIND        the next post, delete or refresh is of KIND when FIELD is VALUE
 //   post KIND TITLE FILE [F...]  a new listing of KIND titled by the field TITLE; FILE when TITLE or a field F is empty
 //                                (F as K:FIELD counts only for a listing of kind K)
 //   list KIND                    {each}…{/each} repeats for the account's listings of KIND (or all), newest first
 //   delete ID FILE / refresh ID FILE
-//                                act on the account's listing whose id is the field ID (or /regex/ over the URL);
-//                                FILE when the account has no such listing
+//                                act on the account's listing (of the kind given, if any) whose id is the field ID
+//                                (or /regex/ over the URL); FILE when the account has no such listing
 //   estates FIELD FILE           {each}…{/each} repeats for the estates of the site that contain FIELD's text; else FILE.
 //                                FIELD may be /regex/ over the URL path+query and the body (a DWR call's lines), unescaped
 // FILE is a path under the pages folder. A site is a registrable domain (yinsha.com, letfind.com.cn); its folder
@@ -165,7 +165,7 @@ namespace SiteStandIn
                         case "delete":
                         case "refresh":
                             string id = Value(call, a[1]);
-                            Listing found = List(site).FirstOrDefault(l => l.Id == id && l.User == session?.User);
+                            Listing found = List(site).FirstOrDefault(l => l.Id == id && l.User == session?.User && (kind == null || l.Kind == kind));
                             if (found == null)
                                 fail = a[2];
                             else if (a[0] == "delete")

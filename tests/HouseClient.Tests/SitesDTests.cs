@@ -17,9 +17,9 @@ namespace HouseClient.Tests
     {
         // One post, delete or refresh through the driver; gives its single result.
         static HousePostStatus Run(int houseId, HouseData house, int siteId, string user, string cityId,
-            PostStatus action = PostStatus.发布, Control ui = null)
+            PostStatus action = PostStatus.发布, Control ui = null, string password = "pw")
         {
-            return SitePost.Post(houseId, house, siteId, user, cityId, action, ui).Single();
+            return SitePost.Post(houseId, house, siteId, user, cityId, action, ui, password).Single();
         }
 
         // The post succeeded with the site's URL of the id it gave (url: {0} for the id); gives the id.
@@ -68,9 +68,10 @@ namespace HouseClient.Tests
             HouseData sale = SitePost.NewHouse(), rent = SitePost.NewHouse(false);
             rent.AreaName = "海景新城";
             int saleId = HouseStore.Save(sale), rentId = HouseStore.Save(rent);
-            string journal = AssertPosted(Run(saleId, sale, 20, "mysupa1", "beihai"), saleId, 20, "http://beihai.item.mysupa.com/property/{0}.html");
+            string journal = AssertPosted(Run(saleId, sale, 20, "mysupa3", "beihai", password: "p&w#1"), saleId, 20, "http://beihai.item.mysupa.com/property/{0}.html");
 
-            Assert.Contains("&username=mysupa1&", StandIn.Find("bbs.mysupa.com/member.php").Last().Url);
+            // The forum login sends the account's user name and password escaped in its query.
+            Assert.Contains("&password=p%26w%231&questionid=0&quickforward=false&username=mysupa3&", StandIn.Find("bbs.mysupa.com/member.php").Last().Url);
             string lookup = StandIn.Find("ajaxComm.getAutoCompleteList.dwr").Last().Body;
             Assert.Contains("c0-param1=string:" + HttpUtility.UrlEncode("银海花园"), lookup);
             Record sent = StandIn.Find("savePropJournal.do?salesType=S").Last();
@@ -82,10 +83,10 @@ namespace HouseClient.Tests
             AssertFields(StandIn.Find("saveImageUpload.do?subType=2&journalId=" + journal).Last(),
                 "coverImage", "http://pic.mysupa.com/upload/201103/9001.jpg", "textValue", "9001:客厅,9002:卧室");
 
-            Assert.NotEqual(journal, AssertPosted(Run(rentId, rent, 20, "mysupa1", "beihai"), rentId, 20, "http://beihai.item.mysupa.com/property/{0}.html"));
+            Assert.NotEqual(journal, AssertPosted(Run(rentId, rent, 20, "mysupa3", "beihai", password: "p&w#1"), rentId, 20, "http://beihai.item.mysupa.com/property/{0}.html"));
             AssertFields(StandIn.Find("savePropJournal.do?salesType=R").Last(), "propJournal.rentPrice", "2500", "propJournal.propRelation.estateId", "5502");
 
-            Assert.True(Run(saleId, sale, 20, "mysupa1", "beihai", PostStatus.删除).Success);
+            Assert.True(Run(saleId, sale, 20, "mysupa3", "beihai", PostStatus.删除, password: "p&w#1").Success);
             Assert.Single(StandIn.Find("deletePropJournal.do?salesType=S&status=0&journalId=" + journal));
             Assert.Null(PostDriver.GetRefId(saleId, 20));
         }
